@@ -1,0 +1,21 @@
+namespace Maticsoft.NewProDev.Admin.ckb
+{
+    public partial class ckblist
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+
+        protected global::System.Web.UI.HtmlControls.HtmlForm MainForm;
+
+        protected global::System.Web.UI.WebControls.TextBox TextBox2;
+
+        protected global::System.Web.UI.WebControls.DropDownList DropDownList2;
+
+        protected global::System.Web.UI.WebControls.Button btnSaveClass;
+
+        protected global::System.Web.UI.WebControls.Button Button1;
+
+        protected global::System.Web.UI.WebControls.GridView GridView1;
+
+        protected global::Wuqi.Webdiyer.AspNetPager AspNetPager1;
+    }
+}

@@ -1,0 +1,366 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Collections.Generic;
+
+namespace Maticsoft.NewProDev.Admin.ckb
+{
+    public partial class ShipmentReceiptPage : System.Web.UI.Page
+    {
+        #region 初始化定义
+        Maticsoft.Model.Delivery MC = new Maticsoft.Model.Delivery();
+        Maticsoft.Model.ckb DDMC = new Maticsoft.Model.ckb();
+        Maticsoft.Model.CheckoutModel CKMC = new Maticsoft.Model.CheckoutModel();
+        Maticsoft.Model.DeliveryDetail MXMC = new Maticsoft.Model.DeliveryDetail();
+        Maticsoft.Model.DeliveryPiece PMC = new Maticsoft.Model.DeliveryPiece();
+        Maticsoft.Model.DeliveryHistory LSMC = new Maticsoft.Model.DeliveryHistory();
+        Maticsoft.BLL.DeliveryManager BC = new Maticsoft.BLL.DeliveryManager();
+        Maticsoft.BLL.ckb DDBC = new Maticsoft.BLL.ckb();
+        Maticsoft.BLL.CheckoutBll CKBC = new Maticsoft.BLL.CheckoutBll();
+        Maticsoft.BLL.DeliveryDetail MXBC = new Maticsoft.BLL.DeliveryDetail();
+        Maticsoft.BLL.DeliveryPiece PBC = new Maticsoft.BLL.DeliveryPiece();
+        Maticsoft.BLL.DeliveryHistory LSBC = new Maticsoft.BLL.DeliveryHistory();
+        Maticsoft.Model.Warehouse KFMC = new Maticsoft.Model.Warehouse();
+        Maticsoft.Model.Customer KHMC = new Maticsoft.Model.Customer();
+        Maticsoft.Model.SalesDept XSMC = new Maticsoft.Model.SalesDept();
+        Maticsoft.Model.PaymentMethod FSMC = new Maticsoft.Model.PaymentMethod();
+        Maticsoft.BLL.WarehouseService KFBC = new Maticsoft.BLL.WarehouseService();
+        Maticsoft.BLL.CustomerService KHBC = new Maticsoft.BLL.CustomerService();
+        Maticsoft.BLL.SalesDeptService XSBC = new Maticsoft.BLL.SalesDeptService();
+        Maticsoft.BLL.PaymentMethodService FSBC = new Maticsoft.BLL.PaymentMethodService();
+        public string xmname;
+        public string ddcode;
+        public string WarehouseName;
+        public string htcode;
+        public string yunssm;
+        public string kpdate;
+        public string CustomerId;
+        public string CustomerName;
+        public string DeliveryMode;
+        public string SettlementMode;
+        public string Receiver;
+        public string SalesOrgId;
+        public string shadd;
+        public string Remark;
+        public string checode;
+        public string CustomerImage;
+        public string SalesOrgImage;
+        public string Creator;
+        public string Deliverer;
+        public string TransportCardNo;
+        #endregion
+        protected void Page_Load(object sender, System.EventArgs e)
+        {
+            if (!IsPostBack)
+            {
+                string id = Request["id"];
+              DDMC=  DDBC.GetModel(int.Parse(id));
+               
+               
+                //绑定表头
+                List<Maticsoft.Model.ckb> ddmc = DDBC.GetPageList(1, 1, "ID", false, "ckcode = '" + DDMC.ckcode + "'");
+                if (ddmc.Count > 0)
+                {
+                    xmname = ddmc[0].xmname;
+                    ddcode = ddmc[0].ckcode;
+                    WarehouseName = ddmc[0].thd;
+                    htcode = ddmc[0].htcode;
+                    CustomerId = ddmc[0].thdw;
+                    SalesOrgId = ddmc[0].xsd;
+                    yunssm = ddmc[0].yunscode;
+                    kpdate = ddmc[0].kpdate.ToString("yyyy-MM-dd HH:mm:ss");
+                   CustomerName=ddmc[0].thdwmc;
+                    DeliveryMode= ddmc[0].tihfs;
+                    SettlementMode=ddmc[0].fkfs;
+                    Receiver=ddmc[0].shouhr;
+                    shadd=ddmc[0].shadd;
+                    Creator=ddmc[0].caozr;
+                    Deliverer = "";
+                    TransportCardNo=ddmc[0].yunsjskh;
+                    Remark=ddmc[0].bz;
+                    checode = ddmc[0].yunscode;
+                }
+                KFMC=KFBC.GetModel(int.Parse(WarehouseName));
+                WarehouseName=KFMC.kfmc;
+                DeliveryMode=Getthfs(DeliveryMode);
+                FSMC=FSBC.GetModel(int.Parse(SettlementMode));
+                SettlementMode = FSMC.fkfsm;
+                XSMC=XSBC.GetModel(int.Parse(SalesOrgId));
+                SalesOrgId=XSMC.dyxsgs;
+                SalesOrgImage = XSMC.upimg;
+                KHMC=KHBC.GetModel(int.Parse(CustomerId));
+                CustomerImage = KHMC.upimg;
+
+                List<Maticsoft.Model.CheckoutModel> timeList = CKBC.GetPageList(20, 1, "id", false, "ckcode ='" + DDMC.ckcode + "' and isdel=0");
+                this.repeater.DataSource = timeList;
+                this.repeater.DataBind();
+
+            }
+        }
+        /// <summary>
+        /// 绑定合计属性
+        /// </summary>
+        /// <param name="str1"></param>
+        /// <returns></returns>
+        public string GetTotalsText(string str1)
+        {
+            string id = Request["id"];
+            DDMC = DDBC.GetModel(int.Parse(id));
+            double shulhj = 0;
+            double zhonglhj = 0;
+            double pingcchj=0;
+         
+                List<Maticsoft.Model.CheckoutModel> zclist = new Maticsoft.BLL.CheckoutBll().GetPageList(1000, 1, "ID", false, "ckcode = '" + DDMC.ckcode + "' and isdel=0 ");
+                foreach (var v in zclist.ToList())
+                {
+                    shulhj += v.shul;
+                    zhonglhj += v.xsdw;
+                    pingcchj += v.hjje;
+                }
+            
+            string hj = "";
+            if(str1=="1")
+            {
+                hj = shulhj.ToString("0.00");
+            }
+            else if(str1=="2")
+            {
+                hj =zhonglhj.ToString("0.0000");
+            }
+            else
+            {
+                hj =pingcchj.ToString("0.00");
+            }
+
+            return hj;
+
+        }
+        /// <summary>
+        /// 返回厂地信息
+        /// </summary>
+        /// <returns></returns>
+        public string getchandi()
+        {
+            string hj = "";
+            string guige = this.Eval("pmbm").ToString();
+            List<Maticsoft.Model.Product> zclist = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + guige + "'");
+            if (zclist.Count > 0)
+            {
+                hj = zclist[0].chandi;
+            }
+            return hj;
+
+        }
+        /// <summary>
+        /// 返回备注信息
+        /// </summary>
+        /// <returns></returns>
+        public string GetWeighingModeText()
+        {
+            string hj = "";
+            string guige = this.Eval("pmbm").ToString();
+            List<Maticsoft.Model.Product> zclist = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + guige + "'");
+            if (zclist.Count > 0)
+            {
+                hj = zclist[0].bucshux;
+            }
+            if(hj=="0")
+            {
+                hj = "理论";
+            }
+            else
+            {
+                hj = "过磅";
+            }
+           
+
+            return hj;
+
+        }
+        /// <summary>
+        /// 提货方式
+        /// </summary>
+        /// <returns></returns>
+        public string Getthfs(string thfs)
+        {
+            string thfsmc = "";
+            string gethfs =thfs;
+            if (gethfs == "1")
+            {
+                thfsmc = "GC自提";
+            }
+            else if (gethfs == "2")
+            {
+                thfsmc = "KH自提";
+            }
+            else if (gethfs == "3")
+            {
+                thfsmc = "直发";
+            }
+            else if (gethfs == "4")
+            {
+                thfsmc = "直发工地";
+            }
+            else if (gethfs == "5")
+            {
+                thfsmc = "自提工地";
+            }
+            else if (gethfs == "6")
+            {
+                thfsmc = "划库销售";
+            }
+            else if (gethfs == "7")
+            {
+                thfsmc = "布库";
+            }
+            else if (gethfs == "8")
+            {
+                thfsmc = "回炉";
+            }
+            else if (gethfs == "9")
+            {
+                thfsmc = "划库";
+            }
+            else if (gethfs == "10")
+            {
+                thfsmc = "其他";
+            }
+            return thfsmc;
+        }
+        /// <summary>
+        /// 人民币大写
+        /// </summary>
+        /// <param name="amount"></param>
+        /// <returns></returns>
+        public string ConvertToUppercase(decimal amount)
+        {
+            if (amount > 9999999999999.99m || amount < -9999999999999.99m)
+            {
+                throw new ArgumentOutOfRangeException("金额超出范围");
+            }
+
+            bool isNegative = amount < 0;
+            if (isNegative)
+            {
+                amount = -amount;
+            }
+
+            long integerPart = (long)Math.Floor(amount); // Use long to accommodate larger numbers
+            int decimalPart = (int)Math.Round((amount - integerPart) * 100); // Only consider up to two decimal places
+
+            string result = "";
+
+            if (integerPart == 0)
+            {
+                result = "零";
+            }
+            else
+            {
+                result = ConvertIntegerToUppercase(integerPart);
+                result += "元";
+            }
+
+            int integerDecimal = decimalPart / 10;
+            int decimalDigits = decimalPart % 10;
+
+            if (integerDecimal == 0 && decimalDigits == 0)
+            {
+                result += "整";
+            }
+            else
+            {
+                if (integerDecimal != 0)
+                {
+                    result += GetChineseNumber(integerDecimal) + "角";
+                }
+                else if (integerPart != 0)
+                {
+                    result += "零";
+                }
+
+                if (decimalDigits != 0)
+                {
+                    result += GetChineseNumber(decimalDigits) + "分";
+                }
+            }
+
+            if (isNegative)
+            {
+                result = "负" + result;
+            }
+
+            return result;
+        }
+
+        private static string ConvertIntegerToUppercase(long number)
+        {
+            if (number == 0)
+            {
+                return "";
+            }
+            string[] units = { "", "万", "亿", "兆" };
+            string result = "";
+            int unitIndex = 0;
+
+            while (number > 0)
+            {
+                long section = number % 10000; // Process numbers in 10,000 (wan) chunks
+                string sectionUppercase = ConvertPartToUppercase(section);
+                if (sectionUppercase != "")
+                {
+                    result = sectionUppercase + units[unitIndex] + result;
+                }
+                number /= 10000;
+                unitIndex++;
+            }
+
+            // Cleanup consecutive "零" and handle "零" followed by units
+            result = System.Text.RegularExpressions.Regex.Replace(result, "零+", "零");
+            result = System.Text.RegularExpressions.Regex.Replace(result, "零([万亿兆])", "$1");
+            result = System.Text.RegularExpressions.Regex.Replace(result, "([万亿兆])零$", "$1");
+
+            return result;
+        }
+
+        private static string ConvertPartToUppercase(long number)
+        {
+            string[] digits = { "零", "壹", "贰", "叁", "肆", "伍", "陆", "柒", "捌", "玖" };
+            string[] units = { "", "拾", "佰", "仟" };
+            string result = "";
+            int unitIndex = 0;
+
+            while (number > 0)
+            {
+                int digit = (int)(number % 10);
+                if (digit != 0)
+                {
+                    result = digits[digit] + units[unitIndex] + result;
+                }
+                else
+                {
+                    if (result.Length > 0 && !result.StartsWith("零"))
+                    {
+                        result = "零" + result;
+                    }
+                }
+                number /= 10;
+                unitIndex++;
+            }
+
+            return result;
+        }
+
+
+        private static string GetChineseNumber(int number)
+        {
+            string[] digits = { "零", "壹", "贰", "叁", "肆", "伍", "陆", "柒", "捌", "玖" };
+            return digits[number];
+        }
+    }
+   
+}

@@ -1,0 +1,8 @@
+namespace Maticsoft.NewProDev.Admin.ckb
+{
+    public partial class PrintSheetPage
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.Repeater repeater;
+    }
+}

@@ -1,0 +1,171 @@
+using System;
+using System.Data;
+using System.Collections.Generic;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+using Maticsoft.Common;
+using Maticsoft.Model;
+using Maticsoft.BLL;
+namespace Maticsoft.NewProDev.Admin.jzrwh
+{
+    public partial class SettlementListPage : System.Web.UI.Page
+    {
+        #region 实例化bll层
+        Maticsoft.Model.jzrwh MC = new Maticsoft.Model.jzrwh();
+
+
+
+        Maticsoft.BLL.jzrwh BC = new Maticsoft.BLL.jzrwh();
+        #endregion
+        #region 表格绑定
+        public string TiaoJian
+        {
+            get
+            {
+                if (this.ViewState["UseThingsTiaoJian"] == null)
+                {
+                    return "";
+                }
+                else
+                {
+                    return this.ViewState["UseThingsTiaoJian"].ToString();
+                }
+            }
+            set { this.ViewState["UseThingsTiaoJian"] = value; }
+        }
+        #endregion
+        public string userid;
+        public string username;
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!IsPostBack)
+            {
+                TiaoJian = "";
+                if (Request.QueryString["TiaoJian"] != null)
+                {
+                    TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
+                }
+                MyDataBind(1);
+            }
+        }
+        #region 自定义函数
+        public void MyDataBind(int pidx)
+        {
+            AspNetPager1.RecordCount = BC.GetCount(TiaoJian); 
+            List<Maticsoft.Model.jzrwh> mylist = BC.GetPageList(20, pidx, "id", false, TiaoJian);
+            this.GridView1.DataSource = mylist;
+            this.GridView1.DataBind();
+        }
+
+        #endregion
+        #region 分页控件
+        protected void AspNetPager1_PageChanging(object src, Wuqi.Webdiyer.PageChangingEventArgs e)
+        {
+            MyDataBind(e.NewPageIndex);
+        }
+        #endregion
+        #region 表格处理和表格绑定
+         #region 数据绑定处理线
+        protected void GridView1_RowDataBound(object sender, GridViewRowEventArgs e)
+        {
+            for (int i = 0; i < GridView1.Rows.Count; i++)
+            {
+               
+                if (e.Row.RowType == System.Web.UI.WebControls.DataControlRowType.DataRow)
+                {
+                    
+
+                    e.Row.Attributes.Add("onmouseover", "c=this.style.backgroundColor;this.style.backgroundColor='#D0EEFF'");
+                    e.Row.Attributes.Add("onmouseout", "this.style.backgroundColor=c");
+                }
+            }
+        }
+        #endregion
+        #region 数据绑定-辅助函数lx
+        /// <summary>
+        /// GridView操作
+        /// </summary>
+        public string GetActionHtml()
+        {
+            string id = this.Eval("id").ToString();
+            string RecID = "";
+            if (BC.GetCount(TiaoJian) > 0)
+            {
+
+                RecID += "<a href='jzrwhedit.aspx?id=" + this.Eval("id") + "&edit=edit'>" + "修改</a>&nbsp;&nbsp;";
+                
+                
+                RecID += "<input type='checkbox' name='ppdelid' value=" + this.Eval("id") + " onClick='checkItem(this, 'blogall')'>";
+            }
+            else
+            {
+                RecID = "还没有信息！";
+            }
+            return RecID;
+        }
+        
+        public string Cptype()
+        {
+            string id = this.Eval("id").ToString();
+            string RecID = "";
+
+            return RecID;
+        }
+
+        #endregion
+        #endregion
+        protected void Button1_Click(object sender, EventArgs e)
+        {
+            if (BC.GetCount(TiaoJian)>0)
+            {
+                try
+                {
+                    MessageBox.Show("结转日只能维护一条" ,"jzrwhlist.aspx");
+                    Response.End();
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                }
+            }
+            else
+            {
+                Response.Redirect("jzrwhedit.aspx?id=" + Request["id"]);
+            }
+           
+        }
+        protected void Button2_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                //获取链接参数
+                string retIds = Request["ppdelid"];
+                if (string.IsNullOrEmpty(retIds))
+                {
+                    MessageBox.Show( "请选择记录!");
+                }
+                else
+                {
+                    string[] arrIds = retIds.Split(',');
+                    for (int i = 0; i < arrIds.Length; i++)
+                    {
+                        BC.Delete(int.Parse(arrIds[i]));
+                    }
+                    MessageBox.Show("删除完成!");
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+            //重新绑定
+            MyDataBind(AspNetPager1.CurrentPageIndex);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Maticsoft.NewProDev.Admin.jzrwh
+{
+    public partial class SettlementListPage
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+        protected global::System.Web.UI.HtmlControls.HtmlForm fm1;
+        protected global::System.Web.UI.WebControls.Button Button1;
+        protected global::System.Web.UI.WebControls.Button Button2;
+        protected global::System.Web.UI.WebControls.GridView GridView1;
+        protected global::Wuqi.Webdiyer.AspNetPager AspNetPager1;
+    }
+}

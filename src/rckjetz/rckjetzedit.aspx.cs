@@ -1,0 +1,283 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+using Maticsoft.Common;
+using Maticsoft.BLL;
+using Maticsoft.Model;
+using System.Collections.Generic;
+using System.Net.Mail;
+using System.Security.Cryptography;
+
+using System.Web.Services;
+using System.Web.Script.Services;
+
+namespace Maticsoft.NewProDev.Admin.rckjetz
+{
+    public class rckjetzedit : System.Web.UI.Page
+    {
+        protected HtmlHead Head1;
+        protected HtmlForm form1;
+        protected TextBox TextBox1;
+        protected RequiredFieldValidator RequiredFieldValidator4;
+        protected TextBox TextBox2;
+        protected RequiredFieldValidator RequiredFieldValidator1;
+        protected TextBox TextBox6;
+        protected TextBox TextBox3;
+        protected TextBox TextBox4;
+        protected RequiredFieldValidator RequiredFieldValidator10;
+        protected DropDownList DropDownList8;
+        protected DropDownList DropDownList4;
+        protected RequiredFieldValidator RequiredFieldValidator6;
+        protected TextBox TextBox5;
+        protected DropDownList DropDownList6;
+        protected DropDownList DropDownList7;
+        protected RequiredFieldValidator RequiredFieldValidator8;
+        protected Button btnSaveClass;
+
+        Maticsoft.Model.rckjetz MC = new Maticsoft.Model.rckjetz();
+        Maticsoft.Model.LedgerEntry LSMC = new Maticsoft.Model.LedgerEntry();
+        Maticsoft.Model.DetailItem MXMC = new Maticsoft.Model.DetailItem();
+        Maticsoft.BLL.rckjetz BC = new Maticsoft.BLL.rckjetz();
+        Maticsoft.BLL.LedgerEntryService LSBC = new Maticsoft.BLL.LedgerEntryService();
+        Maticsoft.BLL.DetailItemService MXBC = new Maticsoft.BLL.DetailItemService();
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!IsPostBack)
+            {
+                TextBox4.Text = "0.00";
+                TextBox1.Text = DateTime.Now.ToString("yyyy-MM-dd");
+                TextBox5.Text = "示例公司";
+                DropLoadSet3();
+                if (Request["edit"] == "edit")
+                {
+                    MyDataBind2(1);
+                }
+
+
+            }
+        }
+
+        public void MyDataBind2(int pidx)
+        {
+            MC = BC.GetModel(int.Parse(Request["id"].ToString()));
+            TextBox1.Text = MC.rq.ToString("yyyy-MM-dd");
+            TextBox2.Text = MC.thdw + "," + MC.thdwmc;
+            TextBox1.Text = MC.rq.ToString("yyyy-MM-dd");
+            TextBox3.Text = MC.dcode;
+            DropDownList8.SelectedValue = MC.fx;
+            TextBox6.Text = MC.htcode;
+            TextBox4.Text = MC.jine.ToString("0.00");
+            DropDownList4.SelectedValue = MC.xsd;
+            TextBox5.Text = MC.gsmc;
+            DropDownList6.SelectedValue = MC.bs;
+            DropDownList7.SelectedValue = MC.lb;
+            if (MC.shsign > 0)
+            {
+                btnSaveClass.Visible = false;
+            }
+
+
+        }
+        public static List<Maticsoft.Model.INJ_NewsInfo> Gethtcode(string khid)
+        {
+            Maticsoft.BLL.INJ_NewsInfo bll = new Maticsoft.BLL.INJ_NewsInfo();
+            List<Maticsoft.Model.INJ_NewsInfo> adsList = new List<Maticsoft.Model.INJ_NewsInfo>();
+            List<Maticsoft.Model.INJ_NewsInfo> modelList = bll.GetPageList(100, 1, "NewsID", true, "khid = '" + (khid ?? "").Replace("'", "''") + "'");
+            foreach (Maticsoft.Model.INJ_NewsInfo model in modelList)
+            {
+                adsList.Add(model);
+            }
+            return adsList;
+        }
+        public void DropLoadSet3()
+        {
+            DropDownList4.DataTextField = "xsbm";
+            DropDownList4.DataValueField = "id";
+            DropDownList4.DataSource = GetCustomerList();
+            DropDownList4.DataBind();
+            System.Web.UI.WebControls.ListItem item = new System.Web.UI.WebControls.ListItem();
+            item.Text = "请选择";
+            item.Value = "";
+            DropDownList4.Items.Add(item);
+            DropDownList4.SelectedIndex = DropDownList4.Items.Count - 1;
+        }
+        
+        public static List<SalesDept> GetSalesUnitList()
+        {
+            Maticsoft.BLL.SalesDeptService bll = new Maticsoft.BLL.SalesDeptService();
+            List<Maticsoft.Model.SalesDept> adsList = new List<Maticsoft.Model.SalesDept>();
+            List<Maticsoft.Model.SalesDept> modelList = bll.GetPageList(100, 1, "id", true, "");
+            foreach (Maticsoft.Model.SalesDept model in modelList)
+            {
+                adsList.Add(model);
+            }
+            return adsList;
+        }
+
+        public static List<Customer> Getnewtypestr()
+        {
+            Maticsoft.BLL.CustomerService bll = new Maticsoft.BLL.CustomerService();
+            List<Maticsoft.Model.Customer> adsList = new List<Maticsoft.Model.Customer>();
+            List<Maticsoft.Model.Customer> modelList = bll.GetPageList(100, 1, "id", true, "");
+            foreach (Maticsoft.Model.Customer model in modelList)
+            {
+                adsList.Add(model);
+            }
+            return adsList;
+        }
+
+        public static List<SalesDept> GetCustomerList()
+        {
+            Maticsoft.BLL.SalesDeptService bll = new Maticsoft.BLL.SalesDeptService();
+            List<Maticsoft.Model.SalesDept> adsList = new List<Maticsoft.Model.SalesDept>();
+            List<Maticsoft.Model.SalesDept> modelList = bll.GetPageList(100, 1, "id", true, "");
+            foreach (Maticsoft.Model.SalesDept model in modelList)
+            {
+                adsList.Add(model);
+            }
+            return adsList;
+        }
+        public static List<PaymentMethod> GetPaymentMethodList()
+        {
+            Maticsoft.BLL.PaymentMethodService bll = new Maticsoft.BLL.PaymentMethodService();
+            List<Maticsoft.Model.PaymentMethod> adsList = new List<Maticsoft.Model.PaymentMethod>();
+            List<Maticsoft.Model.PaymentMethod> modelList = bll.GetPageList(100, 1, "id", true, "");
+            foreach (Maticsoft.Model.PaymentMethod model in modelList)
+            {
+                adsList.Add(model);
+            }
+            return adsList;
+        }
+        public static List<BranchOffice> GetOrgList()
+        {
+            Maticsoft.BLL.BranchOfficeService bll = new Maticsoft.BLL.BranchOfficeService();
+            List<Maticsoft.Model.BranchOffice> adsList = new List<Maticsoft.Model.BranchOffice>();
+            List<Maticsoft.Model.BranchOffice> modelList = bll.GetPageList(100, 1, "id", false, "");
+            foreach (Maticsoft.Model.BranchOffice model in modelList)
+            {
+                adsList.Add(model);
+            }
+            return adsList;
+        }
+      
+
+        public static List<Maticsoft.Model.Users> Getuser()
+        {
+            Maticsoft.BLL.Users bll = new Maticsoft.BLL.Users();
+            List<Maticsoft.Model.Users> adsList = new List<Maticsoft.Model.Users>();
+            List<Maticsoft.Model.Users> modelList = bll.GetPageList(100, 1, "userId", true, "");
+            foreach (Maticsoft.Model.Users model in modelList)
+            {
+                adsList.Add(model);
+            }
+            return adsList;
+        }
+
+        [WebMethod]
+        [ScriptMethod(ResponseFormat = ResponseFormat.Json)] //返回json类型对象
+        public static List<AutoCompleteItem> GetHzkh(string prefix)
+        {
+            List<AutoCompleteItem> items = new List<AutoCompleteItem>();
+
+            string safePrefix = (prefix ?? "").Replace("'", "''");
+            List<Customer> modelList = new Maticsoft.BLL.CustomerService().GetPageList(500000, 1, "ID", false, "khjc like '%" + safePrefix + "%' or khpy like '%" + safePrefix + "%'");
+            foreach (Customer pr in modelList)
+            {
+                AutoCompleteItem item = new AutoCompleteItem()
+                {
+                    id = Convert.ToInt32(pr.id),
+                    label = pr.khjc.ToString(),
+                    value = pr.id.ToString() + "," + pr.khjc.ToString()
+                };
+                items.Add(item);
+            }
+            return items;
+        }
+
+        [WebMethod]
+        [ScriptMethod(ResponseFormat = ResponseFormat.Json)] //返回json类型对象
+        public static List<AutoCompleteItem> GetKhHt(int productId)
+        {
+            List<AutoCompleteItem> items = new List<AutoCompleteItem>();
+
+
+            List<Maticsoft.Model.INJ_NewsInfo> modelList = new Maticsoft.BLL.INJ_NewsInfo().GetPageList(999999999, 1, "NewsID", false, "khid = " + productId + "");
+            foreach (Maticsoft.Model.INJ_NewsInfo pr in modelList)
+            {
+                AutoCompleteItem item = new AutoCompleteItem()
+                {
+                    id = Convert.ToInt32(pr.NewsID),
+                    label = pr.htbh.ToString(),
+                    value = pr.htbh.ToString()
+                };
+                items.Add(item);
+            }
+            return items;
+        }
+
+        protected void btnSaveClass_Click(object sender, EventArgs e)
+        {
+            if (Request["edit"] == "edit")
+            {
+                try
+                {
+                    MC = BC.GetModel(int.Parse(Request["id"]));
+                    string[] thdwxx = TextBox2.Text.Split(',');
+                    MC.thdw = thdwxx[0];
+                    MC.thdwmc = thdwxx[1];
+                    MC.rq = Convert.ToDateTime(TextBox1.Text);
+                    MC.dcode = TextBox3.Text;
+                    MC.fx = DropDownList8.SelectedValue;
+                    MC.htcode = TextBox6.Text;
+                    MC.jine = double.Parse(TextBox4.Text);
+                    MC.xsd = DropDownList4.SelectedValue;
+                    MC.gsmc = TextBox5.Text;
+                    MC.bs = DropDownList6.SelectedValue;
+                    MC.lb = DropDownList7.SelectedValue;
+
+                    BC.Update(MC);
+                    MessageBox.Show("保存成功！");
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show("操作失败！" + ex.Message);
+                }
+            }
+            else
+            {
+                try
+                {
+                    string[] thdwxx = TextBox2.Text.Split(',');
+                    MC.thdw = thdwxx[0];
+                    MC.thdwmc = thdwxx[1];
+                    MC.rq = Convert.ToDateTime(TextBox1.Text);
+                    MC.dcode = TextBox3.Text;
+                    MC.fx = DropDownList8.SelectedValue;
+                    MC.htcode = TextBox6.Text;
+                    MC.jine = double.Parse(TextBox4.Text);
+                    MC.xsd = DropDownList4.SelectedValue;
+                    MC.gsmc = TextBox5.Text;
+                    MC.bs = DropDownList6.SelectedValue;
+                    MC.lb = DropDownList7.SelectedValue;
+                    MC.shsign = 0;
+                    MC.shr = "";
+                    MC.isdel = 0;
+
+                    BC.Add(MC);
+                    MessageBox.Show("保存成功！");
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show("操作失败！" + ex.Message);
+                }
+            }
+            Response.Write("<script>window.location='rckjetzlist.aspx';</script>");
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Maticsoft.NewProDev.Admin.wlfh
+{
+    public partial class pmselct
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+        protected global::System.Web.UI.HtmlControls.HtmlForm fm1;
+        protected global::System.Web.UI.WebControls.GridView GridView1;
+    }
+}
