@@ -17,9 +17,9 @@ namespace NewProDev.Admin
             string username = Request["username"].Trim();
             string pass = Request["pass"].Trim();
 
-            Maticsoft.BLL.tUsers BLL = new Maticsoft.BLL.tUsers();
-            System.Collections.Generic.List<Maticsoft.Model.tUsers> userList = BLL.GetModelList("userName='" + username.Replace("'", "''") + "'");
-            Maticsoft.Model.tUsers model = userList.Count == 0 ? null : userList[0];
+            Maticsoft.BLL.Users BLL = new Maticsoft.BLL.Users();
+            System.Collections.Generic.List<Maticsoft.Model.Users> userList = BLL.GetModelList("userName='" + username.Replace("'", "''") + "'");
+            Maticsoft.Model.Users model = userList.Count == 0 ? null : userList[0];
             if (model != null)
             {
                   if(model.userPwd== Maticsoft.DBUtility.DESEncrypt.Encrypt(pass))
@@ -40,7 +40,7 @@ namespace NewProDev.Admin
             { Response.Write("<script>alert('用户名或密码错误！');history.back();</script>");  }
 
         }
-        private void LoginSuccess(Maticsoft.Model.tUsers user)
+        private void LoginSuccess(Maticsoft.Model.Users user)
         {
            
             HttpContext.Current.Session["adminUser"] = user;

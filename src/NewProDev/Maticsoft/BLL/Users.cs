@@ -1,0 +1,7 @@
+namespace Maticsoft.BLL
+{
+    public class Users : BllBase<Model.Users>
+    {
+        public Users() : base("tUsers", "userId") { }
+    }
+}

@@ -1,0 +1,31 @@
+using Xunit;
+
+namespace NewProDev.Tests
+{
+    public class LoginTests
+    {
+        [Fact]
+        public void RightPasswordReachesMainWithSession()
+        {
+            var site = new Site();
+            string main = site.Login("admin", "admin123");
+            Assert.EndsWith("/Admin/Main.aspx", site.Url);
+            Assert.Contains("当前用户：admin", main);
+        }
+
+        [Fact]
+        public void WrongPasswordOrUnknownUserIsRefused()
+        {
+            Assert.Contains("alert('用户名或密码错误！')", new Site().Login("admin", "wrong"));
+            Assert.Contains("alert('用户名或密码错误！')", new Site().Login(Site.Unique("nobody"), "admin123"));
+        }
+
+        [Fact]
+        public void DisabledUserIsToldSo()
+        {
+            string name = Site.Unique("off");
+            Site.Execute("insert into tUsers (userName, userPwd, userFlag) select @n, userPwd, 0 from tUsers where userName='admin'", ("@n", name));
+            Assert.Contains("alert('用户未启用，请联系管理员！')", new Site().Login(name, "admin123"));
+        }
+    }
+}
