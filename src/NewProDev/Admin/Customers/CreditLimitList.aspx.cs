@@ -10,8 +10,6 @@ using Newtonsoft.Json;
 using System.Web.Services;
 using Maticsoft.DBUtility;
 using Wuqi.Webdiyer;
-using BLL;
-using Model;
 namespace Maticsoft.NewProDev.Admin.Customers
 {
     public class CreditLimitList : System.Web.UI.Page

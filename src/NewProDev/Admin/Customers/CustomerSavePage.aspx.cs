@@ -1,5 +1,6 @@
 using Maticsoft.Model;
 using System;
+using Maticsoft.Common;
 using System.Collections.Generic;
 using System.Web;
 using System.Web.UI;

@@ -1,4 +1,5 @@
 using System;
+using Maticsoft.Common;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;

@@ -1,4 +1,3 @@
-using CSharp;
 using Maticsoft.BLL;
 using System;
 using System.Collections.Generic;
@@ -10,7 +9,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using Model;
 using System.Data.SqlClient;
 using Maticsoft.Model;
 using System.Security.Cryptography.X509Certificates;

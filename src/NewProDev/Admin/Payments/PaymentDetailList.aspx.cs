@@ -9,8 +9,6 @@ using Newtonsoft.Json;
 using System.Web.Services;
 using Maticsoft.DBUtility;
 using Wuqi.Webdiyer;
-using BLL;
-using Model;
 namespace Maticsoft.NewProDev.Admin.Payments
 {
     public class PaymentDetailList : System.Web.UI.Page

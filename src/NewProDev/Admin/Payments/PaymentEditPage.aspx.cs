@@ -6,14 +6,12 @@ using System.Web.Script.Services;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using BLL;
 using Maticsoft.BLL;
 using Newtonsoft.Json;
 using System.Web.Services;
 using Maticsoft.DBUtility;
 using Wuqi.Webdiyer;
 using Maticsoft.Common;
-using Model;
 namespace Maticsoft.NewProDev.Admin.Payments
 {
     public class PaymentEditPage : System.Web.UI.Page

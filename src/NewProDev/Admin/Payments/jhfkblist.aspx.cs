@@ -1,4 +1,5 @@
 using System;
+using Maticsoft.Common;
 using System.Data;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;

@@ -1178,12 +1178,6 @@ namespace Maticsoft.NewProDev.Admin.ckb
 
         //【产品】列表等需要的数据实体类
 
-        public class SaveResult
-        {
-            public bool Success { get; set; }
-            public string Message { get; set; }
-            public string Sid { get; set; }
-        }
         public class ProductDetails
         {
 
@@ -1234,4 +1228,13 @@ namespace Maticsoft.NewProDev.Admin.ckb
             public string isdel { get; set; }
         }
     }
+}
+namespace Maticsoft.NewProDev.Admin
+{
+        public class SaveResult
+        {
+            public bool Success { get; set; }
+            public string Message { get; set; }
+            public string Sid { get; set; }
+        }
 }

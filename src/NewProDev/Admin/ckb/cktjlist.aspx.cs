@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using Maticsoft.Model;
 using Maticsoft.Common;
 using System.Collections.Generic;
-using BLL;
 
 namespace Maticsoft.NewProDev.Admin.ckb
 {

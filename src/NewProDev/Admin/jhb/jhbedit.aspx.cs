@@ -38,13 +38,6 @@ namespace Maticsoft.NewProDev.Admin.jhb
         Maticsoft.BLL.DraftItemService LSBC = new Maticsoft.BLL.DraftItemService();
         Maticsoft.BLL.DeliveryBll MXBC = new Maticsoft.BLL.DeliveryBll();
 
-        // 自动完成项模型类
-        public class AutoCompleteItem
-        {
-            public int id { get; set; }
-            public string label { get; set; }
-            public string value { get; set; }
-        }
 
         // 保存结果模型类
         public class SaveResult
@@ -1039,4 +1032,14 @@ namespace Maticsoft.NewProDev.Admin.jhb
         }
         #endregion
     }
+}
+namespace Maticsoft.NewProDev.Admin
+{
+        // 自动完成项模型类
+        public class AutoCompleteItem
+        {
+            public int id { get; set; }
+            public string label { get; set; }
+            public string value { get; set; }
+        }
 }

@@ -1,7 +1,5 @@
 using CNVP.Framework;
 using CNVP.Framework.Helper;
-using CNVP.Framework.Log;
-using Common;
 using Maticsoft.BLL;
 using Maticsoft.Common;
 using Maticsoft.Model;

@@ -1,5 +1,4 @@
 using CNVP.Framework.Helper;
-using CNVP.Framework.Log;
 using Maticsoft.BLL;
 using Maticsoft.Common;
 using Maticsoft.Model;

@@ -14,5 +14,17 @@ namespace Maticsoft.Common
         {
             HttpContext.Current.Response.Write("<script type=\"text/javascript\">alert('" + Js(msg) + "');</script>");
         }
+
+        /// <summary>Alert, then go to the given page.</summary>
+        public static void Show(string msg, string url)
+        {
+            HttpContext.Current.Response.Write("<script type=\"text/javascript\">alert('" + Js(msg) + "');window.location.href='" + Js(url) + "';</script>");
+        }
+
+        /// <summary>Closes the window the page is shown in (a popup opened by another page).</summary>
+        public static void ClosePage()
+        {
+            HttpContext.Current.Response.Write("<script type=\"text/javascript\">window.close();</script>");
+        }
     }
 }

@@ -1,0 +1,7 @@
+namespace Maticsoft.BLL
+{
+    public class CustomerService : BllBase<Model.Customer>
+    {
+        public CustomerService() : base("khgl") { }
+    }
+}

@@ -1,0 +1,17 @@
+namespace Maticsoft.BLL
+{
+    public class DeliveryBll : BllBase<Model.PurchaseDetail>
+    {
+        public DeliveryBll() : base("jhbmx") { }
+
+        public bool UpdateByThdw(Model.PurchaseDetail model)
+        {
+            return UpdateBy(model, "jhdw", "jhdwmc");
+        }
+
+        public bool UpdateByPmbm(Model.PurchaseDetail model)
+        {
+            return UpdateBy(model, "pmbm", "pmmc", "guige", "caizhi", "chandi", "pymc");
+        }
+    }
+}

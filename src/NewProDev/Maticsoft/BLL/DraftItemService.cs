@@ -1,0 +1,7 @@
+namespace Maticsoft.BLL
+{
+    public class DraftItemService : BllBase<Model.DraftItem>
+    {
+        public DraftItemService() : base("jhbmxls") { }
+    }
+}

@@ -1,0 +1,17 @@
+namespace Maticsoft.BLL
+{
+    public class OrderBll : BllBase<Model.OrderItem>
+    {
+        public OrderBll() : base("ddbmx") { }
+
+        public bool UpdateByThdw(Model.OrderItem model)
+        {
+            return UpdateBy(model, "thdw", "thdwmc");
+        }
+
+        public bool UpdateByPmbm(Model.OrderItem model)
+        {
+            return UpdateBy(model, "pmbm", "pmmc", "guige", "caizhi", "chandi", "pinji");
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Maticsoft.BLL
+{
+    public class PaymentMethodService : BllBase<Model.PaymentMethod>
+    {
+        public PaymentMethodService() : base("fkfswh") { }
+    }
+}

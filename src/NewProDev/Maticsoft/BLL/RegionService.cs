@@ -1,0 +1,7 @@
+namespace Maticsoft.BLL
+{
+    public class RegionService : BllBase<Model.Enterprise>
+    {
+        public RegionService() : base("qywh") { }
+    }
+}

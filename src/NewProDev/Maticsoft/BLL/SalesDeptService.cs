@@ -1,0 +1,7 @@
+namespace Maticsoft.BLL
+{
+    public class SalesDeptService : BllBase<Model.SalesDept>
+    {
+        public SalesDeptService() : base("xsbwh") { }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Maticsoft.BLL
+{
+    public class WarehouseService : BllBase<Model.Warehouse>
+    {
+        public WarehouseService() : base("kfwh") { }
+    }
+}

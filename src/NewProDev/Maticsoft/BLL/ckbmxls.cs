@@ -1,0 +1,7 @@
+namespace Maticsoft.BLL
+{
+    public class ckbmxls : BllBase<Model.ckbmxls>
+    {
+        public ckbmxls() : base("ckbmxls") { }
+    }
+}

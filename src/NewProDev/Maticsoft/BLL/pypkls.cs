@@ -1,0 +1,7 @@
+namespace Maticsoft.BLL
+{
+    public class pypkls : BllBase<Model.pypkls>
+    {
+        public pypkls() : base("pypkls") { }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Maticsoft.BLL
+{
+    public class rckjetz : BllBase<Model.rckjetz>
+    {
+        public rckjetz() : base("rckjetz") { }
+
+        public bool UpdateByThdw(Model.rckjetz model)
+        {
+            return UpdateBy(model, "thdw", "thdwmc");
+        }
+    }
+}

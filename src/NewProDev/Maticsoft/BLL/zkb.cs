@@ -1,0 +1,7 @@
+namespace Maticsoft.BLL
+{
+    public class zkb : BllBase<Model.zkb>
+    {
+        public zkb() : base("zkb") { }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Maticsoft.Model
+{
+    /// <summary>Row of table ddfhbmxzcls.</summary>
+    public class DeliveryHistory : DeliveryPiece
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Maticsoft.Model
+{
+    /// <summary>Row of table qywh.</summary>
+    public class Enterprise
+    {
+        public int id { get; set; }
+        public string qymc { get; set; }
+        public string ssdq { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Maticsoft.Model
+{
+    /// <summary>Row of table ckbmxls.</summary>
+    public class ckbmxls : CheckoutModel
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Maticsoft.Model
+{
+    /// <summary>Row of table pypkls.</summary>
+    public class pypkls : PinyinModel
+    {
+    }
+}
