@@ -8,6 +8,23 @@
 <body>
     <p>当前用户：<%= Server.HtmlEncode(Convert.ToString(Session["username"])) %></p>
     <ul id="modules">
+        <!-- kfwh -->
+        <!-- ProductWarehouse -->
+        <!-- kcb -->
+        <!-- Customers -->
+        <!-- jhb -->
+        <!-- ckb -->
+        <!-- DeliveryPrint -->
+        <!-- DeliveryNote -->
+        <!-- wlfh -->
+        <!-- StockTransfer -->
+        <!-- pypk -->
+        <!-- rckjetz -->
+        <!-- jgb -->
+        <!-- jzrwh -->
+        <!-- Payments -->
+        <!-- xsskb -->
+        <!-- Plan -->
     </ul>
 </body>
 </html>
