@@ -175,7 +175,7 @@ namespace Maticsoft.NewProDev.Admin.jgb
             string str = "";
             if (BCLS.GetCount("") > 0)
             {
-                str = str + "<input type='checkbox' name='ppdelid' value=" + cz + " onClick='checkItem(this, 'blogall')'>";}
+                str = str + "<input type='checkbox' name='ppdelid' value=" + cz + " onClick=\"checkItem(this, 'blogall')\">";}
             else{str = "还没有信息！";}return str;
         }
         #endregion
@@ -298,7 +298,7 @@ namespace Maticsoft.NewProDev.Admin.jgb
             try
             {
                 qymc = DropDownList1.SelectedValue;TiaoJian = "isdel=0 and sfwj =1";
-                if (string.IsNullOrEmpty(qymc)) { MessageBox.Show("请选择区域!", "jgblist.aspx"); }
+                if (string.IsNullOrEmpty(qymc)) { MessageBox.Show("请选择区域!", "jgblist.aspx"); return; }
                 if (!string.IsNullOrEmpty(DropDownList1.SelectedValue)) { Session["qymc"] = DropDownList1.SelectedValue; }
                 BCLS.DeleteAll(0);//清空
                 List<Product> _resultList = new ProductService().GetPageList(100, 1, "id", true, TiaoJian);//网价

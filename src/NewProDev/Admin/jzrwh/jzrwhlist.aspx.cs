@@ -101,7 +101,7 @@ namespace Maticsoft.NewProDev.Admin.jzrwh
                 RecID += "<a href='jzrwhedit.aspx?id=" + this.Eval("id") + "&edit=edit'>" + "修改</a>&nbsp;&nbsp;";
                 
                 
-                RecID += "<input type='checkbox' name='ppdelid' value=" + this.Eval("id") + " onClick='checkItem(this, 'blogall')'>";
+                RecID += "<input type='checkbox' name='ppdelid' value=" + this.Eval("id") + " onClick=\"checkItem(this, 'blogall')\">";
             }
             else
             {
