@@ -289,7 +289,7 @@ namespace Maticsoft.NewProDev.Admin.Payments
                     MessageBox.Show("操作失败！" + ex.Message + "");
                 }
             }
-            Response.Write("<script>window.location='PurchasePaymentList.aspx';</script>");
+            Response.Write("<script>window.location='jhfkblist.aspx';</script>");
         }
     }
 }

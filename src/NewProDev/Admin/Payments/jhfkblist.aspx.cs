@@ -52,7 +52,7 @@ namespace Maticsoft.NewProDev.Admin.Payments
         {
             if (!IsPostBack)
             {
-                TiaoJian = "";
+                TiaoJian = "isdel=0";
                 if( Request.QueryString["TiaoJian"] != null)
                 { TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()); }
 
@@ -67,7 +67,7 @@ namespace Maticsoft.NewProDev.Admin.Payments
         {
             string id = "0";
             string mc = "";
-            if (KFBC.GetCount(this.TiaoJian) > 0)
+            if (KFBC.GetCount("") > 0)
             {
                 id = this.Eval("kfmc").ToString();
                 if (id != null && id != "")
@@ -88,7 +88,7 @@ namespace Maticsoft.NewProDev.Admin.Payments
         {
             string id = "0";
             string mc = "";
-            if (KHBC.GetCount(this.TiaoJian) > 0)
+            if (KHBC.GetCount("") > 0)
             {
                 id = this.Eval("jhdw").ToString();
                 if ((id != null) && (id != ""))
@@ -111,7 +111,7 @@ namespace Maticsoft.NewProDev.Admin.Payments
         {
             string id = "0";
             string mc = "";
-            if (XSBC.GetCount(this.TiaoJian) > 0)
+            if (XSBC.GetCount("") > 0)
             {
                 id = this.Eval("xsd").ToString();
                 if (id != null && id != "")
@@ -131,7 +131,7 @@ namespace Maticsoft.NewProDev.Admin.Payments
         {
             string id = "0";
             string mc = "";
-            if (FSBC.GetCount(this.TiaoJian) > 0)
+            if (FSBC.GetCount("") > 0)
             {
                 id = this.Eval("zffs").ToString();
                 if (id != null && id != "")
@@ -236,8 +236,8 @@ namespace Maticsoft.NewProDev.Admin.Payments
             string caozuo = "";
             if (BC.GetCount(this.TiaoJian) > 0)
             {
-                caozuo += "<a href='jhfkbedit.aspx?id=" + ID + "&edit=edit'>修改</a>&nbsp;&nbsp;";
-                caozuo += "<input type='checkbox' name='ppdelid' value=" + ID + " onClick='checkItem(this, \'blogall\')'>";
+                caozuo += "<a href='PaymentEditPage.aspx?id=" + ID + "&edit=edit'>修改</a>&nbsp;&nbsp;";
+                caozuo += "<input type='checkbox' name='ppdelid' value=" + ID + " onClick=\"checkItem(this, 'blogall')\">";
             }
             else {
                 caozuo = "还没有信息！";
@@ -282,13 +282,13 @@ namespace Maticsoft.NewProDev.Admin.Payments
 
         protected void Button1_Click(object sender, EventArgs e)
         {
-            Response.Redirect("jhfkbedit.aspx");
+            Response.Redirect("PaymentEditPage.aspx");
         }
 
         //查询按钮
         protected void ImageButton2_Click(object sender, EventArgs e)
         {
-            this.TiaoJian = "1=1";
+            this.TiaoJian = "isdel=0";
             if (!string.IsNullOrEmpty(TextBox2.Text))
             {
                 this.TiaoJian += " and  thdwmc like '%" + TextBox2.Text.Replace("'", "''") + "%'";

@@ -55,7 +55,7 @@ namespace Maticsoft.NewProDev.Admin.xsskb
         {
             if (!IsPostBack)
             {
-                this.TiaoJian = "";
+                this.TiaoJian = "isdel=0";
 
                 if (Request.QueryString["TiaoJian"] != null)
                 {
@@ -231,7 +231,7 @@ namespace Maticsoft.NewProDev.Admin.xsskb
             {
 
                 sss = sss + "<a href='xsskbedit.aspx?id=" + dd + "&edit=edit'>修改</a>&nbsp;&nbsp;";
-                sss = sss + "<input type='checkbox' name='ppdelid' value=" + dd + " onClick='checkItem(this, " + '\u0027' + "blogall" + '\u0027' + ")'>";
+                sss = sss + "<input type='checkbox' name='ppdelid' value=" + dd + " onClick=\"checkItem(this, 'blogall')\">";
             }
             else
             {
@@ -297,13 +297,13 @@ namespace Maticsoft.NewProDev.Admin.xsskb
         /// <param name="e"></param>
         protected void ImageButton2_Click(object sender, EventArgs e)
         {
-            this.TiaoJian = "1=1";
+            this.TiaoJian = "isdel=0";
 
 
             if (!string.IsNullOrEmpty(this.TextBox2.Text))
             {
                 string keyword = this.TextBox2.Text.Replace("'", "''");
-                this.TiaoJian = this.TiaoJian + " and khdwmc like '%" + keyword + "%' or htcode like '%" + keyword + "%'";
+                this.TiaoJian = this.TiaoJian + " and (khdwmc like '%" + keyword + "%' or htcode like '%" + keyword + "%')";
             }
 
             AspNetPager1.RecordCount = this.BC.GetCount(this.TiaoJian);

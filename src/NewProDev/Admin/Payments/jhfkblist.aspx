@@ -1,0 +1,48 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="jhfkblist.aspx.cs" Inherits="Maticsoft.NewProDev.Admin.Payments.PurchasePaymentList" %>
+<%@ Register Assembly="Stubs" Namespace="Wuqi.Webdiyer" TagPrefix="webdiyer" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta charset="utf-8" />
+    <title>进货付款</title>
+    <script type="text/javascript">
+        function checkAll(box) {
+            var items = document.getElementsByName('ppdelid');
+            for (var i = 0; i < items.length; i++) items[i].checked = box.checked;
+        }
+        function checkItem(box, allName) {
+            var items = document.getElementsByName('ppdelid'), all = true;
+            for (var i = 0; i < items.length; i++) if (!items[i].checked) all = false;
+            document.getElementById(allName).checked = all;
+        }
+    </script>
+</head>
+<body>
+    <form id="fm1" runat="server">
+        <h3>进货付款</h3>
+        <p>关键字 <asp:TextBox ID="TextBox2" runat="server" />
+            <asp:Button ID="btnSaveClass" runat="server" Text="查询" OnClick="ImageButton2_Click" />
+            <asp:Button ID="Button1" runat="server" Text="新增" OnClick="Button1_Click" />
+            <asp:Button ID="Button2" runat="server" Text="删除" OnClick="Button2_Click" OnClientClick="return confirm('确定删除选中的记录吗？');" />
+            <label><input type="checkbox" id="blogall" onclick="checkAll(this)" />全选</label>
+        </p>
+        <asp:GridView ID="GridView1" runat="server" AutoGenerateColumns="false" OnRowDataBound="GridView1_RowDataBound" EmptyDataText="还没有信息！">
+            <Columns>
+                <asp:BoundField DataField="thdwmc" HeaderText="单位" />
+                <asp:BoundField DataField="rq" HeaderText="日期" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:BoundField DataField="jine" HeaderText="金额" DataFormatString="{0:0.00}" />
+                <asp:BoundField DataField="txje" HeaderText="贴息金额" DataFormatString="{0:0.00}" />
+                <asp:TemplateField HeaderText="付款方式"><ItemTemplate><%# GetPaymentMethodLabel() %></ItemTemplate></asp:TemplateField>
+                <asp:BoundField DataField="fkr" HeaderText="付款人" />
+                <asp:BoundField DataField="skr" HeaderText="收款人" />
+                <asp:BoundField DataField="pcode" HeaderText="票据号" />
+                <asp:TemplateField HeaderText="销售部"><ItemTemplate><%# GetSalesDeptLabel() %></ItemTemplate></asp:TemplateField>
+                <asp:BoundField DataField="sklx" HeaderText="类型" />
+                <asp:TemplateField HeaderText="审核"><ItemTemplate><%# GetAuditStatus() %></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="操作"><ItemTemplate><%# GetActionLinks() %></ItemTemplate></asp:TemplateField>
+            </Columns>
+        </asp:GridView>
+        <webdiyer:AspNetPager ID="AspNetPager1" runat="server" PageSize="20" OnPageChanging="AspNetPager1_PageChanging" />
+    </form>
+</body>
+</html>
