@@ -90,7 +90,7 @@ namespace Maticsoft.NewProDev.Admin.pypk
             if (!string.IsNullOrEmpty(TextBox2.Text))
             {
                 string keyword = TextBox2.Text.Replace("'", "''");
-                TiaoJian = TiaoJian + " and (mc like '%" + keyword
+                TiaoJian = TiaoJian + " and (pmmc like '%" + keyword
                                      + "%' or pymc like '%" + keyword
                                      + "%' or guige like '%" + keyword
                                      + "%' or caizhi like '%" + keyword + "%')";

@@ -421,8 +421,8 @@ namespace Maticsoft.NewProDev.Admin.pypk
                             MKs.chandi = p.chandi;
                             MKs.danw = "";
                             MKs.meijshul = 0;
-                            MKs.shul = double.Parse(p.Quantity);
-                            MKs.sjzl = double.Parse(p.zhongl);
+                            MKs.shul = (ttype == "盘盈" ? 1 : -1) * double.Parse(p.Quantity);
+                            MKs.sjzl = (ttype == "盘盈" ? 1 : -1) * double.Parse(p.zhongl);
                             MKs.yzhongl = double.Parse(p.yzhongl);
                             kcBCs.Add(MKs);
                         }

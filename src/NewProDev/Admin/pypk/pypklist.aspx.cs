@@ -45,7 +45,7 @@ namespace Maticsoft.NewProDev.Admin.pypk
         {
             if (!IsPostBack)
             {
-                TiaoJian = "";
+                TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
                     TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
@@ -106,7 +106,7 @@ namespace Maticsoft.NewProDev.Admin.pypk
         {
             string kid = "0";
             string str = "";
-            if (KFBC.GetCount(TiaoJian) > 0)
+            if (KFBC.GetCount("") > 0)
             {
                 kid = this.Eval("kfmc").ToString();
                 if (kid != null && kid != "")
@@ -144,6 +144,13 @@ namespace Maticsoft.NewProDev.Admin.pypk
 
         protected void Button3_Click(object sender, EventArgs e)
         {
+            TiaoJian = "isdel=0";
+            if (!string.IsNullOrEmpty(TextBox2.Text))
+            {
+                string key = TextBox2.Text.Replace("'", "''");
+                TiaoJian = TiaoJian + " and (pycode like '%" + key + "%' or pypktype like '%" + key + "%')";
+            }
+            MyDataBind(1);
         }
     }
 }

@@ -64,7 +64,7 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
         {
             if (!IsPostBack)
             {
-                TiaoJian = "";
+                TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
                     TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
@@ -160,7 +160,7 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
             if (BC.GetCount(TiaoJian) > 0)
             {
                 retStr = retStr + "<a href='rckjetzedit.aspx?id=" + id + "&edit=edit'>修改</a>&nbsp;&nbsp;";
-                retStr = retStr + "<input type='checkbox' name='ppdelid' value=" + id + " onClick='checkItem(this, 'blogall')'>";
+                retStr = retStr + "<input type='checkbox' name='ppdelid' value=" + id + " onClick=\"checkItem(this, 'blogall')\">";
             }
             else
             {
@@ -195,10 +195,10 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
 
         protected void ImageButton2_Click(object sender, EventArgs e)
         {
-            TiaoJian = "1=1";
+            TiaoJian = "isdel=0";
             if (!string.IsNullOrEmpty(TextBox2.Text))
             {
-                TiaoJian = TiaoJian + " and thdwmc like '%" + TextBox2.Text.Replace("'", "''") + "%' or htcode like '%" + TextBox2.Text.Replace("'", "''") + "%'";
+                TiaoJian = TiaoJian + " and (thdwmc like '%" + TextBox2.Text.Replace("'", "''") + "%' or htcode like '%" + TextBox2.Text.Replace("'", "''") + "%')";
             }
             
             AspNetPager1.RecordCount = BC.GetCount(TiaoJian);
