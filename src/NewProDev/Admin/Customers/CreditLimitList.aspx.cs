@@ -110,9 +110,10 @@ namespace Maticsoft.NewProDev.Admin.Customers
                 where = where + " and yfbs='是'";
             }
             string keyword = SqlSafe(TextBox2.Text);
-            TiaoJian = "(ssqy like '%" + keyword + "%' or khjc like '%" + keyword + "%' or sjdw like '%" + keyword + "%'" +
+            TiaoJian = "isdel=0 and (ssqy like '%" + keyword + "%' or khjc like '%" + keyword + "%' or sjdw like '%" + keyword + "%'" +
                 " or khpy like '%" + keyword + "%') " + where;
             AspNetPager1.RecordCount = BC.GetCount(TiaoJian);
+            AspNetPager1.CurrentPageIndex = 1;
             List<Maticsoft.Model.Customer> catlist = BC.GetPageList(20, 1, "id", false, TiaoJian);
             GridView1.DataSource = catlist; //绑定数据库连接
             this.GridView1.DataBind();

@@ -39,6 +39,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
             MC = BC.GetModel(intid);
 
             this.TextBox5.Text = MC.sxje.ToString("0.00");
+            this.DropDownList1.SelectedValue = MC.sxtype;
         }
 
         protected void btnSaveClass_Click(object sender, EventArgs e)
@@ -56,7 +57,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
                     BC.Update(MC);
 
                     MessageBox.Show("修改成功！");
-                    Response.Write("<script>window.location='khxyedlist.aspx';</script>");
+                    Response.Write("<script>window.location='CreditLimitList.aspx';</script>");
 
                 }
                 catch (Exception ex)
@@ -68,7 +69,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
 
         protected void btnSaveClass0_Click(object sender, EventArgs e)
         {
-            Response.Write("<script>window.location='khxyedlist.aspx';</script>");
+            Response.Write("<script>window.location='CreditLimitList.aspx';</script>");
         }
     }
 }

@@ -130,6 +130,9 @@ namespace Maticsoft.NewProDev.Admin.Customers
             this.DropDownList12.SelectedValue = MC.jxbs;
             this.DropDownList13.SelectedValue = MC.lb;
             this.TextBox1.Text = MC.ts.ToString();
+            this.DropDownList14.SelectedValue = MC.khxz;
+            this.DropDownList15.SelectedValue = MC.glryfp;
+            this.TextBox15.Text = MC.tcbl.ToString();
         }
 
         public void DropLoadSet5()

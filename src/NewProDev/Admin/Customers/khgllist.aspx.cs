@@ -106,7 +106,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
             if (BC.GetCount(TiaoJian) > 0)
             {
                 str += "<a href='khgledit.aspx?id=" + strid + "&edit=edit'>修改</a>&nbsp;&nbsp;";
-                str += "<input type='checkbox' name='ppdelid' value=" + strid + " onClick='checkItem(this, 'blogall')'>";
+                str += "<input type='checkbox' name='ppdelid' value=" + strid + " onClick=\"checkItem(this, 'blogall')\">";
 
             }
             else
@@ -135,8 +135,9 @@ namespace Maticsoft.NewProDev.Admin.Customers
             }
 
             string keyword = this.TextBox2.Text.Replace("'", "''");
-            this.TiaoJian = "(ssqy like '%" + keyword + "%' or khjc like '%" + keyword + "%' or sjdw like '%" + keyword + "%' or khpy like '%" + keyword + "%') " + str;
+            this.TiaoJian = "isdel=0 and (ssqy like '%" + keyword + "%' or khjc like '%" + keyword + "%' or sjdw like '%" + keyword + "%' or khpy like '%" + keyword + "%') " + str;
             this.AspNetPager1.RecordCount = BC.GetCount(TiaoJian);
+            this.AspNetPager1.CurrentPageIndex = 1;
 
             List<Maticsoft.Model.Customer> list = BC.GetPageList(20, 1, "id", false, TiaoJian);
 

@@ -1,0 +1,59 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CustomerBatchEditPage.aspx.cs" Inherits="Maticsoft.NewProDev.Admin.Customers.CustomerBatchEditPage" %>
+<%@ Register Assembly="Stubs" Namespace="Wuqi.Webdiyer" TagPrefix="webdiyer" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta charset="utf-8" />
+    <title>客户批量改名</title>
+    <style type="text/css">
+        body { font: 13px sans-serif; } table.grid { border-collapse: collapse; width: 100%; }
+        table.grid th, table.grid td { border: 1px solid #bbb; padding: 3px 6px; } table.grid th { background: #eef3f8; }
+    </style>
+    <script type="text/javascript">
+        function checkAll(box, name) {
+            var items = document.getElementsByName(name);
+            for (var i = 0; i < items.length; i++) items[i].checked = box.checked;
+        }
+        function checkItem(box, allName) {
+            var items = document.getElementsByName(box.name), all = true;
+            for (var i = 0; i < items.length; i++) if (!items[i].checked) all = false;
+            var head = document.getElementsByName(allName);
+            if (head.length) head[0].checked = all;
+        }
+    </script>
+</head>
+<body>
+    <form id="fm1" runat="server">
+        <h3>客户批量改名</h3>
+        <p>
+            关键字：<asp:TextBox ID="TextBox2" runat="server" />
+            <asp:CheckBox ID="ysbs" runat="server" Text="应收" />
+            <asp:CheckBox ID="yfbs" runat="server" Text="应付" />
+            <asp:Button ID="btnSaveClass" runat="server" Text="查询" OnClick="ImageButton2_Click" />
+        </p>
+        <p>
+            新名称：<asp:TextBox ID="TextBox1" runat="server" />
+            <asp:Button ID="Button2" runat="server" Text="改名选中的客户" OnClick="Button2_Click" OnClientClick="return confirm('确定把选中客户的简称和全称都改成新名称吗？');" />
+        </p>
+        <asp:GridView ID="GridView1" runat="server" AutoGenerateColumns="false" CssClass="grid" EmptyDataText="没有找到客户。" OnRowDataBound="GridView1_RowDataBound">
+            <Columns>
+                <asp:BoundField DataField="khjc" HeaderText="客户简称" />
+                <asp:BoundField DataField="khqc" HeaderText="客户全称" />
+                <asp:BoundField DataField="ssqy" HeaderText="所属区域" />
+                <asp:BoundField DataField="sjdw" HeaderText="上级单位" />
+                <asp:BoundField DataField="ssywy" HeaderText="业务员" />
+                <asp:BoundField DataField="lxr" HeaderText="联系人" />
+                <asp:BoundField DataField="lxdh" HeaderText="联系电话" />
+                <asp:BoundField DataField="khlx" HeaderText="客户类型" />
+                <asp:BoundField DataField="ysbs" HeaderText="应收" />
+                <asp:BoundField DataField="yfbs" HeaderText="应付" />
+                <asp:TemplateField>
+                    <HeaderTemplate>操作 <input type="checkbox" name="blogall" onclick="checkAll(this, 'ppdelid')" />全选</HeaderTemplate>
+                    <ItemTemplate><%# BuildActionLinks() %></ItemTemplate>
+                </asp:TemplateField>
+            </Columns>
+        </asp:GridView>
+        <webdiyer:AspNetPager ID="AspNetPager1" runat="server" PageSize="20" OnPageChanging="AspNetPager1_PageChanging" />
+    </form>
+</body>
+</html>
