@@ -73,7 +73,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
             Remark = MC.bz;
             OrderDate = MC.kpdate.ToString("yyyy-MM-dd");
             ckcode = MC.ddcode;
-            List<Maticsoft.Model.OrderItem> mlist = MXBC.GetPageList(100, 1, "id", false, "ddcode = '" + MC.ddcode + "'");
+            List<Maticsoft.Model.OrderItem> mlist = MXBC.GetPageList(100, 1, "id", false, "ddcode = '" + MC.ddcode + "' and isdel=0");
             repeater.DataSource = mlist;
             repeater.DataBind();
 
@@ -93,7 +93,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
                 MC = BC.GetModel(int.Parse(outval.ToString()));
                 ckcode = MC.ddcode;
                 double jshul = 0;
-                List<Maticsoft.Model.OrderItem> jlist = MXBC.GetPageList(10000, 1, "id", true, "ddcode = '" + MC.ddcode + "'");
+                List<Maticsoft.Model.OrderItem> jlist = MXBC.GetPageList(10000, 1, "id", true, "ddcode = '" + MC.ddcode + "' and isdel=0");
                 if (jlist.Count > 0)
                 {
                     foreach (Maticsoft.Model.OrderItem jmx in jlist)
@@ -121,7 +121,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
                 MC = BC.GetModel(int.Parse(outval.ToString()));
                 ckcode = MC.ddcode;
                 double jshul = 0;
-                List<Maticsoft.Model.OrderItem> jlist = MXBC.GetPageList(10000, 1, "id", true, "ddcode = '" + MC.ddcode + "'");
+                List<Maticsoft.Model.OrderItem> jlist = MXBC.GetPageList(10000, 1, "id", true, "ddcode = '" + MC.ddcode + "' and isdel=0");
                 if (jlist.Count > 0)
                 {
                     foreach (Maticsoft.Model.OrderItem jmx in jlist)
@@ -149,7 +149,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
                 MC = BC.GetModel(int.Parse(outval.ToString()));
                 ckcode = MC.ddcode;
                 double jshul = 0;
-                List<Maticsoft.Model.OrderItem> jlist = MXBC.GetPageList(10000, 1, "id", true, "ddcode = '" + MC.ddcode + "'");
+                List<Maticsoft.Model.OrderItem> jlist = MXBC.GetPageList(10000, 1, "id", true, "ddcode = '" + MC.ddcode + "' and isdel=0");
                 if (jlist.Count > 0)
                 {
                     foreach (Maticsoft.Model.OrderItem jmx in jlist)

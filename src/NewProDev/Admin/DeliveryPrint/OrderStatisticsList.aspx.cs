@@ -280,7 +280,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
             string xsdid = "0";
             string xsdname = "";
             xsdid = this.Eval("xsd").ToString();
-            if (XSBC.GetCount("id=" + xsdid) > 0)
+            if (XSBC.GetCount("id='" + xsdid + "'") > 0)
             {
                 XSMC = XSBC.GetModel(int.Parse(xsdid));
                 xsdname = XSMC.xsbm;
@@ -326,7 +326,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
 
             if (!string.IsNullOrEmpty(this.TextBox3.Text))
             {
-                TiaoJian = TiaoJian + " and jhdwmc like '%" + TextBox3.Text.Replace("'", "''") + "%'";
+                TiaoJian = TiaoJian + " and thdwmc like '%" + TextBox3.Text.Replace("'", "''") + "%'";
             }
             if (!string.IsNullOrEmpty(this.DropDownList6.SelectedValue))
             {

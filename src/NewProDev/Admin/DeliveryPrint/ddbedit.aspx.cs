@@ -91,7 +91,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
                 TiaoJian = "";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = Server.UrlDecode(Request.QueryString["tTiaoJian"].ToString());
+                    TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
 
                 }
                 TextBox14.Text = "HC-" + DateTime.Now.ToString("yyyyMMddHHmmssffff");
@@ -170,6 +170,9 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
             TextBox13.Text =MC.caozr;
             TextBox14.Text = MC.ddcode;
             TextBox15.Text =MC.bz;
+            DropDownList13.SelectedValue = MC.flbz;
+            TextBox18.Text = MC.yunsjskh;
+            TextBox19.Text = MC.zbsdy;
             if (MC.shsign==1)
             {
                 displaystr = "none";
@@ -407,7 +410,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
         {
             var result = new List<AutoCompleteItem>();
             string safePrefix = EscapeSql(prefix);
-            var products = new Maticsoft.BLL.ProductService().GetPageList(500000, 1, "ID", false, "mc like '%" + safePrefix + "%' or pymc like '%" + safePrefix + "%' or guige like '%" + safePrefix + "%' or caizhi like '%" + safePrefix + "%'");
+            var products = new Maticsoft.BLL.ProductService().GetPageList(500000, 1, "ID", false, "pmmc like '%" + safePrefix + "%' or pymc like '%" + safePrefix + "%' or guige like '%" + safePrefix + "%' or caizhi like '%" + safePrefix + "%'");
 
             foreach (var x in products)
                 result.Add(new AutoCompleteItem { id = Convert.ToInt32(x.id), label = "名称：" + x.pmmc.ToString()+"丨材质："+ x.caizhi.ToString()+"丨规格："+x.guige.ToString(),value = x.pmmc.ToString() });
@@ -545,6 +548,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
                     {
                         string[] bb = product.RawRow.Split('@');
                         ddcode = bb[24];
+                        jgbcode = bb[15];
                         if (bb[26] == "edit")
                         {
                             tHead = ddbbc.GetModel(int.Parse(bb[27]));

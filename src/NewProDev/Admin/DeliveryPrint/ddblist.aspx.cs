@@ -73,7 +73,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
         {
             string thd = this.Eval("thd").ToString();
             string thdmc = "";
-            if (KFBC.GetCount("id=" + thd) > 0)
+            if (KFBC.GetCount("id='" + thd + "'") > 0)
             {
                 KFMC = KFBC.GetModel(int.Parse(thd));
                 thdmc = KFMC.kfmc;
@@ -89,7 +89,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
         {
             string thdw = this.Eval("thdw").ToString();
             string thdwmc = "";
-            if (KHBC.GetCount("id=" + thdw) > 0)
+            if (KHBC.GetCount("id='" + thdw + "'") > 0)
             {
                 KHMC = KHBC.GetModel(int.Parse(thdw));
                 thdwmc = KHMC.khjc;
@@ -104,7 +104,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
         {
             string xsd = this.Eval("xsd").ToString();
             string xsdmc = "";
-            if (XSBC.GetCount("id=" + xsd) > 0)
+            if (XSBC.GetCount("id='" + xsd + "'") > 0)
             {
                 XSMC = XSBC.GetModel(int.Parse(xsd));
                 xsdmc = XSMC.xsbm;
@@ -119,7 +119,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
         {
             string qqbm = "0";
             string qqbmn = "";
-            if (XSBC.GetCount(TiaoJian) > 0)
+            if (XSBC.GetCount("id='" + this.Eval("qqbm").ToString().Replace("'", "''") + "'") > 0)
             {
                 qqbm = this.Eval("qqbm").ToString();
                 if (qqbm != null && qqbm != "")
@@ -138,7 +138,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
         {
             string fkfs = this.Eval("fkfs").ToString();
             string fkfsm = "";
-            if (FSBC.GetCount("id=" + fkfs) > 0)
+            if (FSBC.GetCount("id='" + fkfs + "'") > 0)
             {
                 FSMC = FSBC.GetModel(int.Parse(fkfs));
                 fkfsm = FSMC.fkfsm;
@@ -236,7 +236,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
             if (BC.GetCount(TiaoJian) > 0)
             {
                 uped += "<a href='ddbedit.aspx?id=" + topname + "&edit=edit'>修改</a>&nbsp;&nbsp;";
-                uped += "<input type='checkbox' name='ppdelid' value=" + topname + " onClick='checkItem(this, \'blogall\')'>";
+                uped += "<input type='checkbox' name='ppdelid' value=" + topname + " onClick=\"checkItem(this, 'blogall')\">";
             }
             else
             {
