@@ -55,7 +55,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
         }
         public void MyDataBind(int pidx)
         {
-            List<Maticsoft.Model.DeliveryDetail> biao = BC.GetPageList(20, pidx, "id", false, "fhcode='" + (Request["fhcode"] ?? "").Replace("'", "''") + "' and yzsyzhongl>0");
+            List<Maticsoft.Model.DeliveryDetail> biao = BC.GetPageList(20, pidx, "id", false, "fhcode='" + (Request["fhcode"] ?? "").Replace("'", "''") + "' and zhongl>yzzhongl and isdel=0");
             GridView1.DataSource = biao;
             GridView1.DataBind();
         }

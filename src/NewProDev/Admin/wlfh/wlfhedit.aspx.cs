@@ -74,7 +74,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
             TextBox19.Text = MC.yzdw.ToString("0.00");
             TextBox20.Text = MC.syshul.ToString("0.00");
             TextBox21.Text = MC.sydw.ToString("0.00");
-            List<Maticsoft.Model.DeliveryDetail> biao = MXBC.GetPageList(1000, 1, "id", false, "fhcode ='"+MC.fhcode+"'");
+            List<Maticsoft.Model.DeliveryDetail> biao = MXBC.GetPageList(1000, 1, "id", false, "fhcode ='"+MC.fhcode+"' and isdel=0");
             GridView1.DataSource = biao;
             GridView1.DataBind();
 

@@ -41,7 +41,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
         {
             if (!IsPostBack)
             {
-                TiaoJian = "";
+                TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
                     this.TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());

@@ -124,11 +124,11 @@ namespace Maticsoft.NewProDev.Admin.wlfh
             }
             else
             {
-                List<Maticsoft.Model.DeliveryHistory> ppmc = LSBC.GetPageList(20, 1, "id", false, "");
+                List<Maticsoft.Model.DeliveryHistory> ppmc = LSBC.GetPageList(20, 1, "id", false, "fhcode ='" + SqlText(MC.fhcode) + "'");
                 GridView2.DataSource = ppmc;
                 GridView2.DataBind();
             }
-            mx = MXBC.GetPageList(1000, 1, "id", false, "fhcode ='" + SqlText(MC.fhcode) + "'");
+            mx = MXBC.GetPageList(1000, 1, "id", false, "fhcode ='" + SqlText(MC.fhcode) + "' and isdel=0");
             GridView1.DataSource = mx;
             GridView1.DataBind();
         }
@@ -395,7 +395,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
                                     }
                                     PMC5 = PBC6.GetModel(id);
                                     PMC5.yzsyshul = PMC5.shul - zchj;
-                                    PMC5.yzzhongl = PMC5.xsdw - zchl;
+                                    PMC5.yzsyzhongl = PMC5.xsdw - zchl;
                                     PMC5.yzshul = zchj;
                                     PMC5.yzzhongl = zchl;
                                     PBC6.Update(PMC5);

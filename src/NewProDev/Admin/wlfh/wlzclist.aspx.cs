@@ -80,7 +80,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
             {
                 // 关联
                 the = the + "<a href='wlzcedit.aspx?id=" + id + "&edit=edit'>装车确认</a>&nbsp;&nbsp;";
-                the = the + "<input type='checkbox' name='ppdelid' value=" + id + " onClick='checkItem(this, 'blogall')'>";
+                the = the + "<input type='checkbox' name='ppdelid' value=" + id + " onClick=\"checkItem(this, 'blogall')\">";
             }
             else
             {
