@@ -83,7 +83,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
         {
             if (!string.IsNullOrEmpty(TextBox2.Text))
             {
-                TiaoJian += " and (pmmc like '%" + SafeSql(TextBox2.Text) + "%' or pinji like '%" + SafeSql(TextBox2.Text) + "%' or guige like '%" + SafeSql(TextBox2.Text) + "%' or caizhi like '%" + SafeSql(TextBox2.Text) + "%')";
+                TiaoJian = "kfmc = '" + SafeSql(Request["kfmc"]) + "' and (pmmc like '%" + SafeSql(TextBox2.Text) + "%' or pinji like '%" + SafeSql(TextBox2.Text) + "%' or guige like '%" + SafeSql(TextBox2.Text) + "%' or caizhi like '%" + SafeSql(TextBox2.Text) + "%')";
                 List<Inventory> LC = BC.GetPageList(20, 1, "id", false, TiaoJian);
                 GridView1.DataSource = LC;
                 GridView1.DataBind();

@@ -48,7 +48,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
             KFMC = KFBC.GetModel(int.Parse(zrid));
             ToUnitName = KFMC.kfmc;
           
-            List<DetailItem> ML = MXBC.GetPageList(100, 1, "id", false, "zkcode = '" + MC.zkcode + "'");
+            List<DetailItem> ML = MXBC.GetPageList(100, 1, "id", false, "zkcode = '" + MC.zkcode + "' and isdel=0");
             repeater.DataSource = ML;
             repeater.DataBind();
 
@@ -64,7 +64,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                 zkcode = MC.zkcode;
 
                 double shl = 0.00;
-                List<DetailItem> ML = MXBC.GetPageList(10000, 1, "id", true, "zkcode = '" + MC.zkcode + "'");
+                List<DetailItem> ML = MXBC.GetPageList(10000, 1, "id", true, "zkcode = '" + MC.zkcode + "' and isdel=0");
                 if (ML.Count > 0)
                 {
 
@@ -88,7 +88,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                 zkcode = MC.zkcode;
 
                 double zhonglsh = 0.00;
-                List<DetailItem> ML = MXBC.GetPageList(10000, 1, "id", true, "zkcode = '" + MC.zkcode + "'");
+                List<DetailItem> ML = MXBC.GetPageList(10000, 1, "id", true, "zkcode = '" + MC.zkcode + "' and isdel=0");
                 if (ML.Count > 0)
                 {
 

@@ -172,7 +172,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
             }
             if (!string.IsNullOrEmpty(DropDownList1.SelectedValue))
             {
-                TiaoJian += " and (b.ckkfmc = '" + SafeSql(DropDownList1.SelectedValue) + "' or b.rkkfmc = '" + SafeSql(DropDownList1.SelectedValue) + "')";
+                TiaoJian += " and (a.ckkfmc = '" + SafeSql(DropDownList1.SelectedValue) + "' or a.rkkfmc = '" + SafeSql(DropDownList1.SelectedValue) + "')";
             }
             if (!string.IsNullOrEmpty(TextBox5.Text))
             {

@@ -46,6 +46,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
         {
             if (!IsPostBack)
             {
+                TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
                     TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());

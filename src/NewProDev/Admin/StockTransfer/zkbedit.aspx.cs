@@ -133,7 +133,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                 TiaoJian = "";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = Server.UrlDecode(Request.QueryString["tTiaoJian"].ToString());
+                    TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
                 }
                 TextBox7.Text = "HZ-" + DateTime.Now.ToString("yyyyMMddHHmmssffff");
                 TextBox2.Text = "转库";
@@ -764,7 +764,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                                 jhbmx.zhijing = 0;
                                 jhbmx.meijshul = double.Parse(product.shul);
                                 jhbmx.yzhongl = double.Parse(product.yzhongl);
-                                jhbmx.zhongl = double.Parse(product.chukdunw);
+                                jhbmx.zhongl = double.Parse(product.shul);
                                 jhbmx.yuanfa = double.Parse(product.chukdunw);
                                 jhbmx.shishou = double.Parse(product.chukdunw);
                                 jhbmx.danjia = double.Parse(product.danj);
@@ -796,7 +796,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                                 ckbmx.fkfs = "";
                                 ckbmx.thdw = "";
                                 ckbmx.thdwmc = "";
-                                ckbmx.ssgs = strs[4];
+                                ckbmx.ssgs = strs[2];
                                 ckbmx.thd = strs[3];
                                 ckbmx.htcode = "";
                                 ckbmx.xsd = "";
@@ -1103,7 +1103,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                             jhbmx.zhijing = 0;
                             jhbmx.meijshul = double.Parse(product.shul);
                             jhbmx.yzhongl = double.Parse(product.yzhongl);
-                            jhbmx.zhongl = double.Parse(product.chukdunw);
+                            jhbmx.zhongl = double.Parse(product.shul);
                             jhbmx.yuanfa = double.Parse(product.chukdunw);
                             jhbmx.shishou = double.Parse(product.chukdunw);
                             jhbmx.danjia = double.Parse(product.danj);
@@ -1127,7 +1127,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                             ckbmx.fkfs = "";
                             ckbmx.thdw = "";
                             ckbmx.thdwmc = "";
-                            ckbmx.ssgs = strs[4];
+                            ckbmx.ssgs = strs[2];
                             ckbmx.thd = strs[3];
                             ckbmx.htcode = "";
                             ckbmx.xsd = "";
