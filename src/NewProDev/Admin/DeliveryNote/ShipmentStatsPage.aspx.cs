@@ -162,7 +162,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         {
             string fsbm = this.Eval("fkfs").ToString();
             string result = "";
-            if (FSBC.GetCount("id=" + fsbm.ToString()) > 0)
+            if (fsbm != "" && FSBC.GetCount("id=" + fsbm.ToString()) > 0)
             {
                 FSMC = FSBC.GetModel(int.Parse(fsbm.ToString()));
                 result = FSMC.fkfsm;
@@ -176,7 +176,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
             string xsdbm = "0";
             string result = "";
             xsdbm = this.Eval("xsd").ToString();
-            if (XSBC.GetCount("id=" + xsdbm.ToString()) > 0)
+            if (xsdbm != "" && XSBC.GetCount("id=" + xsdbm.ToString()) > 0)
             {
                 XSMC = XSBC.GetModel(int.Parse(xsdbm.ToString()));
                 result = XSMC.xsbm;

@@ -75,7 +75,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
                 }
                 Label1.Text = mm;
                 TiaoJian = "fhcode ='" + fhcode + "'";
-                GridView1.DataSource = ((CNVP.Framework.Helper.IDataBaseQuery)CNVP.Framework.Helper.DataFactory.Instance).ExecuteTable("SELECT  a.id, a.ddcode, a.fhcode, a.htcode, a.jgbcode, a.fhdate, a.pmbm, a.pmmc, a.guige, a.caizhi, a.shul, a.zhongl, a.yzshul, a.yzzhongl, a.zhjl,b.shul as zshul,b.xsdw, b.syshul,b.syzhongl from  ddfhbmx AS a INNER JOIN ddbmx AS b ON a.ddcode = b.ddcode AND a.pmbm = b.pmbm where (a.ddcode = '" + ddcode + "') AND(a.fhcode = '" + fhcode + "') and (a.isdel=0) order by a.id asc");
+                GridView1.DataSource = ((CNVP.Framework.Helper.IDataBaseQuery)CNVP.Framework.Helper.DataFactory.Instance).ExecuteTable("SELECT  a.id, a.ddcode, a.fhcode, a.htcode, a.jgbcode, a.fhdate, a.pmbm, a.pmmc, a.guige, a.caizhi, a.shul, a.zhongl, a.yzshul, a.yzzhongl, a.zhjl,b.shul as zshul,b.xsdw, b.syshul,b.syzhongl from  ddfhbmx AS a INNER JOIN ddbmx AS b ON a.ddcode = b.ddcode AND a.pmbm = b.pmbm AND b.isdel = 0 where (a.ddcode = '" + ddcode + "') AND(a.fhcode = '" + fhcode + "') and (a.isdel=0) order by a.id asc");
                 GridView1.DataBind();
             }
         }

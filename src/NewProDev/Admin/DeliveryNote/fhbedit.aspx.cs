@@ -262,7 +262,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
             string cgdh = (ddcode ?? "").Replace("'", "''");
             List<fhbedit.ProductInventory> products = new List<fhbedit.ProductInventory>();
 
-            List<Maticsoft.Model.OrderItem> ITtype = new Maticsoft.BLL.OrderBll().GetPageList(500000, 1, "ID", false, "ddcode = '" + cgdh + "'");
+            List<Maticsoft.Model.OrderItem> ITtype = new Maticsoft.BLL.OrderBll().GetPageList(500000, 1, "ID", false, "ddcode = '" + cgdh + "' and isdel=0");
             foreach (var item in ITtype)
             {
                 // 转换为ProductInventory对象并添加到列表

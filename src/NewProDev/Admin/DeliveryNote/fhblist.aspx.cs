@@ -72,7 +72,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         {
             if (!IsPostBack)
             {
-                this.TiaoJian = "";
+                this.TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
                     this.TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
@@ -88,7 +88,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         {
             string outval = this.Eval("thd").ToString();
             string name = "";
-            if (KFBC.GetCount("id=" + outval) > 0)
+            if (outval != "" && KFBC.GetCount("id=" + outval) > 0)
             {
                 KFMC = KFBC.GetModel(int.Parse(outval));
                 name = KFMC.kfmc;
@@ -99,7 +99,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         {
             string outval = this.Eval("thdw").ToString();
             string name = "";
-            if (KHBC.GetCount("id=" + outval) > 0)
+            if (outval != "" && KHBC.GetCount("id=" + outval) > 0)
             {
                 KHMC = KHBC.GetModel(int.Parse(outval));
                 name = KHMC.khjc;
@@ -110,7 +110,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         {
             string outval = this.Eval("xsd").ToString();
             string name = "";
-            if (XSBC.GetCount("id=" + outval) > 0)
+            if (outval != "" && XSBC.GetCount("id=" + outval) > 0)
             {
                 XSMC = XSBC.GetModel(int.Parse(outval));
                 name = XSMC.xsbm;
@@ -125,7 +125,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         {
             string outval = this.Eval("fkfs").ToString();
             string name = "";
-            if (FSBC.GetCount("id=" + outval) > 0)
+            if (outval != "" && FSBC.GetCount("id=" + outval) > 0)
             {
                 FSMC = FSBC.GetModel(int.Parse(outval));
                 name = FSMC.fkfsm;
@@ -216,7 +216,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
             if (BC.GetCount(TiaoJian) > 0)
             {
                 ishw = ishw + "<a href='fhbedit.aspx?id=" + id + "&edit=edit'>分货</a>&nbsp;&nbsp;";
-                ishw = ishw + "<input type='checkbox' name='ppdelid' value=" + id + " onClick='checkItem(this, 'blogall')'>";
+                ishw = ishw + "<input type='checkbox' name='ppdelid' value=" + id + " onClick=\"checkItem(this, 'blogall')\">";
             }
             else
             {

@@ -64,7 +64,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
             MC = BC.GetModel(int.Parse(SelectedId));
             string fhcode = MC.fhcode;
             string ddcode = MC.ddcode;
-            GridView1.DataSource = ((CNVP.Framework.Helper.IDataBaseQuery)CNVP.Framework.Helper.DataFactory.Instance).ExecuteTable("SELECT t1.* FROM ddbmx t1 LEFT JOIN ddfhbmx t2 ON t1.ddcode = t2.ddcode WHERE t1.ddcode = '" + ddcode + "' and t2.fhcode = '" + fhcode + "' and t1.pmbm <> t2.pmbm");
+            GridView1.DataSource = Maticsoft.DBUtility.DbHelperMySQL.Query("SELECT t1.* FROM ddbmx t1 WHERE t1.ddcode = @ddcode and t1.isdel=0 and NOT EXISTS (SELECT 1 FROM ddfhbmx t2 WHERE t2.fhcode = @fhcode and t2.pmbm = t1.pmbm and t2.isdel=0)", new MySqlConnector.MySqlParameter("@ddcode", ddcode), new MySqlConnector.MySqlParameter("@fhcode", fhcode));
 
             GridView1.DataBind();
         }
