@@ -36,6 +36,7 @@ start_db() {
 }
 
 build() {
+  mkdir -p "$WEB/Admin/uploads"   # where the product import and the image upload save their files
   dotnet build "$WEB/NewProDev.csproj" -v q -nologo
 }
 
@@ -86,8 +87,12 @@ case "${1:-start}" in
     ;;
   test)
     install_packages; start_db 1; build; start_web
-    rc=0
-    dotnet test "$ROOT/tests/NewProDev.Tests" -nologo || rc=$?
+    set +e
+    dotnet test "$ROOT/tests/NewProDev.Tests" -nologo 2>&1 | tee "$RUN/test.log"
+    rc=${PIPESTATUS[0]}
+    set -e
+    # the summary as a plain closing line: "N passed, N failed"
+    sed -nE 's/.*Failed: +([0-9]+), Passed: +([0-9]+).*/\2 passed, \1 failed/p' "$RUN/test.log" | tail -n 1
     stop_web
     service mariadb stop >/dev/null 2>&1 || mysqladmin shutdown >/dev/null 2>&1 || true
     exit $rc
