@@ -53,7 +53,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
                 LSMC = LSBC.GetModel(int.Parse(MC.jhdw));
                 PurchaseSite = LSMC.khjc;
                 ContactPhone = LSMC.lxdh;
-                List<Maticsoft.Model.PurchaseDetail> mx = MXBC.GetPageList(100, 1, "id", true, "jhcode = '" + MC.jhcode + "'");
+                List<Maticsoft.Model.PurchaseDetail> mx = MXBC.GetPageList(100, 1, "id", true, "jhcode = '" + MC.jhcode + "' and isdel=0");
                 repeater.DataSource = mx;
                 repeater.DataBind();
             }
@@ -69,7 +69,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
                 MC = BC.GetModel(int.Parse(be.ToString()));
                 jhcode = MC.jhcode;
                 double the_shul = 0;
-                List<Maticsoft.Model.PurchaseDetail> fhlist = MXBC.GetPageList(10000, 1, "id", true, "jhcode = '" + MC.jhcode + "'");
+                List<Maticsoft.Model.PurchaseDetail> fhlist = MXBC.GetPageList(10000, 1, "id", true, "jhcode = '" + MC.jhcode + "' and isdel=0");
                 if (fhlist.Count > 0)
                 {
                     foreach (Maticsoft.Model.PurchaseDetail a in fhlist)
@@ -92,7 +92,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
                 MC = BC.GetModel(int.Parse(be.ToString()));
                 jhcode = MC.jhcode;
                 double the_zhongl = 0;
-                List<Maticsoft.Model.PurchaseDetail> fhlist = MXBC.GetPageList(10000, 1, "id", true, "jhcode = '" + MC.jhcode + "'");
+                List<Maticsoft.Model.PurchaseDetail> fhlist = MXBC.GetPageList(10000, 1, "id", true, "jhcode = '" + MC.jhcode + "' and isdel=0");
                 if (fhlist.Count > 0)
                 {
                     foreach (Maticsoft.Model.PurchaseDetail a in fhlist)
@@ -115,7 +115,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
                 MC = BC.GetModel(int.Parse(be.ToString()));
                 jhcode = MC.jhcode;
                 double the_shul = 0;
-                List<Maticsoft.Model.PurchaseDetail> fhlist = MXBC.GetPageList(10000, 1, "id", true, "jhcode = '" + MC.jhcode + "'");
+                List<Maticsoft.Model.PurchaseDetail> fhlist = MXBC.GetPageList(10000, 1, "id", true, "jhcode = '" + MC.jhcode + "' and isdel=0");
                 if (fhlist.Count > 0)
                 {
                     foreach (Maticsoft.Model.PurchaseDetail a in fhlist)

@@ -1028,7 +1028,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
         {
             string prid = pid.Text;
            
-            Response.Redirect("rkddy.aspx" + "?id=" + prid + "");
+            Response.Redirect("StockInPrintPage.aspx" + "?id=" + prid + "");
         }
         #endregion
     }

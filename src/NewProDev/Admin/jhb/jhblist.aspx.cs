@@ -69,7 +69,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
         {
             string kfbianm = this.Eval("kfmc").ToString();
             string result = "";
-            if (KFBC.GetCount("id=" + kfbianm.ToString()) > 0)
+            if (kfbianm != "" && KFBC.GetCount("id=" + kfbianm.ToString()) > 0)
             {
                 KFMC = KFBC.GetModel(int.Parse(kfbianm.ToString()));
                 result = KFMC.kfmc;
@@ -109,7 +109,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
         {
             string xsdbm = this.Eval("xsd").ToString();
             string result = "";
-            if (XSBC.GetCount("id=" + xsdbm.ToString()) > 0)
+            if (xsdbm != "" && XSBC.GetCount("id=" + xsdbm.ToString()) > 0)
             {
                 XSMC = XSBC.GetModel(int.Parse(xsdbm.ToString()));
                 result = XSMC.xsbm;
@@ -223,6 +223,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
                 TiaoJian += " and (jhdwmc like '%" + keyword + "%' or jhcode like '%" + keyword + "%' or ydcode like '%" + keyword + "%')";
             }
             AspNetPager1.RecordCount = (int)(BC.GetCount(TiaoJian));
+            AspNetPager1.CurrentPageIndex = 1;
             List<Maticsoft.Model.Purchase> model = BC.GetPageList(20, 1, "id", false, TiaoJian);
             GridView1.DataSource = model;
 

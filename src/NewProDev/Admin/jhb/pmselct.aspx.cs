@@ -44,6 +44,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
         {
             if (!IsPostBack)
             {
+                TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
                 { TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()); }
 
