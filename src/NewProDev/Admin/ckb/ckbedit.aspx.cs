@@ -110,7 +110,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 TiaoJian = "";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = Server.UrlDecode(Request.QueryString["tTiaoJian"].ToString()); //条件
+                    TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()); //条件
                 }
                 TextBox14.Text = "HC-" + System.DateTime.Now.ToString("yyyyMMddHHmmssffff"); //出库编码
                 TextBox12.Text = "示例公司";
@@ -423,7 +423,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
             }
             else
             {
-                List<Maticsoft.Model.Product> pmlist = new Maticsoft.BLL.ProductService().GetPageList(500000, 1, "ID", false, "mc like '%" + prefix + "%' or pymc like '%" + prefix + "%' or guige like '%" + prefix + "%' or caizhi like '%" + prefix + "%'");
+                List<Maticsoft.Model.Product> pmlist = new Maticsoft.BLL.ProductService().GetPageList(500000, 1, "ID", false, "pmmc like '%" + prefix + "%' or pymc like '%" + prefix + "%' or guige like '%" + prefix + "%' or caizhi like '%" + prefix + "%'");
                 foreach (Maticsoft.Model.Product item in pmlist)
                 {
                     customers.Add(new AutoCompleteItem
@@ -468,7 +468,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
             Maticsoft.BLL.ProductService pmbll = new Maticsoft.BLL.ProductService();
 
             double danj = 0;
-            if (cklx == "0")
+            if (cklx == "0" || cklx == "2")  //GetProducts 对 0 和 2 都返回库存 id
             {
                 kcb = bll.GetModel(productId);
                 List<Maticsoft.Model.PriceBook> jgblist = new Maticsoft.BLL.StockItemService().GetPageList(1, 1, "ID", false, "rqbm='" + jgbcode + "'" + " and  mc='" + SqlText(kcb.pmmc) + "' and guige='" + SqlText(kcb.guige) + "' and caizhi ='" + SqlText(kcb.caizhi) + "'");
@@ -486,7 +486,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 List<Maticsoft.Model.ContractAttachment> htjlist = new Maticsoft.BLL.ContractAttachment().GetPageList(1, 1, "ID", false, "htbh='" + htcode + "'" + " and  ggmc='" + SqlText(kcb.pmmc) + "' and ggxh='" + SqlText(kcb.guige) + "' and cz ='" + SqlText(kcb.caizhi) + "'");
                 if (htjlist.Count > 0)
                 {
-                    if (Convert.ToInt32(htjlist[0].dj) != 0)
+                    if (Convert.ToDouble(htjlist[0].dj) != 0)
                     {
                         danj = double.Parse(htjlist[0].dj);
                     }
@@ -511,7 +511,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
                     ,
                     meijshul = kcb.meijshul
                     ,
-                    yzhongl = pm.meijianzhongl
+                    yzhongl = Convert.ToDouble(DbHelperMySQL.GetSingle("select meijianzhongl from pmwh where pmbm=@pmbm limit 1", new MySqlConnector.MySqlParameter("@pmbm", kcb.pmbm)) ?? 0)  //库存行对应品名的每件重量
                     ,
                     syshul = kcb.shul
                     ,
@@ -540,7 +540,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 List<Maticsoft.Model.ContractAttachment> htjlist2 = new Maticsoft.BLL.ContractAttachment().GetPageList(1, 1, "ID", false, "htbh='" + htcode + "'" + " and  ggmc='" + SqlText(pm.pmmc) + "' and ggxh='" + SqlText(pm.guige) + "' and cz ='" + SqlText(pm.caizhi) + "'");
                 if (htjlist2.Count > 0)
                 {
-                    if (Convert.ToInt32(htjlist2[0].dj) != 0)
+                    if (Convert.ToDouble(htjlist2[0].dj) != 0)
                     {
                         danj = double.Parse(htjlist2[0].dj);
                     }
@@ -809,8 +809,8 @@ namespace Maticsoft.NewProDev.Admin.ckb
                                     kcbMC.chandi = item.chandi;
                                     kcbMC.danw = item.Unit;
                                     kcbMC.meijshul = 0;
-                                    kcbMC.shul = double.Parse(item.Quantity);
-                                    kcbMC.sjzl = double.Parse(item.SalesUnitWeight);
+                                    kcbMC.shul = -double.Parse(item.Quantity);
+                                    kcbMC.sjzl = -double.Parse(item.SalesUnitWeight);
                                     kcbMC.yzhongl = 0;
                                     kcbBC.Add(kcbMC);
                                 }
@@ -957,8 +957,8 @@ namespace Maticsoft.NewProDev.Admin.ckb
                                         kcbMC.chandi = item.chandi;
                                         kcbMC.danw = item.Unit;
                                         kcbMC.meijshul = 0;
-                                        kcbMC.shul = double.Parse(item.Quantity);
-                                        kcbMC.sjzl = double.Parse(item.SalesUnitWeight);
+                                        kcbMC.shul = -double.Parse(item.Quantity);
+                                        kcbMC.sjzl = -double.Parse(item.SalesUnitWeight);
                                         kcbMC.yzhongl = 0;
                                         kcbBC.Add(kcbMC);
                                     }

@@ -84,7 +84,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
         {
             string xsd = Eval("xsd").ToString();
             string xsdmc = "";
-            if (XSBC.GetCount("id=" + xsd) > 0)
+            if (!string.IsNullOrEmpty(xsd) && XSBC.GetCount("id=" + xsd) > 0)  //销售对、欠款部门可不选
             {
                 XSMC = XSBC.GetModel(int.Parse(xsd));
                 xsdmc = XSMC.xsbm;
@@ -95,7 +95,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
         {
             string xsd = Eval("qqbm").ToString();
             string xsdmc = "";
-            if (XSBC.GetCount("id=" + xsd) > 0)
+            if (!string.IsNullOrEmpty(xsd) && XSBC.GetCount("id=" + xsd) > 0)  //销售对、欠款部门可不选
             {
                 XSMC = XSBC.GetModel(int.Parse(xsd));
                 xsdmc = XSMC.xsbm;
@@ -222,7 +222,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
             {
 
                 html = html + "<a href='ckbedit.aspx?id=" + id + "&edit=edit'>修改</a>&nbsp;&nbsp;";
-                html = html + "<input type='checkbox' name='ppdelid' value=" + id + " onClick='checkItem(this, \'blogall\')'>";
+                html = html + "<input type='checkbox' name='ppdelid' value=" + id + " onClick=\"checkItem(this, 'blogall')\">";
             }
             else
             {

@@ -107,7 +107,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
             string thdw = "0";
             string khmc = "";
             thdw = Eval("thdw").ToString();
-            if (KHBC.GetCount("id=" + thdw) > 0)
+            if (!string.IsNullOrEmpty(thdw) && KHBC.GetCount("id=" + thdw) > 0)  //转库、盘点的出库行没有提货单位
             {
                 KHMC = KHBC.GetModel(int.Parse(thdw));
                 khmc = KHMC.khjc;
@@ -257,7 +257,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
             }
             if (!string.IsNullOrEmpty(TextBox3.Text))
             {
-                TiaoJian = TiaoJian + " and jhdwmc like '%" + TextBox3.Text.Replace("'", "''") + "%'";
+                TiaoJian = TiaoJian + " and thdwmc like '%" + TextBox3.Text.Replace("'", "''") + "%'";
             }
             if (!string.IsNullOrEmpty(DropDownList6.SelectedValue))
             {

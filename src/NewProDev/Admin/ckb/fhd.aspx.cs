@@ -90,7 +90,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 DeliveryMode=Getthfs(DeliveryMode);
                 FSMC=FSBC.GetModel(int.Parse(SettlementMode));
                 SettlementMode = FSMC.fkfsm;
-                XSMC=XSBC.GetModel(int.Parse(SalesOrgId));
+                XSMC = string.IsNullOrEmpty(SalesOrgId) ? new Maticsoft.Model.SalesDept() : XSBC.GetModel(int.Parse(SalesOrgId));  //销售对可不选
                 SalesOrgId=XSMC.dyxsgs;
                 SalesOrgImage = XSMC.upimg;
                 KHMC=KHBC.GetModel(int.Parse(CustomerId));

@@ -71,6 +71,10 @@ namespace Maticsoft.NewProDev.Admin.ckb {
         /// <param name="sender"></param>
         /// <param name="e"></param>
         protected void Button1_Click(object sender, EventArgs e) {
+            int khid;
+            int.TryParse(Request["thdwmc"].Split(',')[0], out khid);
+            TiaoJian = "khid = " + khid + " and htbh like '%" + TextBox2.Text.Replace("'", "''") + "%'";
+            MyDataBind(1);
         }
     }
 }

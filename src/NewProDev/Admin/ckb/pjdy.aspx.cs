@@ -51,7 +51,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
             Remark = MC.bz;
             PrintDate = MC.kpdate.ToString("yyyy-MM-dd");
             ckcode =MC.ckcode;
-            List<Maticsoft.Model.CheckoutModel> mxlist = MXBC.GetPageList(100, 1, "id", true, "ckcode = '"+MC.ckcode+"'");
+            List<Maticsoft.Model.CheckoutModel> mxlist = MXBC.GetPageList(100, 1, "id", true, "ckcode = '"+MC.ckcode+"' and isdel=0");
             this.repeater.DataSource = mxlist;
             this.repeater.DataBind();
            
@@ -69,7 +69,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 MC = BC.GetModel(int.Parse(id.ToString()));
                 ckcode = MC.ckcode;
                 double slheji = 0;
-                List<Maticsoft.Model.CheckoutModel> slist = MXBC.GetPageList(10000, 1, "id", true, "ckcode = '" + MC.ckcode + "'");
+                List<Maticsoft.Model.CheckoutModel> slist = MXBC.GetPageList(10000, 1, "id", true, "ckcode = '" + MC.ckcode + "' and isdel=0");
                 if (slist.Count > 0)
                 {
                     foreach (var v in slist.ToList())
@@ -94,7 +94,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 MC = BC.GetModel(int.Parse(id.ToString()));
                 ckcode = MC.ckcode;
                 double zhonglheji = 0;
-                List<Maticsoft.Model.CheckoutModel> slist = MXBC.GetPageList(10000, 1, "id", true, "ckcode = '" + MC.ckcode + "'");
+                List<Maticsoft.Model.CheckoutModel> slist = MXBC.GetPageList(10000, 1, "id", true, "ckcode = '" + MC.ckcode + "' and isdel=0");
                 if (slist.Count > 0)
                 {
                     foreach (var v in slist.ToList())
@@ -119,7 +119,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 MC = BC.GetModel(int.Parse(id.ToString()));
                 ckcode = MC.ckcode;
                 double pingcchj = 0;
-                List<Maticsoft.Model.CheckoutModel> slist = MXBC.GetPageList(10000, 1, "id", true, "ckcode = '" + MC.ckcode + "'");
+                List<Maticsoft.Model.CheckoutModel> slist = MXBC.GetPageList(10000, 1, "id", true, "ckcode = '" + MC.ckcode + "' and isdel=0");
                 if (slist.Count > 0)
                 {
                     foreach (var v in slist.ToList())

@@ -109,7 +109,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 string keyword = TextBox2.Text.Replace("'", "''");
                 if (cklx == "0" || cklx=="2")
                 {
-                    TiaoJian = TiaoJian + " and (pmmc like '%" + keyword + "%' or pinji like '%" + keyword + "%' or guige like '%" + keyword + "%' or caizhi like '%" + keyword + "%')";
+                    TiaoJian = "kfmc = '" + (Request["thd"] ?? "").Replace("'", "''") + "' " + " and (pmmc like '%" + keyword + "%' or pinji like '%" + keyword + "%' or guige like '%" + keyword + "%' or caizhi like '%" + keyword + "%')";
                     List<Maticsoft.Model.Inventory> listsup = BC.GetPageList(20, 1, "id", false, TiaoJian);
                     GridView1.DataSource = listsup;
                     GridView1.DataBind();
