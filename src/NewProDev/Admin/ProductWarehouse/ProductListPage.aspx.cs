@@ -146,7 +146,7 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
 
 
                 cz += "<a href='pmwhedit.aspx?id=" + id + "&edit=edit'>修改</a>&nbsp;&nbsp;";
-                cz += "<input type='checkbox' name='ppdelid' value=" + id + " onClick='checkItem(this, 'blogall')'>";
+                cz += "<input type='checkbox' name='ppdelid' value=" + id + " onClick=\"checkItem(this, 'blogall')\">";
 
 
 
@@ -173,6 +173,7 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
             string key = TextBox2.Text.Replace("'", "''");
             TiaoJian = "(chandi like '%"+key+"%' or pmmc like '%" + key + "%' or pymc like '%" + key + "%') and isdel=0";
             AspNetPager1.RecordCount = BC.GetCount(TiaoJian);
+            AspNetPager1.CurrentPageIndex = 1;
             List<Maticsoft.Model.Product> enlist = BC.GetPageList(20, 1, "id", false, TiaoJian);
             GridView1.DataSource = enlist;
             GridView1.DataBind();
@@ -225,7 +226,7 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                 {
                     for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
                     {
-                        MC.pmbm = "KG-" + DateTime.Now.ToString("yyyyMMddHHmmssffff");
+                        MC.pmbm = "KG-" + DateTime.Now.ToString("yyyyMMddHHmmssffff") + i;
                         MC.chandi= ds.Tables[0].Rows[i][0].ToString(); 
                         MC.pmmc = ds.Tables[0].Rows[i][1].ToString();
                         MC.guige = ds.Tables[0].Rows[i][2].ToString();

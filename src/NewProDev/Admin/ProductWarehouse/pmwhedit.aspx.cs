@@ -132,6 +132,7 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
             int pmbm = int.Parse(cid.ToString());
             MC = BC.GetModel(pmbm);
 
+            TextBox1.Text = MC.pmbm;
             TextBox2.Text = MC.chandi;
             TextBox8.Text = MC.chandi;
             TextBox3.Text = MC.pmmc;
@@ -450,7 +451,7 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
             // This redirect runs after both branches, whether the save succeeded, was refused as a
             // duplicate or failed. Response.End stops the page, so a message queued just before it
             // has to be emitted already for the user to see it.
-            Response.Write("<script>window.location='pmwhlist.aspx';</script>");
+            Response.Write("<script>window.location='ProductListPage.aspx';</script>");
             Response.End();
         }
 

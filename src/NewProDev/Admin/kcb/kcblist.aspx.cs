@@ -98,6 +98,7 @@ namespace Maticsoft.NewProDev.Admin.kcb
             this.DropDownList1.DataValueField = "id";
             this.DropDownList1.DataSource = GetDevelopmentList();
             this.DropDownList1.DataBind();
+            DropDownList1.Items.Add(new ListItem("请选择", ""));
             DropDownList1.SelectedIndex = DropDownList1.Items.Count - 1;
         }
 
@@ -175,6 +176,7 @@ namespace Maticsoft.NewProDev.Admin.kcb
                 TiaoJian = TiaoJian + " and kfmc = '" + DropDownList1.SelectedValue + "'";
             }
             AspNetPager1.RecordCount = BC.GetCount(TiaoJian);
+            AspNetPager1.CurrentPageIndex = 1;
             List<Maticsoft.Model.Inventory> mylist = BC.GetPageList(20, 1, "id", false, TiaoJian);
             this.GridView1.DataSource = mylist;
             this.GridView1.DataBind();
@@ -190,7 +192,7 @@ namespace Maticsoft.NewProDev.Admin.kcb
 
             if (BC.GetCount(TiaoJian) > 0)
             {
-                RecID +=  "<input type='checkbox' name='ppdelid' value=" + this.Eval("id") + " onClick='checkItem(this, 'blogall')'>";
+                RecID +=  "<input type='checkbox' name='ppdelid' value=" + this.Eval("id") + " onClick=\"checkItem(this, 'blogall')\">";
             }
             else
             {

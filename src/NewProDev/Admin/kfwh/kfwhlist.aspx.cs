@@ -105,7 +105,7 @@ namespace Maticsoft.NewProDev.Admin.kfwh
             if (BC.GetCount(TiaoJian) > 0)
             {
                 RecID += "<a href='kfwhedit.aspx?id=" + this.Eval("id") + "&edit=edit'>" + "修改</a>&nbsp;&nbsp;";
-                RecID += "<input type='checkbox' name='ppdelid' value=" + this.Eval("id") + " onClick='checkItem(this, 'blogall')'>";
+                RecID += "<input type='checkbox' name='ppdelid' value=" + this.Eval("id") + " onClick=\"checkItem(this, 'blogall')\">";
             }
             else
             {
