@@ -58,7 +58,7 @@ namespace Maticsoft.BLL
             return Convert.ToInt32(DbHelperMySQL.GetSingle("select count(1) from `" + table + "`" + Where(strWhere)));
         }
 
-        /// <summary>One page of rows; pageIndex starts at 1, desc orders the field descending.</summary>
+        /// <summary>One page of rows; pageIndex starts at 1; desc (the usual paging order flag: true = descending) orders the field.</summary>
         public List<T> GetPageList(int pageSize, int pageIndex, string orderField, bool desc, string strWhere)
         {
             long offset = (long)Math.Max(pageIndex - 1, 0) * pageSize;
