@@ -81,7 +81,6 @@ function pickContract(htbh) { $('#TextBox17').val(htbh); }
 
 function saveAll() {
     if ($('#TextBox2').val().indexOf(',') < 0) { alert('请从列表中选择提货单位！'); return; }
-    if ($('#DropDownList2').val() == '') { alert('请选择库房！'); return; }
     var rows = allRows().filter(function () { return cell(this, 'pmbm').val() != '' || (isEdit() && cell(this, 'id').val() != ''); });
     if (rows.length == 0) { alert('请添加明细！'); return; }
     var bad = '';
