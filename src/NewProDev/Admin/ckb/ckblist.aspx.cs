@@ -62,7 +62,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
             string thd = "0";
             string kfmc = "";
             thd = Eval("thd").ToString();
-            if (KFBC.GetCount("id=" + thd) > 0)
+            if (!string.IsNullOrEmpty(thd) && KFBC.GetCount("id=" + thd) > 0)
             {
                 KFMC = KFBC.GetModel(int.Parse(thd));
                 kfmc = KFMC.kfmc;
