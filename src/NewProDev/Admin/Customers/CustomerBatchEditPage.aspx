@@ -9,18 +9,7 @@
         body { font: 13px sans-serif; } table.grid { border-collapse: collapse; width: 100%; }
         table.grid th, table.grid td { border: 1px solid #bbb; padding: 3px 6px; } table.grid th { background: #eef3f8; }
     </style>
-    <script type="text/javascript">
-        function checkAll(box, name) {
-            var items = document.getElementsByName(name);
-            for (var i = 0; i < items.length; i++) items[i].checked = box.checked;
-        }
-        function checkItem(box, allName) {
-            var items = document.getElementsByName(box.name), all = true;
-            for (var i = 0; i < items.length; i++) if (!items[i].checked) all = false;
-            var head = document.getElementsByName(allName);
-            if (head.length) head[0].checked = all;
-        }
-    </script>
+    <script type="text/javascript" src="/Admin/list.js"></script>
 </head>
 <body>
     <form id="fm1" runat="server">

@@ -11,18 +11,9 @@
         table.grid th, table.grid td { border: 1px solid #bbb; padding: 3px 6px; }
         table.grid th { background: #eef3f8; }
     </style>
+    <script type="text/javascript" src="/Admin/list.js"></script>
     <script>
         var c;
-        function checkAll(box) {
-            var items = document.getElementsByName('ppdelid');
-            for (var i = 0; i < items.length; i++) items[i].checked = box.checked;
-        }
-        function checkItem(el, name) {
-            var all = document.getElementById(name), items = document.getElementsByName('ppdelid');
-            if (!el.checked) { all.checked = false; return; }
-            for (var i = 0; i < items.length; i++) if (!items[i].checked) return;
-            all.checked = true;
-        }
     </script>
 </head>
 <body>

@@ -11,17 +11,9 @@
         table.grid th, table.grid td { border: 1px solid #999; padding: 3px 6px; white-space: nowrap; }
         table.grid th { background: #e8eef4; }
     </style>
+    <script type="text/javascript" src="/Admin/list.js"></script>
     <script type="text/javascript">
         var c;
-        function checkAll(box, name) {
-            var items = document.getElementsByName(name);
-            for (var i = 0; i < items.length; i++) items[i].checked = box.checked;
-        }
-        function checkItem(box, allId) {
-            var items = document.getElementsByName('ppdelid'), all = true;
-            for (var i = 0; i < items.length; i++) if (!items[i].checked) all = false;
-            document.getElementById(allId).checked = all;
-        }
     </script>
 </head>
 <body>

@@ -5,17 +5,7 @@
 <head id="Head1" runat="server">
     <meta charset="utf-8" />
     <title>进货付款</title>
-    <script type="text/javascript">
-        function checkAll(box) {
-            var items = document.getElementsByName('ppdelid');
-            for (var i = 0; i < items.length; i++) items[i].checked = box.checked;
-        }
-        function checkItem(box, allName) {
-            var items = document.getElementsByName('ppdelid'), all = true;
-            for (var i = 0; i < items.length; i++) if (!items[i].checked) all = false;
-            document.getElementById(allName).checked = all;
-        }
-    </script>
+    <script type="text/javascript" src="/Admin/list.js"></script>
 </head>
 <body>
     <form id="fm1" runat="server">

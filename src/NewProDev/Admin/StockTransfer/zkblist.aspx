@@ -12,17 +12,7 @@
         .grid th { background: #e8f0f8; }
         .pager-link, .pager-current, .pager-disabled { margin: 0 3px; }
     </style>
-    <script type="text/javascript">
-        function checkAll(box) {
-            var items = document.getElementsByName('ppdelid');
-            for (var i = 0; i < items.length; i++) items[i].checked = box.checked;
-        }
-        function checkItem(el, allName) {
-            var items = document.getElementsByName('ppdelid'), all = true;
-            for (var i = 0; i < items.length; i++) if (!items[i].checked) all = false;
-            document.getElementById(allName).checked = all;
-        }
-    </script>
+    <script type="text/javascript" src="/Admin/list.js"></script>
 </head>
 <body>
     <form id="MainForm" runat="server">

@@ -16,6 +16,7 @@
     </style>
     <script type="text/javascript" src="/js/node_modules/jquery/dist/jquery.min.js"></script>
     <script type="text/javascript" src="/js/node_modules/jquery-ui/dist/jquery-ui.min.js"></script>
+    <script type="text/javascript" src="/Admin/list.js"></script>
     <script type="text/javascript" src="jhbedit.js"></script>
 </head>
 <body>

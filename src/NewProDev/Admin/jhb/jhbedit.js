@@ -12,15 +12,6 @@ function num(v) { v = $.trim(v); return v === '' ? 0 : Number(v); }
 function allRows() { return $('#GridView1 tr').filter(function () { return cell(this, 'pmmc').length > 0; }); }
 function liveRows() { return allRows().filter(function () { return cell(this, 'isdel').val() != '1'; }); }
 
-function checkAll(box, name) {
-    var items = document.getElementsByName(name);
-    for (var i = 0; i < items.length; i++) items[i].checked = box.checked;
-}
-function checkItem(box, allName) {
-    var items = document.getElementsByName('ppdelid'), all = true;
-    for (var i = 0; i < items.length; i++) if (!items[i].checked) all = false;
-    document.getElementsByName(allName)[0].checked = all;
-}
 
 function totals() {
     var t = { zhongl: 0, yuanfa: 0, shishou: 0, heji: 0 };

@@ -11,17 +11,7 @@
         table.grid th, table.grid td { border: 1px solid #99bbe8; padding: 3px 6px; }
         table.grid th { background: #dfe8f6; }
     </style>
-    <script type="text/javascript">
-        function checkAll(box, name) {
-            var items = document.getElementsByName(name);
-            for (var i = 0; i < items.length; i++) items[i].checked = box.checked;
-        }
-        function checkItem(box, allName) {
-            var items = document.getElementsByName('ppdelid'), all = true;
-            for (var i = 0; i < items.length; i++) if (!items[i].checked) all = false;
-            document.getElementsByName(allName)[0].checked = all;
-        }
-    </script>
+    <script type="text/javascript" src="/Admin/list.js"></script>
 </head>
 <body>
     <form id="fm1" runat="server">

@@ -12,19 +12,9 @@
         table.grid th { background: #e8eef7; }
         .pager-link, .pager-current, .pager-disabled { margin-right: 6px; }
     </style>
+    <script type="text/javascript" src="/Admin/list.js"></script>
     <script type="text/javascript">
         var c;
-        function checkAll(box) {
-            var items = document.getElementsByName('ppdelid');
-            for (var i = 0; i < items.length; i++) items[i].checked = box.checked;
-        }
-        function checkItem(box, allName) {
-            var all = document.getElementById(allName);
-            if (!box.checked) { all.checked = false; return; }
-            var items = document.getElementsByName('ppdelid');
-            for (var i = 0; i < items.length; i++) if (!items[i].checked) return;
-            all.checked = true;
-        }
     </script>
 </head>
 <body>
