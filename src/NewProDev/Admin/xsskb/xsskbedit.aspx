@@ -7,16 +7,7 @@
     <link rel="stylesheet" href="/js/node_modules/jquery-ui/dist/themes/base/jquery-ui.min.css" />
     <script type="text/javascript" src="/js/node_modules/jquery/dist/jquery.min.js"></script>
     <script type="text/javascript" src="/js/node_modules/jquery-ui/dist/jquery-ui.min.js"></script>
-    <script type="text/javascript">
-        // jQuery UI autocomplete fed by a page method returning {id,label,value} items.
-        function pageMethodSource(method, args) {
-            return function (request, response) {
-                $.ajax({ type: 'POST', url: location.pathname + '/' + method, contentType: 'application/json; charset=utf-8',
-                    dataType: 'json', data: JSON.stringify(args(request.term)),
-                    success: function (r) { response(r.d); }, error: function () { response([]); } });
-            };
-        }
-    </script>
+    <script type="text/javascript" src="/Admin/autocomplete.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
