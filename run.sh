@@ -49,6 +49,7 @@ error_log $RUN/nginx-error.log;
 events { worker_connections 256; }
 http {
   access_log off;
+  charset utf-8;
   client_max_body_size 20m;
   server {
     listen 127.0.0.1:$PORT;

@@ -121,17 +121,17 @@ namespace NewProDev.Tests
         {
             var site = Site.LoggedIn();
             string parent = Site.Unique("上级");
-            int parentId = AddCustomer(site, parent);
+            AddCustomer(site, parent);
             string name = Site.Unique("新客户");
             const string path = "Admin/Customers/CustomerSavePage.aspx";
             string page = site.Get(path);
-            Assert.Contains("<option value=\"" + parentId + "\">" + parent + "</option>", page);
+            Assert.Contains("<option value=\"" + parent + "\">" + parent + "</option>", page);
             string done = site.PostBack(path, page, "btnSaveClass", new Dictionary<string, string>
             {
-                ["TextBox2"] = name, ["TextBox11"] = name + "公司", ["DropDownList17"] = parentId.ToString(), ["DropDownList9"] = "是"
+                ["TextBox2"] = name, ["TextBox11"] = name + "公司", ["DropDownList17"] = parent, ["DropDownList9"] = "是"
             });
             Assert.Contains("alert('保存成功')", done);
-            Assert.Equal(parentId + "|0|是|0", Site.Scalar("select concat_ws('|', sjdw, sxtype, ysbs, isdel) from khgl where khjc=@n", ("@n", name)));
+            Assert.Equal(parent + "|0|是|0", Site.Scalar("select concat_ws('|', sjdw, sxtype, ysbs, isdel) from khgl where khjc=@n", ("@n", name)));
             Assert.Contains("Customers/CustomerSavePage.aspx", site.Get("Admin/Main.aspx"));
         }
 

@@ -139,11 +139,13 @@ namespace NewProDev.Tests
             var o = MakeOrder(("A", 10, 25, 0), ("B", 20, 35, 0));
             var site = Site.LoggedIn();
             Allocate(site, (o.Line("A"), 4, 10), (o.Line("B"), 5, 8.5));
+            Site.Execute("update ddfhb set checode='辽B54321' where id=@i", ("@i", DeliveryId(o)));
             string print = site.Get(Dir + "DeliveryNoteDetailPage.aspx?id=" + DeliveryId(o));
             Assert.Contains(o.U + "公司 发货单", print);
             Assert.Contains("客户：" + o.U + "客户", print);
             Assert.Contains("库房：" + o.U + "库", print);
             Assert.Contains("提货方式：直发", print);
+            Assert.Contains("车号：辽B54321", print);
             Assert.Contains(o.U + "B</td>", print);
             Assert.Contains("<td>9.00</td><td>18.5000</td>", print);
         }

@@ -16,7 +16,9 @@ namespace NewProDev.Tests
         [Fact]
         public void WrongPasswordOrUnknownUserIsRefused()
         {
-            Assert.Contains("alert('用户名或密码错误！')", new Site().Login("admin", "wrong"));
+            var site = new Site();
+            Assert.Contains("alert('用户名或密码错误！')", site.Login("admin", "wrong"));
+            Assert.Equal("utf-8", site.CharSet);
             Assert.Contains("alert('用户名或密码错误！')", new Site().Login(Site.Unique("nobody"), "admin123"));
         }
 

@@ -91,6 +91,7 @@ namespace NewProDev.Tests
             Assert.Equal(15, Num("select yzsyzhongl from ddbmx where ddcode=@c", code));
             Assert.Equal(10, Num("select yzzhongl from ddbmx where ddcode=@c", code));
             Assert.Equal("4|10|0|0|10.2", Site.Scalar("select concat(yzshul,'|',yzdw,'|',yzsyshul,'|',yzsyzhongl,'|',yfjsdw) from ddfhb where id=@id", ("@id", id)));
+            Assert.Equal("-4|-10", Site.Scalar("select concat(shul,'|',sjzl) from kcb where pmbm=@c", ("@c", code)));
             Assert.Equal("4|10|0|0", Site.Scalar("select concat(yzshul,'|',yzzhongl,'|',yzsyshul,'|',yzsyzhongl) from ddfhbmx where fhcode=@c", ("@c", code)));
             Assert.Contains("value='L-" + code + "'", site.Get(path));
             Assert.Contains("没有待装车的发货明细", site.Get("Admin/wlfh/pmselct.aspx?fhcode=" + code));

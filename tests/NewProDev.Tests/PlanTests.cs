@@ -11,6 +11,7 @@ namespace NewProDev.Tests
         public void AddMaterialToPlan()
         {
             var site = Site.LoggedIn();
+            Assert.Contains("href=\"Plan/PlanWzAdd.aspx\"", site.Get("Admin/Main.aspx"));
             string code = Site.Unique("WZ"), bare = Site.Unique("WZ");
             int plan = Random.Next(100000, int.MaxValue);
             Site.Execute("insert into ly_inma0010 (wzbh, mch, xhc, gg, dw, is_use) values (@a, '圆钢', 'Q235', '20', '吨', 1), (@b, '圆钢', 'Q235', '22', '吨', 1)", ("@a", code), ("@b", bare));

@@ -119,6 +119,8 @@ namespace NewProDev.Tests
             string edit = site.Get(Edit + "?id=" + id + "&edit=edit");
             Assert.Contains("class=\"f-id\" value=\"" + line + "\"", edit);
             Assert.Contains("fhd.aspx?id=" + id, edit);
+            var fields = Site.FormFields(edit);
+            Assert.Equal("K1|Z1", fields["TextBox18"] + "|" + fields["TextBox19"]);
 
             // edit: the line becomes 5 pieces; a line of a product with no stock row takes its stock down from 0
             string head = Head(g, a, "edit", id.ToString());

@@ -19,6 +19,8 @@ namespace NewProDev.Tests
         public readonly CookieContainer Cookies = new CookieContainer();
         /// <summary>The address of the last page reached, after redirects.</summary>
         public string Url { get; private set; }
+        /// <summary>The charset the last answer declared.</summary>
+        public string CharSet { get; private set; }
 
         public Site()
         {
@@ -40,6 +42,7 @@ namespace NewProDev.Tests
         private string Read(HttpResponseMessage response)
         {
             Url = response.RequestMessage.RequestUri.ToString();
+            CharSet = response.Content.Headers.ContentType?.CharSet;
             string body = response.Content.ReadAsStringAsync().Result;
             Assert.True(response.IsSuccessStatusCode, response.StatusCode + " " + Url + "\n" + body);
             return body;

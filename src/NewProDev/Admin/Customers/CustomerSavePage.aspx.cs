@@ -126,7 +126,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
         public void DropLoadSet4()
         {
             DropDownList17.DataTextField = "khjc";
-            DropDownList17.DataValueField = "id";
+            DropDownList17.DataValueField = "khjc";
             DropDownList17.DataSource = GetCustomerNames();
             DropDownList17.DataBind();
             ListItem lit = new ListItem();

@@ -80,7 +80,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
                     OperatorName = IT[0].caozr;
                     Consignee = IT[0].shouhr;
                     Remark = IT[0].bz;
-                    checode = IT[0].ycode;
+                    checode = MC.checode;
                 }
 
                 KFMC = KFBC.GetModel(int.Parse(WarehouseName));

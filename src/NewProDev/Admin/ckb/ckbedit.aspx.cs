@@ -181,6 +181,8 @@ namespace Maticsoft.NewProDev.Admin.ckb
             TextBox13.Text = MC.caozr;
             TextBox14.Text = MC.ckcode;
             TextBox15.Text = MC.bz;  //备注
+            TextBox18.Text = MC.yunsjskh;
+            TextBox19.Text = MC.zbsdy;
             DropDownList13.SelectedValue = MC.cktype;  //出库类型
 
             if (MC.shsign > 0)

@@ -546,8 +546,8 @@ namespace Maticsoft.NewProDev.Admin.wlfh
                             PMC4.chandi = product.chandi;
                             PMC4.danw = "";
                             PMC4.meijshul = 0;
-                            PMC4.shul = Double.Parse(product.Quantity);
-                            PMC4.sjzl = Double.Parse(product.zhongl);
+                            PMC4.shul = -Double.Parse(product.Quantity);
+                            PMC4.sjzl = -Double.Parse(product.zhongl);
                             PMC4.yzhongl = Double.Parse(product.yzhongl);
                             PBC4.Add(PMC4);
                         }
