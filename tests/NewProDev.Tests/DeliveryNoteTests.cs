@@ -93,11 +93,12 @@ namespace NewProDev.Tests
         [Fact]
         public void AllocatingMoreWeightThanLeftIsRefused()
         {
-            var o = MakeOrder(("A", 10, 25, 0));
-            var r = Allocate(Site.LoggedIn(), (o.Line("A"), 1, 26));
+            var o = MakeOrder(("A", 10, 25, 0), ("B", 10, 25, 0));
+            var r = Allocate(Site.LoggedIn(), (o.Line("A"), 1, 2), (o.Line("B"), 1, 26));
             Assert.False((bool)r["Success"]);
             Assert.Contains("的吨数不足", (string)r["Message"]);
             Assert.Equal(0L, Convert.ToInt64(Site.Scalar("select count(*) from ddfhb where ddcode=@d", ("@d", o.Dd))));
+            Assert.Equal(0L, Convert.ToInt64(Site.Scalar("select count(*) from ddfhbmx where ddcode=@d", ("@d", o.Dd))));
         }
 
         [Fact]

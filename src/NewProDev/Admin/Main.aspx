@@ -57,7 +57,7 @@
         <li><a href="xsskb/xsskblist.aspx">销售收款</a></li>
         <li><a href="xsskb/xssktjlist.aspx">销售收款统计</a></li>
         <!-- Plan -->
-        <li>计划号 <input id="planid" size="6" /> <a href="Plan/PlanWzAdd.aspx" onclick="window.open(this.href + '?plan_id=' + encodeURIComponent(document.getElementById('planid').value), 'planwz', 'width=900,height=700'); return false;">计划物资</a></li>
+        <li>计划号 <input id="planid" size="6" /> <a href="Plan/PlanWzAdd.aspx" onclick="var id = document.getElementById('planid').value; if (!/^\d+$/.test(id)) { alert('请输入计划号'); return false; } window.open(this.href + '?plan_id=' + id, 'planwz', 'width=900,height=700'); return false;">计划物资</a></li>
         <li><a href="../common/themes.aspx">界面主题</a></li>
     </ul>
 </body>

@@ -379,8 +379,6 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
                 foreach (AllocationItem allocation in items)
                 {
                     PMC = PBC.GetModel(allocation.ProductID);
-                    shul += PMC.shul;
-                    zhongl += PMC.xsdw;
                     double available = PMC.shul - PMC.yfpshul;
                     double availablezl = PMC.xsdw - PMC.yfpdw;
                     if (availablezl < allocation.allocation_yfdj)
@@ -393,6 +391,14 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
                         result.Message = $"商品 '{PMC.pmmc}' 的库存不足，无法分配 {allocation.AllocationQuantity} 个单位（可用: {available}）";
                         return result;
                     }
+                }
+                foreach (AllocationItem allocation in items)
+                {
+                    PMC = PBC.GetModel(allocation.ProductID);
+                    shul += PMC.shul;
+                    zhongl += PMC.xsdw;
+                    double available = PMC.shul - PMC.yfpshul;
+                    double availablezl = PMC.xsdw - PMC.yfpdw;
                     heth = PMC.ddcode;
                     FMC.ddcode = PMC.ddcode;
                     FMC.fhcode = code;
