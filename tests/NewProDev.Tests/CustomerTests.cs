@@ -74,6 +74,19 @@ namespace NewProDev.Tests
         }
 
         [Fact]
+        public void ListTakesALinkedConditionOnlyOverItsOwnColumns()
+        {
+            var site = Site.LoggedIn();
+            string name = Site.Unique("链");
+            AddCustomer(site, name);
+            string linked = site.Get(List + "?TiaoJian=" + Uri.EscapeDataString("isdel=0 and khjc='" + name + "'"));
+            Assert.Equal(1, Rows(linked));
+            Assert.Contains(name + "<", linked);
+            string typo = site.Get(List + "?TiaoJian=" + Uri.EscapeDataString("khjcc='" + name + "'"));
+            Assert.True(Rows(typo) > 0);
+        }
+
+        [Fact]
         public void EditFillsPinyinAndParentUploadsImageAndCascadesRename()
         {
             var site = Site.LoggedIn();

@@ -58,7 +58,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
             {
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
+                    TiaoJian = Maticsoft.DBUtility.DbHelperMySQL.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian, typeof(Maticsoft.Model.Order), typeof(Maticsoft.Model.DeliveryDetail));
                 }
 
                 TextBox2.Text = System.DateTime.Now.ToString("yyyy-MM-dd");

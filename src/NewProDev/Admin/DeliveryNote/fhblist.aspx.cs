@@ -75,7 +75,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
                 this.TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    this.TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
+                    this.TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
                 }
 
                 DropLoadSet2();

@@ -80,7 +80,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
                 TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    this.TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
+                    this.TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
                 }
                 this.TextBox2.Text = DateTime.Now.ToString("yyyy-MM-dd");
                 this.TextBox1.Text = DateTime.Now.ToString("yyyy-MM-dd");

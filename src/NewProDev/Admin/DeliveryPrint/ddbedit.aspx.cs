@@ -91,7 +91,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
                 TiaoJian = "";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
+                    TiaoJian = LSBC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
 
                 }
                 TextBox14.Text = "HC-" + DateTime.Now.ToString("yyyyMMddHHmmssffff");

@@ -55,7 +55,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
                 if (Request.QueryString["TiaoJian"] != null)
                 {
                     //URL编码和解码UrlEncode和UrlDecode
-                    TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
                 }
                 #endregion
                 DropLoadSet2();

@@ -49,7 +49,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                 TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
+                    TiaoJian = WHBC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
                 }
                 
                 MyDataBind(1);

@@ -58,7 +58,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                 TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
                 }
                 DropLoadSet2();
                 MyDataBind(1);

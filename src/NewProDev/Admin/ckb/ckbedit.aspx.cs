@@ -110,7 +110,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 TiaoJian = "";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()); //条件
+                    TiaoJian = LSBC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian); //条件
                 }
                 TextBox14.Text = "HC-" + System.DateTime.Now.ToString("yyyyMMddHHmmssffff"); //出库编码
                 TextBox12.Text = "示例公司";

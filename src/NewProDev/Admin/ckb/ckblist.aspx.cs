@@ -51,7 +51,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 #region 初始化
                 TiaoJian = "isdel=0 ";
                 if (Request.QueryString["TiaoJian"]!=null)
-                    TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
                 DropLoadSet2();
                 MyDataBind(1);
                 #endregion

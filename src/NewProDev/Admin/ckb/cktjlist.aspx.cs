@@ -43,7 +43,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 #region 初始化
                 TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
-                    TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
 
                 TextBox2.Text = DateTime.Now.ToString("yyyy-MM-dd");
                 TextBox1.Text = DateTime.Now.ToString("yyyy-MM-dd");

@@ -23,7 +23,7 @@ namespace Maticsoft.NewProDev.Admin.ckb {
                 if (Request.QueryString["TiaoJian"] != null)
                 {
                     //URL编码和解码UrlEncode和UrlDecode
-                    TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
                 }
                 //绑定列表
                 MyDataBind(1);

@@ -58,7 +58,7 @@ namespace Maticsoft.NewProDev.Admin.pypk
                 if (Request.QueryString["TiaoJian"] != null)
                 {
                     //查询条件
-                    TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
                 }
                 MyDataBind(1);
             }

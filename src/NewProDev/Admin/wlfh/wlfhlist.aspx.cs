@@ -44,7 +44,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
                 TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    this.TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
+                    this.TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
                 }
                 this.MyDataBind(1);
             }

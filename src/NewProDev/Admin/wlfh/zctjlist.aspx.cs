@@ -53,7 +53,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
             {
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    this.TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
+                    this.TiaoJian = Maticsoft.DBUtility.DbHelperMySQL.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian, typeof(Maticsoft.Model.Order), typeof(Maticsoft.Model.DeliveryPiece));
                 }
                 this.TextBox2.Text = DateTime.Now.ToString("yyyy-MM-dd");
                 this.TextBox1.Text = DateTime.Now.ToString("yyyy-MM-dd");

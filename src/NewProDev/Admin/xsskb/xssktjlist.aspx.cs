@@ -56,7 +56,7 @@ namespace Maticsoft.NewProDev.Admin.xsskb
                 TiaoJian = "";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
                 }
                 TextBox2.Text = System.DateTime.Now.ToString("yyyy-MM-dd");
                 TextBox1.Text = System.DateTime.Now.ToString("yyyy-MM-dd");

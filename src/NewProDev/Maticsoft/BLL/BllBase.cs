@@ -66,6 +66,12 @@ namespace Maticsoft.BLL
                 + " limit " + offset + "," + pageSize);
         }
 
+        /// <summary>A condition carried in from outside, kept to this table's columns and driver-escaped values (DbHelperMySQL.SafeWhere).</summary>
+        public string SafeWhere(string condition, string fallback)
+        {
+            return DbHelperMySQL.SafeWhere(condition, fallback, typeof(T));
+        }
+
         public T GetModel(int id)
         {
             return Select("select * from `" + table + "` where `" + key + "`=@id", new MySqlParameter("@id", id)).FirstOrDefault();
