@@ -116,7 +116,12 @@ namespace NewProDev.Tests
             string path = Edit + "?id=" + id + "&edit=edit";
             string page = site.Get(path);
             Assert.Contains("src=\"" + url + "\"", page);
-            Assert.Contains("alert('客户简称已存在！')", site.PostBack(path, page, "btnSaveClass", new Dictionary<string, string> { ["TextBox2"] = parent }));
+            string taken = site.PostBack(path, page, "btnSaveClass", new Dictionary<string, string> { ["TextBox2"] = parent });
+            Assert.Contains("alert('客户简称已存在！')", taken);
+            Assert.DoesNotContain("window.location='khgllist.aspx'", taken);
+            string again = site.PostBack(Edit, site.Get(Edit), "btnSaveClass", new Dictionary<string, string> { ["TextBox2"] = parent, ["TextBox11"] = "再录" });
+            Assert.Contains("alert('客户简称已经存在！')", again);
+            Assert.DoesNotContain("window.location='khgllist.aspx'", again);
 
             string renamed = name + "新";
             Assert.Contains("alert('修改成功！')", site.PostBack(path, site.Get(path), "btnSaveClass", new Dictionary<string, string> { ["TextBox2"] = renamed }));
@@ -145,6 +150,9 @@ namespace NewProDev.Tests
             });
             Assert.Contains("alert('保存成功')", done);
             Assert.Equal(parent + "|0|是|0", Site.Scalar("select concat_ws('|', sjdw, sxtype, ysbs, isdel) from khgl where khjc=@n", ("@n", name)));
+            string edit = path + "?id=" + Site.Scalar("select id from khgl where khjc=@n", ("@n", name)) + "&edit=edit";
+            Assert.Contains("alert('修改成功！')", site.PostBack(edit, site.Get(edit), "btnSaveClass"));
+            Assert.Equal(parent + "|是|" + name + "公司", Site.Scalar("select concat_ws('|', sjdw, ysbs, khqc) from khgl where khjc=@n", ("@n", name)));
             Assert.Contains("Customers/CustomerSavePage.aspx", site.Get("Admin/Main.aspx"));
         }
 

@@ -11,6 +11,10 @@ namespace NewProDev.Tests
             string main = site.Login("admin", "admin123");
             Assert.EndsWith("/Admin/Main.aspx", site.Url);
             Assert.Contains("当前用户：admin", main);
+            var cookie = site.Cookies.GetCookies(new System.Uri(Site.Root))["adminUser"];
+            Assert.Contains("\"userName\":\"admin\"", System.Net.WebUtility.UrlDecode(cookie.Value));
+            Assert.DoesNotContain("userPwd", System.Net.WebUtility.UrlDecode(cookie.Value));
+            Assert.True(cookie.HttpOnly);
         }
 
         [Fact]

@@ -103,7 +103,7 @@ namespace NewProDev.Tests
             Assert.Equal(90.0, Site.Scalar("select jine from rckjetz where id=@i", ("@i", id)));
 
             const string report = "Admin/rckjetz/StockDetailListPage.aspx";
-            Assert.Contains("<td>90</td>", site.PostBack(report, site.Get(report), "btnSaveClass", new Dictionary<string, string> { ["TextBox5"] = contract }));
+            Assert.Contains("<td>90</td>", site.PostBack(report, site.Get(report), "btnSaveClass", new Dictionary<string, string> { ["TextBox5"] = contract, ["TextBox11"] = "约" }));
 
             Assert.Contains("操作成功!", site.PostBack(list, page, "Button2", new Dictionary<string, string> { ["ppdelid"] = id }));
             Assert.DoesNotContain("id=" + id + "&edit", site.PostBack(list, site.Get(list), "btnSaveClass", new Dictionary<string, string> { ["TextBox2"] = contract }));

@@ -47,8 +47,9 @@ namespace NewProDev.Admin
             HttpContext.Current.Session.Timeout = 60;
             Session["username"] = user.userName;
 
-            string jsonStr = JsonConvert.SerializeObject(user);
+            string jsonStr = JsonConvert.SerializeObject(new { user.userId, user.userName, user.userFlag });
             HttpCookie cookie = new HttpCookie("adminUser");
+            cookie.HttpOnly = true;
             cookie.Expires = System.DateTime.Now.AddMinutes(60);        //过期时间
             cookie.Value = HttpUtility.UrlEncode(jsonStr, Encoding.GetEncoding("UTF-8"));                  //写入内容
             Response.Cookies.Add(cookie);

@@ -59,7 +59,48 @@ namespace Maticsoft.NewProDev.Admin.Customers
                 DropLoadSet3();
                 DropLoadSet4();
                 DropLoadSet5();
+                if (Request["edit"] == "edit")
+                {
+                    EditBind();
+                }
             }
+        }
+
+        /// <summary>
+        /// 加载要修改的客户
+        /// </summary>
+        private void EditBind()
+        {
+            MC = BC.GetModel(int.Parse(Request.QueryString["id"].ToString()));
+            DropDownList1.SelectedValue = MC.ssqy;
+            DropDownList2.SelectedValue = MC.zt;
+            DropDownList3.SelectedValue = MC.jgbqy;
+            DropDownList6.SelectedValue = MC.sm;
+            TextBox2.Text = MC.khjc;
+            DropDownList17.SelectedValue = MC.sjdw;
+            DropDownList16.SelectedValue = MC.ssywy;
+            DropDownList4.SelectedValue = MC.sxlx;
+            TextBox5.Text = MC.sxje.ToString("0.00");
+            TextBox6.Text = MC.khpy;
+            TextBox7.Text = MC.lxdh;
+            TextBox8.Text = MC.lxr;
+            TextBox9.Text = MC.khh;
+            TextBox10.Text = MC.hh;
+            TextBox11.Text = MC.khqc;
+            TextBox12.Text = MC.dz;
+            TextBox13.Text = MC.yb;
+            DropDownList5.SelectedValue = MC.khlx;
+            DropDownList7.SelectedValue = MC.dwbs;
+            DropDownList8.SelectedValue = MC.wlbs;
+            DropDownList9.SelectedValue = MC.ysbs;
+            DropDownList10.SelectedValue = MC.yfbs;
+            DropDownList11.SelectedValue = MC.xxbs;
+            DropDownList12.SelectedValue = MC.jxbs;
+            DropDownList14.SelectedValue = MC.khxz;
+            DropDownList15.SelectedValue = MC.glryfp;
+            TextBox15.Text = MC.tcbl.ToString();
+            DropDownList13.SelectedValue = MC.lb;
+            TextBox1.Text = MC.ts.ToString();
         }
 
         /// <summary>

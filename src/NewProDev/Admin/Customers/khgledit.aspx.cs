@@ -239,6 +239,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
                         if (BC.GetCount("khjc='" + this.TextBox2.Text.Replace("'", "''")  + "'") > 0)
                         {
                             MessageBox.Show("客户简称已存在！");
+                            return;
                         }
                         else
                         {
@@ -335,6 +336,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
                     if (BC.GetCount("khjc='" + this.TextBox2.Text.Replace("'", "''")  + "'") > 0)
                     {
                         MessageBox.Show("客户简称已经存在！");
+                        return;
                     }
                     else
                     {

@@ -257,6 +257,7 @@ namespace Maticsoft.NewProDev.Admin.Payments
                 catch (Exception ex)
                 {
                     MessageBox.Show("操作失败！" + ex.Message + "");
+                    return;
                 }
             }
             else
@@ -287,6 +288,7 @@ namespace Maticsoft.NewProDev.Admin.Payments
                 catch (Exception ex)
                 {
                     MessageBox.Show("操作失败！" + ex.Message + "");
+                    return;
                 }
             }
             Response.Write("<script>window.location='jhfkblist.aspx';</script>");

@@ -196,13 +196,15 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
             {
                 TiaoJian = TiaoJian + " and xsd ='" + DropDownList4.SelectedValue.Replace("'", "''") + "' ";
             }
-            if (!string.IsNullOrEmpty(TextBox11.Text))
+            double minAmount;
+            if (double.TryParse(TextBox11.Text, out minAmount))
             {
-                TiaoJian = TiaoJian + " and jine >" + double.Parse(TextBox11.Text).ToString(CultureInfo.InvariantCulture) + " ";
+                TiaoJian = TiaoJian + " and jine >" + minAmount.ToString(CultureInfo.InvariantCulture) + " ";
             }
-            if (!string.IsNullOrEmpty(TextBox12.Text))
+            double maxAmount;
+            if (double.TryParse(TextBox12.Text, out maxAmount))
             {
-                TiaoJian = TiaoJian + " and jine <" + double.Parse(TextBox12.Text).ToString(CultureInfo.InvariantCulture) + " ";
+                TiaoJian = TiaoJian + " and jine <" + maxAmount.ToString(CultureInfo.InvariantCulture) + " ";
             }
             List<Maticsoft.Model.rckjetz> modelList = BC.GetPageList(2000, 1, "id", false, TiaoJian);
             repeater.DataSource = modelList;
