@@ -74,6 +74,8 @@ namespace NewProDev.Tests
             Assert.Equal(2, Count(page, ">" + name + "<"));
             Assert.Contains("<td>300.75</td>", page);
             Assert.Contains("<td>3</td>", page);
+            Site.Execute("insert into jhfkb (thdwmc, jine, txje, fkfs, xsd, rq, isdel, bs) values (@n, 50, 0, '1', '1', now(), 0, '红冲')", ("@n", name));
+            Assert.Equal(1, Count(site.PostBack(report, page, "btnSaveClass", new Dictionary<string, string> { ["TextBox5"] = name, ["DropDownList6"] = "红冲" }), ">" + name + "<"));
         }
 
         [Fact]

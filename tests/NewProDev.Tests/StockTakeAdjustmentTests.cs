@@ -104,6 +104,7 @@ namespace NewProDev.Tests
 
             const string report = "Admin/rckjetz/StockDetailListPage.aspx";
             Assert.Contains("<td>90</td>", site.PostBack(report, site.Get(report), "btnSaveClass", new Dictionary<string, string> { ["TextBox5"] = contract, ["TextBox11"] = "约" }));
+            Assert.DoesNotContain("<td>90</td>", site.PostBack(report, site.Get(report), "btnSaveClass", new Dictionary<string, string> { ["TextBox5"] = contract, ["DropDownList6"] = "红冲" }));
 
             Assert.Contains("操作成功!", site.PostBack(list, page, "Button2", new Dictionary<string, string> { ["ppdelid"] = id }));
             Assert.DoesNotContain("id=" + id + "&edit", site.PostBack(list, site.Get(list), "btnSaveClass", new Dictionary<string, string> { ["TextBox2"] = contract }));

@@ -216,6 +216,10 @@ namespace Maticsoft.NewProDev.Admin.Payments
             {
                 TiaoJian = TiaoJian + " and sklx ='" + SqlSafe(DropDownList2.SelectedValue) + "' ";
             }
+            if (!string.IsNullOrEmpty(DropDownList6.SelectedValue))
+            {
+                TiaoJian = TiaoJian + " and bs ='" + SqlSafe(DropDownList6.SelectedValue) + "' ";
+            }
             if (!string.IsNullOrEmpty(DropDownList4.SelectedValue))
             {
                 TiaoJian = TiaoJian + " and xsd ='" + SqlSafe(DropDownList4.SelectedValue) + "' ";

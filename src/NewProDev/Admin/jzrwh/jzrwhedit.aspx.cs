@@ -66,6 +66,7 @@ namespace Maticsoft.NewProDev.Admin.jzrwh
                 catch (Exception ex)
                 {
                     MessageBox.Show("操作失败！" + ex.Message);
+                    return;
                 }
             }
             else
@@ -84,6 +85,7 @@ namespace Maticsoft.NewProDev.Admin.jzrwh
                 catch (Exception ex)
                 {
                     MessageBox.Show("操作失败！" + ex.Message);
+                    return;
                 }
             }
 

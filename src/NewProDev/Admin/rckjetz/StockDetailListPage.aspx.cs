@@ -192,6 +192,10 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
                 string keyword = TextBox5.Text.Replace("'", "''");
                 TiaoJian = TiaoJian + " and (thdwmc  like '%" + keyword + "%' or dcode like '%" + keyword + "%' or htcode like '%" + keyword + "%' or gsmc like '%" + keyword + "%')";
             }
+            if (!string.IsNullOrEmpty(DropDownList6.SelectedValue))
+            {
+                TiaoJian = TiaoJian + " and bs ='" + DropDownList6.SelectedValue.Replace("'", "''") + "' ";
+            }
             if (!string.IsNullOrEmpty(DropDownList4.SelectedValue))
             {
                 TiaoJian = TiaoJian + " and xsd ='" + DropDownList4.SelectedValue.Replace("'", "''") + "' ";

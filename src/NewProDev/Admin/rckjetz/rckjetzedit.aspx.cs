@@ -247,6 +247,7 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
                 catch (Exception ex)
                 {
                     MessageBox.Show("操作失败！" + ex.Message);
+                    return;
                 }
             }
             else
@@ -275,6 +276,7 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
                 catch (Exception ex)
                 {
                     MessageBox.Show("操作失败！" + ex.Message);
+                    return;
                 }
             }
             Response.Write("<script>window.location='rckjetzlist.aspx';</script>");

@@ -283,6 +283,7 @@ namespace Maticsoft.NewProDev.Admin.xsskb
                 catch (Exception ex)
                 {
                     MessageBox.Show("操作失败！" + ex.Message);
+                    return;
                 }
 
             }
@@ -323,6 +324,7 @@ namespace Maticsoft.NewProDev.Admin.xsskb
                 catch (Exception ex)
                 {
                     MessageBox.Show("操作失败！" + ex.Message);
+                    return;
                 }
             }
             Response.Write("<script>window.location='xsskblist.aspx';</script>");
