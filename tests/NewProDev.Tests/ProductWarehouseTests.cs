@@ -68,6 +68,7 @@ namespace NewProDev.Tests
             var all = new[] { "产地,品名,规格,材质,计量备注,单位,品级,小类,大类,直径,每件数量,每件重量,是否网价,厚度,宽度,长度,捆尺寸上,捆尺寸下,工艺,钢牌号,标准,出厂状态,计量说明".Split(',') }.Concat(rows).ToArray();
             for (int r = 0; r < all.Length; r++)
             {
+                if (all[r] == null) continue; // a blank row: none stored
                 var row = sheet.CreateRow(r);
                 for (int c = 0; c < all[r].Length; c++) row.CreateCell(c).SetCellValue(all[r][c]);
             }
@@ -98,10 +99,16 @@ namespace NewProDev.Tests
             var site = Site.LoggedIn();
             string cd = Site.Unique("CD");
             string[] Row(string guige) => new[] { cd, "螺纹钢", guige, "HRB400", "过磅", "吨", "正品", "螺纹钢", "建材", guige, "", "", "0", "", "", "9", "", "", "", "", "", "", "1" };
-            string page = Upload(List, site.Get(List), "Button4", "FileUpload1", cd + ".xls", Xls(Row("18"), Row("20"), Row("22")));
+            string page = Upload(List, site.Get(List), "Button4", "FileUpload1", cd + ".xls", Xls(Row("18"), null, Row("20"), Row("22")));
             Assert.Contains("alert('保存成功')", page);
             Assert.Equal(3L, Site.Scalar("select count(distinct pmbm) from pmwh where chandi=@c", ("@c", cd)));
             Assert.Equal("LWG18,LWG20,LWG22", Site.Scalar("select group_concat(pymc order by guige) from pmwh where chandi=@c and zhijing=guige and changdu=9 and isdel=0", ("@c", cd)));
+            // a file of another type is refused and not kept in the site's uploads folder
+            DateTime from = DateTime.Now;
+            Assert.Contains("alert('只能导入xls文件!')", Upload(List, site.Get(List), "Button4", "FileUpload1", cd + ".txt", System.Text.Encoding.UTF8.GetBytes("产地,品名")));
+            using (var http = new HttpClient { BaseAddress = new Uri(Site.Root) })
+                for (DateTime t = from; t <= DateTime.Now.AddSeconds(1); t = t.AddSeconds(1))
+                    Assert.Equal(System.Net.HttpStatusCode.NotFound, http.GetAsync("Admin/uploads/" + t.ToString("yyyyMMddhhmmss") + cd + ".txt").Result.StatusCode);
         }
 
         [Fact]

@@ -210,6 +210,11 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                 {
                     HttpPostedFile oFile1 = this.FileUpload1.PostedFile;
                     url = Path.GetFileName(oFile1.FileName);
+                    if (Path.GetExtension(url).ToLowerInvariant() != ".xls")//只导入Import能读的xls
+                    {
+                        MessageBox.Show("只能导入xls文件!");
+                        return;
+                    }
 
                     string newTime = DateTime.Now.ToString("yyyyMMddhhmmss");
                     url = newTime + url;
@@ -428,6 +433,7 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                 for (int i = sheet.FirstRowNum + 1; i <= sheet.LastRowNum; i++)
                 {
                     IRow row = sheet.GetRow(i);
+                    if (row == null) continue;//空行
                     DataRow dr = dt.NewRow();//创建一个和当前excel表中一样的row
                     for (int k = row.FirstCellNum; k < cellCount; ++k)//循环读每一个单元格
                     {
