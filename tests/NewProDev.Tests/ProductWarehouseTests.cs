@@ -122,12 +122,16 @@ namespace NewProDev.Tests
             var fields = Fields(cd, "角钢", "50*5");
             fields["DropDownList6"] = "0";
             Assert.Contains("alert('计量说明选择理论，必须填写每件重量！')", site.PostBack(Edit + "?id=", form, "btnSaveClass", fields));
+            fields["TextBox14"] = "1,5kg";
+            Assert.Contains("alert('计量说明选择理论，必须填写每件重量！')", site.PostBack(Edit + "?id=", form, "btnSaveClass", fields));
             fields["TextBox14"] = "1.5";
             string saved = site.PostBack(Edit + "?id=", form, "btnSaveClass", fields);
             Assert.Contains("alert('保存成功！')", saved);
             Assert.Contains("window.location='ProductListPage.aspx'", saved);
             Assert.Equal("JG50*5", Site.Scalar("select pymc from pmwh where chandi=@c and pmbm=@b and meijianzhongl=1.5", ("@c", cd), ("@b", Site.FormFields(form)["TextBox1"])));
-            Assert.Contains("alert('已有相同记录不能录入！')", site.PostBack(Edit + "?id=", site.Get(Edit + "?id="), "btnSaveClass", fields));
+            string dup = site.PostBack(Edit + "?id=", site.Get(Edit + "?id="), "btnSaveClass", fields);
+            Assert.Contains("alert('已有相同记录不能录入！')", dup);
+            Assert.DoesNotContain("window.location='ProductListPage.aspx'", dup);
             Assert.Equal(1L, Site.Scalar("select count(*) from pmwh where chandi=@c", ("@c", cd)));
         }
 
@@ -155,9 +159,18 @@ namespace NewProDev.Tests
             Assert.Contains("href=\"ProductWarehouse/ProductSavePage.aspx\"", site.Get("Admin/Main.aspx"));
             string cd = Site.Unique("CD");
             string form = site.Get(Popup);
+            var fields = Fields(cd, "盘螺", "8");
+            fields["DropDownList6"] = "0";
+            fields["TextBox14"] = "1,5kg";
+            string typo = site.PostBack(Popup, form, "btnSaveClass", fields);
+            Assert.Contains("alert('计量说明选择理论，必须填写每件重量！')", typo);
+            Assert.DoesNotContain("window.close()", typo);
             string saved = site.PostBack(Popup, form, "btnSaveClass", Fields(cd, "盘螺", "8"));
             Assert.Contains("alert('保存成功！')", saved);
             Assert.Contains("window.close()", saved);
+            string dup = site.PostBack(Popup, site.Get(Popup), "btnSaveClass", Fields(cd, "盘螺", "8"));
+            Assert.Contains("alert('已有相同记录不能录入！')", dup);
+            Assert.DoesNotContain("window.close()", dup);
             Assert.Equal("PL8", Site.Scalar("select pymc from pmwh where chandi=@c and pmbm=@b", ("@c", cd), ("@b", Site.FormFields(form)["TextBox1"])));
         }
     }

@@ -117,7 +117,7 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
             //判断如果是理论重达
             if (DropDownList6.SelectedValue == "0")
             {
-                if (string.IsNullOrEmpty(TextBox14.Text) || double.Parse(TextBox14.Text) == 0)
+                if (string.IsNullOrEmpty(TextBox14.Text) || !double.TryParse(TextBox14.Text, out double weight) || weight == 0)
                 {
                     MessageBox.Show("计量说明选择理论，必须填写每件重量！");
                     return;
@@ -135,6 +135,7 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                         if (BC.GetCount("chandi='" + TextBox2.Text.Replace("'", "''") + "' and pmmc='" + TextBox3.Text.Replace("'", "''") + "' and guige='" + TextBox5.Text.Replace("'", "''") + "' and caizhi='" + TextBox7.Text.Replace("'", "''") + "'") > 0)
                         {
                             MessageBox.Show("已有相同记录不能录入！");
+                            return;
                         }
                         else
                         {
@@ -239,6 +240,7 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                 catch (Exception ac)
                 {
                     MessageBox.Show("操作失败！" + ac.Message);
+                    return;
                 }
 
             }
@@ -249,6 +251,7 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                     if (BC.GetCount("chandi='" + TextBox2.Text.Replace("'", "''") + "' and pmmc='" + TextBox3.Text.Replace("'", "''") + "' and guige='" + TextBox5.Text.Replace("'", "''") + "' and caizhi='" + TextBox7.Text.Replace("'", "''") + "'") > 0)
                     {
                         MessageBox.Show("已有相同记录不能录入！");
+                        return;
                     }
                     else
                     {
@@ -300,6 +303,7 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                 catch (Exception ac)
                 {
                     MessageBox.Show("操作失败！" + ac.Message);
+                    return;
                 }
 
             }

@@ -169,11 +169,11 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
         {
             string edit = Request["edit"];
             // When the measure is "0" (theoretical), the weight per piece must be non-zero,
-            // because it is what that mode is based on. A blank or zero entry stops the save
-            // before either branch runs.
+            // because it is what that mode is based on. A blank, zero or non-numeric entry stops
+            // the save before either branch runs.
             if (DropDownList6.SelectedValue == "0")
             {
-                if (string.IsNullOrEmpty(TextBox14.Text) || (double.Parse(TextBox14.Text) == 0))
+                if (string.IsNullOrEmpty(TextBox14.Text) || !double.TryParse(TextBox14.Text, out double weight) || weight == 0)
                 {
                     MessageBox.Show("计量说明选择理论，必须填写每件重量！");
                     return;
@@ -243,6 +243,7 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                         if (BC.GetCount("chandi='" + EscapeSql(TextBox2.Text) + "' and pmmc='" + EscapeSql(TextBox3.Text) + "' and guige='" + EscapeSql(TextBox5.Text) + "' and caizhi='" + EscapeSql(TextBox7.Text) + "'") > 0)
                         {
                             MessageBox.Show("已有相同记录不能录入！");
+                            return;
                         }
                         else
                         {
@@ -379,6 +380,7 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                 catch (Exception ex)
                 {
                     MessageBox.Show("操作失败！" + ex.Message);
+                    return;
                 }
      
             }
@@ -391,6 +393,7 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                     if (BC.GetCount("chandi='" + EscapeSql(TextBox2.Text) + "' and pmmc='" + EscapeSql(TextBox3.Text) + "' and guige='" + EscapeSql(TextBox5.Text) + "' and caizhi='" + EscapeSql(TextBox7.Text) + "'") > 0)
                     {
                         MessageBox.Show("已有相同记录不能录入！");
+                        return;
                     }
                     else
                     {
@@ -446,11 +449,12 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                 catch (Exception ex)
                 {
                     MessageBox.Show("操作失败！" + ex.Message);
+                    return;
                 }
             }
-            // This redirect runs after both branches, whether the save succeeded, was refused as a
-            // duplicate or failed. Response.End stops the page, so a message queued just before it
-            // has to be emitted already for the user to see it.
+            // This redirect runs only after a save succeeded; a save refused as a duplicate or failed
+            // returns before it, so the form stays with what was typed. Response.End stops the page,
+            // so a message queued just before it has to be emitted already for the user to see it.
             Response.Write("<script>window.location='ProductListPage.aspx';</script>");
             Response.End();
         }
