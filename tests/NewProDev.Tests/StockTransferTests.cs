@@ -109,6 +109,9 @@ namespace NewProDev.Tests
             JsonNode items = site.Call(Edit, "GetProducts", new { prefix = "钢" });
             Assert.Contains(items.AsArray(), i => (int)i["id"] == src.kcb && (string)i["value"] == src.name);
             Assert.Contains(site.Call(Edit, "GetProductszr", new { prefix = "钢" }).AsArray(), i => (int)i["id"] == dst.pm);
+            // a stock line whose code no product carries: no piece weight to offer
+            int orphan = Id("insert into kcb (ssgs, kfmc, pmbm, pmmc, shul, sjzl) values (@s, @k, @c, '无品名', 1, 2)", ("@s", Co), ("@k", a.ToString()), ("@c", Site.Unique("ZKX")));
+            Assert.Equal("0", (string)site.Call(Edit, "GetProductDetails", new { productId = orphan })["yzhongl"]);
             string rkgs = Site.Unique("乙公司"), code = Site.Unique("HZ-"), packed = Packed(a, rkgs, b, code, "newss", "", 8, 4, 24000);
             string sid = (string)Save(site, packed, Row(site, packed, "", src.kcb, dst.pm, 4, 8, 3000))["Sid"];
             Assert.Equal(code, Convert.ToString(Site.Scalar("select zkcode from zkb where id=@i and shul=4 and dunw=8 and isdel=0", ("@i", sid))));
@@ -173,6 +176,7 @@ namespace NewProDev.Tests
             int a = Warehouse(), b = Warehouse();
             string code = Site.Unique("HZP");
             int id = Zkb(a, b, code);
+            Site.Execute("insert into zkbmx (zkcode, pmbm, pmmc, shul, chukdunw, isdel) values " + string.Join(", ", Enumerable.Repeat("(@c, 'FILL', '填充', 0, 0, 0)", 100)), ("@c", code));
             Site.Execute("insert into zkbmx (zkcode, pmbm, pmmc, shul, chukdunw, isdel) values (@c, 'KEEP', '留下', 3, 6, 0), (@c, 'GONE', '删掉', 5, 10, 1)", ("@c", code));
             string html = site.Get(Dir + "TransferPrintPage.aspx?id=" + id);
             Assert.Contains(code, html);
@@ -180,6 +184,7 @@ namespace NewProDev.Tests
             Assert.DoesNotContain("删掉", html);
             Assert.Contains(">3.00<", html);
             Assert.Contains(">6.0000<", html);
+            Assert.Equal(101, Regex.Matches(html, "<td>FILL</td>|<td>KEEP</td>").Count);
         }
 
         [Fact]

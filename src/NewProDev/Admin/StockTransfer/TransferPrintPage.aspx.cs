@@ -48,7 +48,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
             KFMC = KFBC.GetModel(int.Parse(zrid));
             ToUnitName = KFMC.kfmc;
           
-            List<DetailItem> ML = MXBC.GetPageList(100, 1, "id", false, "zkcode = '" + MC.zkcode + "' and isdel=0");
+            List<DetailItem> ML = MXBC.GetPageList(10000, 1, "id", false, "zkcode = '" + MC.zkcode + "' and isdel=0");
             repeater.DataSource = ML;
             repeater.DataBind();
 

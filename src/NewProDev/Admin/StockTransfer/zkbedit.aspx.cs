@@ -358,7 +358,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                 pmbm = pro.pmbm,
                 chandi = pro.chandi,
                 guige = pro.guige,
-                yzhongl = list[0].meijianzhongl.ToString(),
+                yzhongl = (list.Count > 0 ? list[0].meijianzhongl : 0).ToString(),
                 caizhi = pro.caizhi,
                 zrpmmc = pro.pmmc,
                 zrpmbm = pro.pmbm,
