@@ -180,6 +180,8 @@ namespace NewProDev.Tests
             Assert.Contains("结算方式：付" + d.Key, note);
             Assert.Contains("<td>3.00</td><td>7.5000</td><td></td><td>3000.00</td>", note);
             Assert.Contains("金额大写：叁仟元整", note);
+            Site.Execute("update ddbmx set hjje=19005 where pmmc=@p", ("@p", "乙" + d.Key));
+            Assert.Contains("金额大写：贰万零伍元整", site.Get("Admin/DeliveryPrint/DeliveryPrintPage.aspx?id=" + id));
         }
 
         [Fact]

@@ -259,9 +259,11 @@ using System.Text.RegularExpressions;
                 amount = -amount;
             }
 
+            // The amount is rounded to whole fen first, so a fraction such as .996 carries into the
+            // yuan. For 12.345 this gives integerPart 12 and decimalPart 34 (rounded to even),
+            // which prints 叁角肆分.
+            amount = Math.Round(amount, 2);
             long integerPart = (long)Math.Floor(amount);
-            // The fraction is rounded to whole fen. For 12.345 this gives integerPart 12 and
-            // decimalPart 35 (rounded to even), which prints 叁角伍分.
             int decimalPart = (int)Math.Round((amount - integerPart) * 100);
 
             string result = "";
@@ -325,7 +327,8 @@ using System.Text.RegularExpressions;
 
             // The number is cut into groups of four digits from the right. Each group takes the
             // next unit: none, then 万, then 亿, then 兆. An all-zero group adds nothing, so 20000
-            // becomes 贰万.
+            // becomes 贰万. A group under 1000 with a higher group before it is led by 零, so
+            // 20005 becomes 贰万零伍.
             while (number > 0)
             {
                 long part = number % 10000;
@@ -333,6 +336,10 @@ using System.Text.RegularExpressions;
                 if (partStr != "")
                 {
                     result = partStr + units[unitIndex] + result;
+                }
+                if (part < 1000 && number >= 10000)
+                {
+                    result = "零" + result;
                 }
                 number /= 10000;
                 unitIndex++;
