@@ -312,7 +312,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
             {
                 PMMC = PMBC.GetModel(id);
                 double syshul = 0;
-                List<Maticsoft.Model.Product> PMCOUNT = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + (PMMC.pmbm ?? "").Replace("'", "''") + "'");
+                List<Maticsoft.Model.Product> PMCOUNT = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + (PMMC?.pmbm ?? "").Replace("'", "''") + "'");
                 if (PMCOUNT.Count > 0)
                 {
                     syshul = PMCOUNT[0].meijianzhongl;
