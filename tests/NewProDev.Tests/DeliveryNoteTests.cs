@@ -132,6 +132,8 @@ namespace NewProDev.Tests
             Assert.Equal(0.0, Convert.ToDouble(Site.Scalar("select yfpshul from ddbmx where id=@i", ("@i", o.Line("B")))));
             Assert.Equal(2.0, Convert.ToDouble(Site.Scalar("select yfpshul from ddbmx where id=@i", ("@i", o.Line("C")))));
             Assert.Contains(">" + o.U + "B<", site.Get(Dir + "pmselct.aspx?pid=" + fh));
+            Site.Execute("insert into ddbmx (ddcode, pmbm) values (@d, @p); insert into pmwh (pmbm, pinjism, meijianzhongl) values (@p, '一级', 2.5)", ("@d", o.Dd), ("@p", o.U + "D'"));
+            Assert.Matches("<td>一级</td>(\\s*<td>[^<]*</td>){4}\\s*<td><span class=\"pw\">2.5000</span>", site.Get(Dir + "pmselct.aspx?pid=" + fh)); // a code with an apostrophe finds its product
         }
 
         [Fact]
@@ -154,16 +156,18 @@ namespace NewProDev.Tests
         [Fact]
         public void ShipmentReportFiltersByContractWithTotals()
         {
-            var o = MakeOrder(("A", 10, 25, 0), ("B", 20, 35, 0));
+            var o = MakeOrder(("A", 10, 25, 0), ("B'", 20, 35, 0));
+            Site.Execute("insert into pmwh (pmbm, chandi) values (@p, '沙钢')", ("@p", o.U + "B'"));
             var site = Site.LoggedIn();
-            Allocate(site, (o.Line("A"), 4, 10), (o.Line("B"), 5, 8.5));
+            Allocate(site, (o.Line("A"), 4, 10), (o.Line("B'"), 5, 8.5));
             string page = site.Get(Dir + "ShipmentStatsPage.aspx");
             string found = site.PostBack(Dir + "ShipmentStatsPage.aspx", page, "btnSaveClass", new Dictionary<string, string> { ["TextBox9"] = o.Ht, ["TextBox13"] = "9" });
             Assert.Contains("<td>品A</td>", found);
-            Assert.DoesNotContain("<td>品B</td>", found);
+            Assert.DoesNotContain("<td>品B'</td>", found);
             Assert.Contains("<td id=\"totalShul\">4</td><td id=\"totalZhongl\">10</td>", found);
             found = site.PostBack(Dir + "ShipmentStatsPage.aspx", page, "btnSaveClass", new Dictionary<string, string> { ["TextBox9"] = o.Ht });
             Assert.Contains("<td id=\"totalShul\">9</td><td id=\"totalZhongl\">18.5</td>", found);
+            Assert.Matches("<td>沙钢</td>\\s*<td>20</td>\\s*<td>35</td>", found); // the line's code has an apostrophe
         }
     }
 }

@@ -95,6 +95,8 @@ namespace NewProDev.Tests
             Assert.Equal("4|10|0|0", Site.Scalar("select concat(yzshul,'|',yzzhongl,'|',yzsyshul,'|',yzsyzhongl) from ddfhbmx where fhcode=@c", ("@c", code)));
             Assert.Contains("value='L-" + code + "'", site.Get(path));
             Assert.Contains("没有待装车的发货明细", site.Get("Admin/wlfh/pmselct.aspx?fhcode=" + code));
+            Site.Execute("insert into ddfhbmx (fhcode,pmbm,zhongl) values (@c,@p,1); insert into pmwh (pmbm,meijianzhongl) values (@p,2.5)", ("@c", other), ("@p", other + "'"));
+            Assert.Contains(">2.5000</td>", site.Get("Admin/wlfh/pmselct.aspx?fhcode=" + other)); // a code with an apostrophe finds its product
         }
 
         [Fact]
@@ -105,8 +107,9 @@ namespace NewProDev.Tests
             Site.Execute("insert into kfwh (kfmc) values (concat(@c,'库'))", ("@c", code));
             string kf = Site.Scalar("select max(id) from kfwh where kfmc=concat(@c,'库')", ("@c", code)).ToString();
             Site.Execute("insert into ddb (ddcode,kpdate,thd,xsd,fkfs,thdwmc,htcode) values (@c,now(),@k,'1','1','报表客户',@c)", ("@c", code), ("@k", kf));
-            Site.Execute("insert into ddfhbmxzc (ddcode,fhcode,pmbm,pmmc,guige,shul,zhongl,zcdate) values (@c,concat(@c,'-1'),@c,@n,'Φ20',2,5,now()),(@c,concat(@c,'-2'),@c,@n,'Φ20',4,10.5,now())",
-                ("@c", code), ("@n", name));
+            Site.Execute("insert into ddbmx (ddcode,pmbm,shul,xsdw) values (@c,@p,6,15)", ("@c", code), ("@p", code + "'"));
+            Site.Execute("insert into ddfhbmxzc (ddcode,fhcode,pmbm,pmmc,guige,shul,zhongl,zcdate) values (@c,concat(@c,'-1'),@p,@n,'Φ20',2,5,now()),(@c,concat(@c,'-2'),@p,@n,'Φ20',4,10.5,now())",
+                ("@c", code), ("@p", code + "'"), ("@n", name));
 
             string page = site.Get("Admin/wlfh/zctjlist.aspx");
             string html = site.PostBack("Admin/wlfh/zctjlist.aspx", page, "btnSaveClass", new Dictionary<string, string>
@@ -118,6 +121,7 @@ namespace NewProDev.Tests
             Assert.Contains("<td>" + code + "库</td>", html);
             Assert.Contains("<td id=\"totalshul\">4</td>", html);
             Assert.Contains("<td id=\"totalzhongl\">10.5</td>", html);
+            Assert.Matches("<td>6</td>\\s*<td>15</td>", html); // the order line, found by a code with an apostrophe
         }
     }
 }

@@ -91,7 +91,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         public string GetWeightByProductCode(string pmbm)
         {
             double the_zhongl = 0;
-            List<Maticsoft.Model.Product> mod = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm + "'");
+            List<Maticsoft.Model.Product> mod = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm.Replace("'", "''") + "'");
             if (mod.Count > 0)
             {
                 the_zhongl = mod[0].meijianzhongl;
@@ -102,7 +102,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         public string GetGradeByProductCode(string pmbm)
         {
             string the_datas = "";
-            List<Maticsoft.Model.Product> mod = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm + "'");
+            List<Maticsoft.Model.Product> mod = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm.Replace("'", "''") + "'");
             if (mod.Count > 0)
             {
                 the_datas = mod[0].pinjism;

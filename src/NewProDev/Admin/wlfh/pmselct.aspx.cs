@@ -68,7 +68,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
         {
             string xrs = "";
             string pmbm = this.Eval("pmbm").ToString();
-            List<Maticsoft.Model.Product> orderList = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm ='" + pmbm + "'");
+            List<Maticsoft.Model.Product> orderList = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm ='" + pmbm.Replace("'", "''") + "'");
             if (orderList.Count > 0)
             {
                 xrs = orderList[0].meijianzhongl.ToString("0.0000");
@@ -79,7 +79,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
         {
             string xrs = "";
             string pmbm = this.Eval("pmbm").ToString();
-            List<Maticsoft.Model.Product> orderList = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm ='" + pmbm + "'");
+            List<Maticsoft.Model.Product> orderList = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm ='" + pmbm.Replace("'", "''") + "'");
             if (orderList.Count > 0)
             {
                 xrs = orderList[0].chandi;

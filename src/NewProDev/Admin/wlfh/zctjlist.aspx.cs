@@ -174,7 +174,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
         {
             string pmbm = this.Eval("pmbm").ToString();
             string chandi = "";
-            List<Maticsoft.Model.Product> orderList = new Maticsoft.BLL.ProductService().GetPageList(1000, 1, "ID", false, "pmbm = '" + pmbm + "' and isdel=0");
+            List<Maticsoft.Model.Product> orderList = new Maticsoft.BLL.ProductService().GetPageList(1000, 1, "ID", false, "pmbm = '" + pmbm.Replace("'", "''") + "' and isdel=0");
             if (orderList.Count > 0)
             {
                 chandi = orderList[0].chandi;
@@ -186,7 +186,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
             string pmbm = this.Eval("pmbm").ToString();
             string ddcode = this.Eval("ddcode").ToString();
             double shul=0.0;
-            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderBll().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm + "' and ddcode = '" + ddcode + "' and isdel=0");
+            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderBll().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm.Replace("'", "''") + "' and ddcode = '" + ddcode.Replace("'", "''") + "' and isdel=0");
             if (orderList.Count > 0)
             {
                 shul = orderList[0].shul;
@@ -198,7 +198,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
             string pmbm = this.Eval("pmbm").ToString();
             string ddcode = this.Eval("ddcode").ToString();
             double zhongl = 0.0;
-            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderBll().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm + "' and ddcode = '" + ddcode + "' and isdel=0");
+            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderBll().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm.Replace("'", "''") + "' and ddcode = '" + ddcode.Replace("'", "''") + "' and isdel=0");
             if (orderList.Count > 0)
             {
                 zhongl = orderList[0].xsdw;
@@ -210,7 +210,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
             string pmbm = this.Eval("pmbm").ToString();
             string ddcode = this.Eval("ddcode").ToString();
             double shul = 0.0;
-            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderBll().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm + "' and ddcode = '" + ddcode + "' and isdel=0");
+            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderBll().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm.Replace("'", "''") + "' and ddcode = '" + ddcode.Replace("'", "''") + "' and isdel=0");
             if (orderList.Count > 0)
             {
                 shul = orderList[0].yfpshul;
@@ -222,7 +222,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
             string pmbm = this.Eval("pmbm").ToString();
             string ddcode = this.Eval("ddcode").ToString();
             double zhongl = 0.0;
-            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderBll().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm + "' and ddcode = '" + ddcode + "' and isdel=0");
+            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderBll().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm.Replace("'", "''") + "' and ddcode = '" + ddcode.Replace("'", "''") + "' and isdel=0");
             if (orderList.Count > 0)
             {
                 zhongl = orderList[0].yfpdw;
