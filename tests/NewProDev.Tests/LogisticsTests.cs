@@ -106,7 +106,7 @@ namespace NewProDev.Tests
             string code = Site.Unique("WLC"), name = Site.Unique("报表钢");
             Site.Execute("insert into kfwh (kfmc) values (concat(@c,'库'))", ("@c", code));
             string kf = Site.Scalar("select max(id) from kfwh where kfmc=concat(@c,'库')", ("@c", code)).ToString();
-            Site.Execute("insert into ddb (ddcode,kpdate,thd,xsd,fkfs,thdwmc,htcode) values (@c,now(),@k,'1','1','报表客户',@c)", ("@c", code), ("@k", kf));
+            Site.Execute("insert into ddb (ddcode,kpdate,thd,xsd,fkfs,thdwmc,htcode) values (@c,now(),@k,'','','报表客户',@c)", ("@c", code), ("@k", kf)); // saved without sales dept and payment method
             Site.Execute("insert into ddbmx (ddcode,pmbm,shul,xsdw) values (@c,@p,6,15)", ("@c", code), ("@p", code + "'"));
             Site.Execute("insert into ddfhbmxzc (ddcode,fhcode,pmbm,pmmc,guige,shul,zhongl,zcdate) values (@c,concat(@c,'-1'),@p,@n,'Φ20',2,5,now()),(@c,concat(@c,'-2'),@p,@n,'Φ20',4,10.5,now())",
                 ("@c", code), ("@p", code + "'"), ("@n", name));

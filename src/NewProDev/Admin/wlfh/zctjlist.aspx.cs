@@ -149,7 +149,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
         {
             string xrs = this.Eval("fkfs").ToString();
             string xsd = "";
-            if (FSBC.GetCount("id=" + xrs) > 0)
+            if (xrs != "" && FSBC.GetCount("id=" + xrs) > 0)
             {
                 this.FSMC = FSBC.GetModel(int.Parse(xrs));
                 xsd = FSMC.fkfsm;
@@ -162,7 +162,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
             string thd = "0";
             string xrs = "";
             thd = this.Eval("xsd").ToString();
-            if (XSBC.GetCount("id=" + thd) > 0)
+            if (thd != "" && XSBC.GetCount("id=" + thd) > 0)
             {
                 this.XSMC = XSBC.GetModel(int.Parse(thd));
                 xrs = XSMC.xsbm;
