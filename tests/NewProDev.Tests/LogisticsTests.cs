@@ -83,6 +83,9 @@ namespace NewProDev.Tests
                 RawRow = raw, id = "", ProductCode = code, ProductName = "螺纹钢", PinyinName = "", zhijing = "", pinji = "", guige = "HRB400 20", caizhi = "HRB400",
                 chandi = "鞍钢", Quantity = "4", zhongl = "10", yzhongl = "2.5", jszhongl = "10.2", FurnaceNumber = "L-" + code, SequenceNumber = "1", isdel = "0"
             };
+            var failed = site.Call("Admin/wlfh/wlzcedit.aspx", "SaveProducts", new { products = new object[] { new { RawRow = raw }, row, row with { Quantity = "" } } });
+            Assert.False((bool)failed["Success"]);
+            Assert.Equal(0L, Convert.ToInt64(Site.Scalar("select count(*) from ddfhbmxzc where fhcode=@c", ("@c", code)))); // the first row is not kept either
             var result = site.Call("Admin/wlfh/wlzcedit.aspx", "SaveProducts", new { products = new object[] { new { RawRow = raw }, row } });
             Assert.True((bool)result["Success"], (string)result["Message"]);
 

@@ -170,6 +170,8 @@ namespace Maticsoft.NewProDev.Admin.wlfh
             Maticsoft.BLL.DeliveryDetail PBC7 = new Maticsoft.BLL.DeliveryDetail();
             try
             {
+                using (var scope = new System.Transactions.TransactionScope())
+                {
                 int i = 0;
                 foreach (var product in products)
                 {
@@ -560,6 +562,8 @@ namespace Maticsoft.NewProDev.Admin.wlfh
                 }
                 result.Success = true;
                 result.Message = "数据保存成功！";
+                scope.Complete();
+                }
             }
             catch (Exception ex)
             {
