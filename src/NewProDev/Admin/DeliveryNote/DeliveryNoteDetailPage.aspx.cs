@@ -7,6 +7,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
+using MySqlConnector;
 namespace Maticsoft.NewProDev.Admin.DeliveryNote
 {
     public class DeliveryNoteDetailPage : System.Web.UI.Page
@@ -129,7 +130,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         {
             string chandi = "";
             string pmbm = this.Eval("pmbm").ToString().Replace("'", "''");
-            List<Model.Product> ITPM = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm + "'");
+            List<Model.Product> ITPM = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm", new MySqlParameter("@pmbm", pmbm));
             if (ITPM.Count > 0)
             {
                 chandi = ITPM[0].chandi;
@@ -141,7 +142,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         {
             string bz = "";
             string pmbm = this.Eval("pmbm").ToString().Replace("'", "''");
-            List<Model.Product> ITPM = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm + "'");
+            List<Model.Product> ITPM = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm", new MySqlParameter("@pmbm", pmbm));
             if (ITPM.Count > 0)
             {
                 bz = ITPM[0].bucshux;

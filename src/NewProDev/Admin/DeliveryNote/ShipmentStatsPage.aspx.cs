@@ -7,6 +7,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Maticsoft.Common;
 using System.Collections.Generic;
+using MySqlConnector;
 
 namespace Maticsoft.NewProDev.Admin.DeliveryNote
 {
@@ -189,7 +190,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         {
             string pizhm = this.Eval("pmbm").ToString();
             Maticsoft.BLL.ProductService bc = new Maticsoft.BLL.ProductService();
-            List<Maticsoft.Model.Product> mod = bc.GetPageList(1000, 1, "ID", false, "pmbm = '" + SqlText(pizhm) + "' and isdel=0");
+            List<Maticsoft.Model.Product> mod = bc.GetPageList(1000, 1, "ID", false, "pmbm = @pmbm and isdel=0", new MySqlParameter("@pmbm", pizhm));
             string result = "";
             if (mod.Count > 0)
             {
@@ -206,7 +207,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
             string ddcode = this.Eval("ddcode").ToString();
             double the_str = 0;
             Maticsoft.BLL.OrderBll bc = new Maticsoft.BLL.OrderBll();
-            List<Maticsoft.Model.OrderItem> mod = bc.GetPageList(1, 1, "ID", false, "pmbm = '" + SqlText(pmbm) + "' and ddcode = '" + SqlText(ddcode) + "' and isdel=0");
+            List<Maticsoft.Model.OrderItem> mod = bc.GetPageList(1, 1, "ID", false, "pmbm = @pmbm and ddcode = @ddcode and isdel=0", new MySqlParameter("@pmbm", pmbm), new MySqlParameter("@ddcode", ddcode));
             if (mod.Count > 0)
             {
                 the_str = Convert.ToDouble(mod[0].shul);
@@ -221,7 +222,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
             string ddcode = this.Eval("ddcode").ToString();
             double the_str = 0;
             Maticsoft.BLL.OrderBll bc = new Maticsoft.BLL.OrderBll();
-            List<Maticsoft.Model.OrderItem> mod = bc.GetPageList(1, 1, "ID", false, "pmbm = '" + SqlText(pmbm) + "' and ddcode = '" + SqlText(ddcode) + "' and isdel=0");
+            List<Maticsoft.Model.OrderItem> mod = bc.GetPageList(1, 1, "ID", false, "pmbm = @pmbm and ddcode = @ddcode and isdel=0", new MySqlParameter("@pmbm", pmbm), new MySqlParameter("@ddcode", ddcode));
             if (mod.Count > 0)
             {
                 the_str = Convert.ToDouble(mod[0].xsdw);

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Web;
 using System.Web.Script.Serialization;
 using Wuqi.Webdiyer;
+using MySqlConnector;
 
 namespace Maticsoft.NewProDev.Admin.DeliveryNote
 {
@@ -85,7 +86,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         {
             string pmbm = this.Eval("pmbm").ToString();
             string weight = "";
-            List<Maticsoft.Model.Product> plist = new ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm + "'");
+            List<Maticsoft.Model.Product> plist = new ProductService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm", new MySqlParameter("@pmbm", pmbm));
             if (plist.Count > 0)
             {
                 weight = plist[0].meijianzhongl.ToString();
@@ -205,7 +206,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
                         DDMC = DDBC.GetModel(dlmx.id);
                         double shul = 0;
                         double zhongl = 0;
-                        List<Maticsoft.Model.DeliveryDetail> flmlist = new Maticsoft.BLL.DeliveryDetail().GetPageList(1000, 1, "ID", false, "ddcode = '" + ddcode + "' and  pmbm='" + DDMC.pmbm + "' and isdel=0");
+                        List<Maticsoft.Model.DeliveryDetail> flmlist = new Maticsoft.BLL.DeliveryDetail().GetPageList(1000, 1, "ID", false, "ddcode = @ddcode and  pmbm=@pmbm and isdel=0", new MySqlParameter("@ddcode", ddcode), new MySqlParameter("@pmbm", DDMC.pmbm));
                         foreach (Maticsoft.Model.DeliveryDetail fllmx in flmlist)
                         {
                             shul = shul + fllmx.shul;

@@ -6,6 +6,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
+using MySqlConnector;
 
 namespace Maticsoft.NewProDev.Admin.DeliveryNote
 {
@@ -91,7 +92,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         public string GetWeightByProductCode(string pmbm)
         {
             double the_zhongl = 0;
-            List<Maticsoft.Model.Product> mod = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm.Replace("'", "''") + "'");
+            List<Maticsoft.Model.Product> mod = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm", new MySqlParameter("@pmbm", pmbm));
             if (mod.Count > 0)
             {
                 the_zhongl = mod[0].meijianzhongl;
@@ -102,7 +103,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         public string GetGradeByProductCode(string pmbm)
         {
             string the_datas = "";
-            List<Maticsoft.Model.Product> mod = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm.Replace("'", "''") + "'");
+            List<Maticsoft.Model.Product> mod = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm", new MySqlParameter("@pmbm", pmbm));
             if (mod.Count > 0)
             {
                 the_datas = mod[0].pinjism;

@@ -6,6 +6,7 @@ using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI;
 using Wuqi.Webdiyer;
+using MySqlConnector;
 
 namespace Maticsoft.NewProDev.Admin.wlfh
 {
@@ -68,7 +69,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
         {
             string xrs = "";
             string pmbm = this.Eval("pmbm").ToString();
-            List<Maticsoft.Model.Product> orderList = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm ='" + pmbm.Replace("'", "''") + "'");
+            List<Maticsoft.Model.Product> orderList = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm", new MySqlParameter("@pmbm", pmbm));
             if (orderList.Count > 0)
             {
                 xrs = orderList[0].meijianzhongl.ToString("0.0000");
@@ -79,7 +80,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
         {
             string xrs = "";
             string pmbm = this.Eval("pmbm").ToString();
-            List<Maticsoft.Model.Product> orderList = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm ='" + pmbm.Replace("'", "''") + "'");
+            List<Maticsoft.Model.Product> orderList = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm", new MySqlParameter("@pmbm", pmbm));
             if (orderList.Count > 0)
             {
                 xrs = orderList[0].chandi;

@@ -11,6 +11,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Wuqi.Webdiyer;
 using System.Web.Script.Serialization;
+using MySqlConnector;
 
 namespace Maticsoft.NewProDev.Admin.wlfh
 {
@@ -174,7 +175,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
         {
             string pmbm = this.Eval("pmbm").ToString();
             string chandi = "";
-            List<Maticsoft.Model.Product> orderList = new Maticsoft.BLL.ProductService().GetPageList(1000, 1, "ID", false, "pmbm = '" + pmbm.Replace("'", "''") + "' and isdel=0");
+            List<Maticsoft.Model.Product> orderList = new Maticsoft.BLL.ProductService().GetPageList(1000, 1, "ID", false, "pmbm = @pmbm and isdel=0", new MySqlParameter("@pmbm", pmbm));
             if (orderList.Count > 0)
             {
                 chandi = orderList[0].chandi;
@@ -186,7 +187,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
             string pmbm = this.Eval("pmbm").ToString();
             string ddcode = this.Eval("ddcode").ToString();
             double shul=0.0;
-            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderBll().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm.Replace("'", "''") + "' and ddcode = '" + ddcode.Replace("'", "''") + "' and isdel=0");
+            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderBll().GetPageList(1, 1, "ID", false, "pmbm = @pmbm and ddcode = @ddcode and isdel=0", new MySqlParameter("@pmbm", pmbm), new MySqlParameter("@ddcode", ddcode));
             if (orderList.Count > 0)
             {
                 shul = orderList[0].shul;
@@ -198,7 +199,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
             string pmbm = this.Eval("pmbm").ToString();
             string ddcode = this.Eval("ddcode").ToString();
             double zhongl = 0.0;
-            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderBll().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm.Replace("'", "''") + "' and ddcode = '" + ddcode.Replace("'", "''") + "' and isdel=0");
+            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderBll().GetPageList(1, 1, "ID", false, "pmbm = @pmbm and ddcode = @ddcode and isdel=0", new MySqlParameter("@pmbm", pmbm), new MySqlParameter("@ddcode", ddcode));
             if (orderList.Count > 0)
             {
                 zhongl = orderList[0].xsdw;
@@ -210,7 +211,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
             string pmbm = this.Eval("pmbm").ToString();
             string ddcode = this.Eval("ddcode").ToString();
             double shul = 0.0;
-            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderBll().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm.Replace("'", "''") + "' and ddcode = '" + ddcode.Replace("'", "''") + "' and isdel=0");
+            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderBll().GetPageList(1, 1, "ID", false, "pmbm = @pmbm and ddcode = @ddcode and isdel=0", new MySqlParameter("@pmbm", pmbm), new MySqlParameter("@ddcode", ddcode));
             if (orderList.Count > 0)
             {
                 shul = orderList[0].yfpshul;
@@ -222,7 +223,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
             string pmbm = this.Eval("pmbm").ToString();
             string ddcode = this.Eval("ddcode").ToString();
             double zhongl = 0.0;
-            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderBll().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm.Replace("'", "''") + "' and ddcode = '" + ddcode.Replace("'", "''") + "' and isdel=0");
+            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderBll().GetPageList(1, 1, "ID", false, "pmbm = @pmbm and ddcode = @ddcode and isdel=0", new MySqlParameter("@pmbm", pmbm), new MySqlParameter("@ddcode", ddcode));
             if (orderList.Count > 0)
             {
                 zhongl = orderList[0].yfpdw;

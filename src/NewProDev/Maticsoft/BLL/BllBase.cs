@@ -58,12 +58,13 @@ namespace Maticsoft.BLL
             return Convert.ToInt32(DbHelperMySQL.GetSingle("select count(1) from `" + table + "`" + Where(strWhere)));
         }
 
-        /// <summary>One page of rows; pageIndex starts at 1; desc (the usual paging order flag: true = descending) orders the field.</summary>
-        public List<T> GetPageList(int pageSize, int pageIndex, string orderField, bool desc, string strWhere)
+        /// <summary>One page of rows; pageIndex starts at 1; desc (the usual paging order flag: true = descending) orders the field;
+        /// values the WHERE string names as @parameters come in parameters.</summary>
+        public List<T> GetPageList(int pageSize, int pageIndex, string orderField, bool desc, string strWhere, params MySqlParameter[] parameters)
         {
             long offset = (long)Math.Max(pageIndex - 1, 0) * pageSize;
             return Select("select * from `" + table + "`" + Where(strWhere) + " order by " + orderField + (desc ? " desc" : " asc")
-                + " limit " + offset + "," + pageSize);
+                + " limit " + offset + "," + pageSize, parameters);
         }
 
         /// <summary>A condition carried in from outside, kept to this table's columns and driver-escaped values (DbHelperMySQL.SafeWhere).</summary>
