@@ -89,6 +89,12 @@ namespace NewProDev.Tests
             // 3 tons already went out of this warehouse
             Site.Execute("insert into ckbmx (ssgs, pmbm, thd, shul, xsdw) values ('示例公司', @c, @k, 3, 3)", ("@c", code), ("@k", kf.ToString()));
             string head = Head(kh, g + "钢厂", kf, "newss", "");
+            // a later line that fails to parse leaves nothing written: no header, no first line, no stock row
+            var blank = System.Text.Json.JsonSerializer.SerializeToNode(Row(head, "", code, g + "螺纹钢", 6, 12, 4000));
+            blank["zhongl"] = "";
+            Assert.False((bool)site.Call(Edit, "SaveProducts", new { products = new object[] { new object(), Row(head, "", code, g + "螺纹钢", 10, 24.5, 4000), blank } })["Success"]);
+            Assert.Equal(0L, Site.Scalar("select count(*) from jhb where jhdwmc=@n", ("@n", g + "钢厂")));
+            Assert.Equal(0L, Site.Scalar("select count(*) from kcb where pmbm=@c", ("@c", code)));
             var saved = site.Call(Edit, "SaveProducts", new { products = new[] { new object(), Row(head, "", code, g + "螺纹钢", 10, 24.5, 4000) } });
             Assert.True((bool)saved["Success"], (string)saved["Message"]);
             int id = int.Parse((string)saved["PurchaseId"]);

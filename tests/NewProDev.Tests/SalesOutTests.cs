@@ -111,6 +111,13 @@ namespace NewProDev.Tests
             Assert.Equal(3500.5, (double)catalogue["UnitPrice"]);   // the contract price wins
             Assert.Contains("value=\"admin\"", site.Get(Edit + "?TiaoJian=" + Uri.EscapeDataString("id=0")));
 
+            // a later line that fails to parse leaves nothing written and the stock as it was
+            var blank = System.Text.Json.JsonSerializer.SerializeToNode(Row(Head(g, a, "newss", ""), "", g, 1, 2.47, 3500.5));
+            blank["Quantity"] = "";
+            Assert.False((bool)site.Call(Edit, "SaveProducts", new { products = new object[] { new object(), Row(Head(g, a, "newss", ""), "", g, 4, 9.88, 3500.5), blank } })["Success"]);
+            Assert.Equal(20.0, Stock(g, a.kf));
+            Assert.Equal(0L, Site.Scalar("select count(*) from ckb where ckcode=@c", ("@c", "HC-" + g)));
+
             // new document: 4 pieces (9.88 t) out of the 20 in stock
             int id = Save(site, Row(Head(g, a, "newss", ""), "", g, 4, 9.88, 3500.5));
             Assert.Equal(16.0, Stock(g, a.kf));

@@ -597,6 +597,8 @@ namespace Maticsoft.NewProDev.Admin.ckb
             Maticsoft.BLL.InventoryBll kcbBC = new Maticsoft.BLL.InventoryBll();
             try
             {
+                using (var scope = new System.Transactions.TransactionScope())  //表头、明细、库存一起保存，一行失败全部回滚
+                {
                 int ii = 0;
                 foreach (ProductData item in products)
                 {
@@ -1150,6 +1152,8 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 }
                 result.Success = true;
                 result.Message = "数据保存成功！";
+                scope.Complete();
+                }
             }
             catch (Exception ex) { result.Message = "保存过程中发生错误: " + ex.Message; }
 

@@ -429,6 +429,8 @@ namespace Maticsoft.NewProDev.Admin.jhb
 
             try
             {
+                using (var scope = new System.Transactions.TransactionScope())  //表头、明细、库存一起保存，一行失败全部回滚
+                {
                 int icount = 0;
                 foreach (var product in products)
                 {
@@ -957,6 +959,8 @@ namespace Maticsoft.NewProDev.Admin.jhb
                 }
                 result.Success = true;
                 result.Message = "数据保存成功！";
+                scope.Complete();
+                }
             }
             catch (Exception ex)
             {
