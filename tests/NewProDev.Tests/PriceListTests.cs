@@ -31,12 +31,21 @@ namespace NewProDev.Tests
             page = Filter(site, site.PostBack(List, page, "Button2", new Dictionary<string, string> { ["DropDownList1"] = "华东" }), mc);
             string id = Site.Scalar("select id from jgbls where mc=@m", ("@m", mc)).ToString();
             Assert.Contains("value=\"" + mc + "\"", page);
+            // binding without a region, or loading without a template, leaves the working list as it is
+            Assert.Contains("请选择区域!", site.PostBack(List, page, "Button2", new Dictionary<string, string> { ["DropDownList1"] = "" }));
+            Assert.Contains("请选择模版！", site.PostBack(List, page, "Button1"));
+            Assert.Equal(id, Site.Scalar("select id from jgbls where mc=@m", ("@m", mc))?.ToString());
 
             site.PostBack(List, page, "Button6", new Dictionary<string, string> { ["ppdelid"] = id, ["TextBox8"] = "60" });
             Assert.Equal(60.0, Site.Scalar("select wj from jgbls where id=@i", ("@i", id)));
             site.PostBack(List, Filter(site, site.Get(List), mc), "Button3", new Dictionary<string, string> { ["ppdelid"] = id, ["TextBox11"] = "2026-12-13" });
             Assert.Equal("20261213000000000", Site.Scalar("select rqbm from jgbls where id=@i", ("@i", id)));
 
+            // a row not dated yet stops the save with nothing written and the working list kept
+            Site.Execute("insert into jgbls (mc) values (@m)", ("@m", mc));
+            Assert.Contains("请先执行执行日期功能！", site.PostBack(List, Filter(site, site.Get(List), mc), "Button8", new Dictionary<string, string> { ["DropDownList3"] = "" }));
+            Assert.Equal(0L, Site.Scalar("select count(*) from jgb where mc=@m", ("@m", mc)));
+            Site.Execute("delete from jgbls where mc=@m and rqbm=''", ("@m", mc));
             page = Filter(site, site.Get(List), mc);
             Assert.Contains("保存成功！", site.PostBack(List, page, "Button8", new Dictionary<string, string> { ["DropDownList3"] = "" }));
             Assert.Equal(60.0, Site.Scalar("select wj from jgb where mc=@m and rqbm='20261213000000000'", ("@m", mc)));
@@ -45,6 +54,10 @@ namespace NewProDev.Tests
 
             // The template brings the saved rows back; an edited cell updates the price list row itself.
             page = site.PostBack(List, site.Get(List), "Button1", new Dictionary<string, string> { ["DropDownList3"] = "20261213000000000" });
+            Site.Execute("insert into jgbls (mc) values (@m)", ("@m", mc));   // so too under a template with a date
+            Assert.Contains("请先执行执行日期功能！", site.PostBack(List, Filter(site, page, mc), "Button8", new Dictionary<string, string> { ["TextBox11"] = "2026-12-14" }));
+            Assert.Equal(1L, Site.Scalar("select count(*) from jgb where mc=@m", ("@m", mc)));
+            Site.Execute("delete from jgbls where mc=@m and rqbm=''", ("@m", mc));
             page = Filter(site, page, mc);
             Assert.Contains("保存成功！", site.PostBack(List, page, "Button8", new Dictionary<string, string> { [Cell(page, "jsj")] = "4100", ["TextBox11"] = "" }));
             Assert.Equal(4100.0, Site.Scalar("select jsj from jgb where mc=@m and rqbm='20261213000000000'", ("@m", mc)));

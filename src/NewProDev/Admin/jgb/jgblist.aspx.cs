@@ -134,7 +134,7 @@ namespace Maticsoft.NewProDev.Admin.jgb
         /// <param name="pidx"></param>
         public void MyDataBind(int pidx)
         {
-            List<PriceBook> _resultList = BC.GetPageList(20, pidx, "id", false, TiaoJian);
+            List<StockLog> _resultList = BCLS.GetPageList(20, pidx, "id", false, TiaoJian);
             GridView1.DataSource = _resultList;
             GridView1.DataBind();
         }
@@ -369,6 +369,8 @@ namespace Maticsoft.NewProDev.Admin.jgb
         }
         protected void Button8_Click(object sender, EventArgs e)//生成价格表
         {
+            using (var scope = new System.Transactions.TransactionScope())  //有行未执行日期时提示并结束，已写的行一起回滚
+            {
             if (!string.IsNullOrEmpty(DropDownList3.SelectedValue))//按模版,走二线，模版管理，选择模版后，保存
             {
                 if (string.IsNullOrEmpty(TextBox11.Text))
@@ -490,6 +492,8 @@ namespace Maticsoft.NewProDev.Admin.jgb
                 BCBM.Add(MCBM);
                 BCLS.DeleteAll(0);
             }
+            scope.Complete();
+            }
             JScript.AlertAndRedirect("保存成功！", "jgblist.aspx");
         }
 
@@ -513,7 +517,7 @@ namespace Maticsoft.NewProDev.Admin.jgb
 
         protected void Button1_Click(object sender, EventArgs e)//执行当前模版加载数据
         {
-            BCLS.DeleteAll(0);
+            if (!string.IsNullOrEmpty(DropDownList3.SelectedValue)) { BCLS.DeleteAll(0); }
             if (string.IsNullOrEmpty(DropDownList3.SelectedValue))
             {
                 JScript.AlertAndRedirect("请选择模版！", "jgblist.aspx");
