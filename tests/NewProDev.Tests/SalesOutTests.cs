@@ -165,6 +165,8 @@ namespace NewProDev.Tests
             Assert.Contains("客户类型：普通", bill);
             Assert.DoesNotContain("DELETED", bill);
             Assert.Contains("<td>4.00</td><td>10.0000</td><td></td><td>12345.00</td>", bill);
+            Site.Execute("update ckbmx set hjje=10001 where ckcode=@c and isdel=0", ("@c", "HC-" + g));
+            Assert.Contains("金额大写：壹万零壹元整", site.Get("Admin/ckb/fhd.aspx?id=" + id));
         }
 
         [Fact]

@@ -250,6 +250,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 amount = -amount;
             }
 
+            amount = Math.Round(amount, 2); // fen is the smallest unit: .995 carries into the whole part
             long integerPart = (long)Math.Floor(amount); // Use long to accommodate larger numbers
             int decimalPart = (int)Math.Round((amount - integerPart) * 100); // Only consider up to two decimal places
 
@@ -313,7 +314,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 string sectionUppercase = ConvertPartToUppercase(section);
                 if (sectionUppercase != "")
                 {
-                    result = sectionUppercase + units[unitIndex] + result;
+                    result = (section < 1000 && number >= 10000 ? "零" : "") + sectionUppercase + units[unitIndex] + result; // a higher section needs 零 before a lower one under a thousand
                 }
                 number /= 10000;
                 unitIndex++;
