@@ -93,7 +93,15 @@ namespace Maticsoft.NewProDev.Admin.ckb
         /// <param name="e"></param>
         protected void AspNetPager1_PageChanging(object src, Wuqi.Webdiyer.PageChangingEventArgs e)
         {
-            MyDataBind(e.NewPageIndex);
+            string cklx = Request["cklx"];
+            if (cklx == "0" || cklx=="2")
+            {
+                MyDataBind(e.NewPageIndex);
+            }
+            else
+            {
+                MyDataBind1(e.NewPageIndex);
+            }
         }
 
         /// <summary>
