@@ -517,13 +517,13 @@ namespace Maticsoft.NewProDev.Admin.jgb
 
         protected void Button1_Click(object sender, EventArgs e)//执行当前模版加载数据
         {
-            if (!string.IsNullOrEmpty(DropDownList3.SelectedValue)) { BCLS.DeleteAll(0); }
             if (string.IsNullOrEmpty(DropDownList3.SelectedValue))
             {
                 JScript.AlertAndRedirect("请选择模版！", "jgblist.aspx");
             }
             else
             {
+                BCLS.DeleteAll(0);
                 string str = DropDownList3.SelectedValue;
                 Session["mobanstr"] = str;
                 TiaoJian = "rqbm = '" + SqlText(str) + "'";
