@@ -177,12 +177,12 @@ namespace Maticsoft.NewProDev.Admin.Customers
             DropDownList17.SelectedIndex = (DropDownList17.Items.Count - 1);
         }
 
-        public static List<Maticsoft.Model.Enterprise> Getnewtypestr()
+        public static List<Maticsoft.Model.Region> Getnewtypestr()
         {
             Maticsoft.BLL.RegionService bll = new Maticsoft.BLL.RegionService();
-            List<Maticsoft.Model.Enterprise> newlist = new List<Maticsoft.Model.Enterprise>();
-            List<Maticsoft.Model.Enterprise> enlist = bll.GetPageList(100, 1, "id", true, "");
-            foreach (Maticsoft.Model.Enterprise entity in enlist)
+            List<Maticsoft.Model.Region> newlist = new List<Maticsoft.Model.Region>();
+            List<Maticsoft.Model.Region> enlist = bll.GetPageList(100, 1, "id", true, "");
+            foreach (Maticsoft.Model.Region entity in enlist)
             {
                 newlist.Add(entity);
             }

@@ -59,7 +59,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
         Maticsoft.Model.Order DDBMC = new Maticsoft.Model.Order();
         Maticsoft.Model.OrderItem DDMC = new Maticsoft.Model.OrderItem();
         Maticsoft.Model.DeliveryDetail DDFHMC = new Maticsoft.Model.DeliveryDetail();
-        Maticsoft.Model.DetailItem ZKMC = new Maticsoft.Model.DetailItem();
+        Maticsoft.Model.TransferItem ZKMC = new Maticsoft.Model.TransferItem();
         Maticsoft.Model.xsskb XSSKMC = new Maticsoft.Model.xsskb();
         Maticsoft.Model.rckjetz RCMC = new Maticsoft.Model.rckjetz();
         Maticsoft.Model.Payment JHFKMC = new Maticsoft.Model.Payment();
@@ -67,11 +67,11 @@ namespace Maticsoft.NewProDev.Admin.Customers
         Maticsoft.BLL.ckb CKBBC = new Maticsoft.BLL.ckb();
         Maticsoft.BLL.CheckoutBll CKBC = new Maticsoft.BLL.CheckoutBll();
         Maticsoft.BLL.Purchase JHBBC = new Maticsoft.BLL.Purchase();
-        Maticsoft.BLL.DeliveryBll JHBC = new Maticsoft.BLL.DeliveryBll();
+        Maticsoft.BLL.PurchaseDetailService JHBC = new Maticsoft.BLL.PurchaseDetailService();
         Maticsoft.BLL.Order DDBBC = new Maticsoft.BLL.Order();
-        Maticsoft.BLL.OrderBll DDBC = new Maticsoft.BLL.OrderBll();
+        Maticsoft.BLL.OrderItemService DDBC = new Maticsoft.BLL.OrderItemService();
         Maticsoft.BLL.DeliveryDetail DDFHBC = new Maticsoft.BLL.DeliveryDetail();
-        Maticsoft.BLL.DetailItemService ZKBC = new Maticsoft.BLL.DetailItemService();
+        Maticsoft.BLL.TransferItemService ZKBC = new Maticsoft.BLL.TransferItemService();
         Maticsoft.BLL.xsskb XSSKBC = new Maticsoft.BLL.xsskb();
         Maticsoft.BLL.rckjetz RCBC = new Maticsoft.BLL.rckjetz();
         Maticsoft.BLL.PaymentService JHFKBC = new Maticsoft.BLL.PaymentService();
@@ -430,12 +430,12 @@ namespace Maticsoft.NewProDev.Admin.Customers
             }
         }
 
-        public static List<Maticsoft.Model.Enterprise> Getnewtypestr()
+        public static List<Maticsoft.Model.Region> Getnewtypestr()
         {
             Maticsoft.BLL.RegionService mybll = new Maticsoft.BLL.RegionService();
-            List<Maticsoft.Model.Enterprise> sdad1 = new List<Maticsoft.Model.Enterprise>();
-            List<Maticsoft.Model.Enterprise> sdad2 = mybll.GetPageList(100, 1, "id", true, "");
-            foreach (Maticsoft.Model.Enterprise sa in sdad2)
+            List<Maticsoft.Model.Region> sdad1 = new List<Maticsoft.Model.Region>();
+            List<Maticsoft.Model.Region> sdad2 = mybll.GetPageList(100, 1, "id", true, "");
+            foreach (Maticsoft.Model.Region sa in sdad2)
             {
                 sdad1.Add(sa);
             }

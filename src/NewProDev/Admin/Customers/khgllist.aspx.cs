@@ -32,7 +32,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
         Maticsoft.Model.CheckoutModel CKMC = new Maticsoft.Model.CheckoutModel();
         Maticsoft.Model.INJ_NewsInfo HTMC = new Maticsoft.Model.INJ_NewsInfo();
         Maticsoft.BLL.CustomerService BC = new Maticsoft.BLL.CustomerService();
-        Maticsoft.BLL.DeliveryBll JHBC = new Maticsoft.BLL.DeliveryBll();
+        Maticsoft.BLL.PurchaseDetailService JHBC = new Maticsoft.BLL.PurchaseDetailService();
         Maticsoft.BLL.CheckoutBll CKBC = new Maticsoft.BLL.CheckoutBll();
         Maticsoft.BLL.INJ_NewsInfo HTBC = new Maticsoft.BLL.INJ_NewsInfo();
         public string userid, username;

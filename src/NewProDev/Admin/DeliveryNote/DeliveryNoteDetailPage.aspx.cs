@@ -18,14 +18,14 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         Model.DeliveryDetail MXMC = new Maticsoft.Model.DeliveryDetail();
 
         Model.DeliveryPiece PMC = new Maticsoft.Model.DeliveryPiece();
-        Model.DeliveryHistory LSMC = new Maticsoft.Model.DeliveryHistory();
+        Model.DeliveryPieceDraft LSMC = new Maticsoft.Model.DeliveryPieceDraft();
 
         BLL.DeliveryManager BC = new Maticsoft.BLL.DeliveryManager();
         BLL.Order DDBC = new Maticsoft.BLL.Order();
         BLL.CheckoutBll CKBC = new Maticsoft.BLL.CheckoutBll();
         BLL.DeliveryDetail MXBC = new Maticsoft.BLL.DeliveryDetail();
         BLL.DeliveryPiece PBC = new Maticsoft.BLL.DeliveryPiece();
-        BLL.DeliveryHistory LSBC = new Maticsoft.BLL.DeliveryHistory();
+        BLL.DeliveryPieceDraft LSBC = new Maticsoft.BLL.DeliveryPieceDraft();
         Model.Warehouse KFMC = new Maticsoft.Model.Warehouse();
         Model.Customer KHMC = new Maticsoft.Model.Customer();
         Model.SalesDept XSMC = new Maticsoft.Model.SalesDept();

@@ -35,7 +35,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         Model.Warehouse KFMC = new Model.Warehouse();
         Model.SalesDept XSMC = new Model.SalesDept();
         Model.PaymentMethod FSMC = new Model.PaymentMethod();
-        BLL.OrderBll BC = new BLL.OrderBll();
+        BLL.OrderItemService BC = new BLL.OrderItemService();
         BLL.CustomerService KHBC = new BLL.CustomerService();
         BLL.WarehouseService KFBC = new BLL.WarehouseService();
         BLL.SalesDeptService XSBC = new BLL.SalesDeptService();
@@ -206,7 +206,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
             string pmbm = this.Eval("pmbm").ToString();
             string ddcode = this.Eval("ddcode").ToString();
             double the_str = 0;
-            Maticsoft.BLL.OrderBll bc = new Maticsoft.BLL.OrderBll();
+            Maticsoft.BLL.OrderItemService bc = new Maticsoft.BLL.OrderItemService();
             List<Maticsoft.Model.OrderItem> mod = bc.GetPageList(1, 1, "ID", false, "pmbm = @pmbm and ddcode = @ddcode and isdel=0", new MySqlParameter("@pmbm", pmbm), new MySqlParameter("@ddcode", ddcode));
             if (mod.Count > 0)
             {
@@ -221,7 +221,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
             string pmbm = this.Eval("pmbm").ToString();
             string ddcode = this.Eval("ddcode").ToString();
             double the_str = 0;
-            Maticsoft.BLL.OrderBll bc = new Maticsoft.BLL.OrderBll();
+            Maticsoft.BLL.OrderItemService bc = new Maticsoft.BLL.OrderItemService();
             List<Maticsoft.Model.OrderItem> mod = bc.GetPageList(1, 1, "ID", false, "pmbm = @pmbm and ddcode = @ddcode and isdel=0", new MySqlParameter("@pmbm", pmbm), new MySqlParameter("@ddcode", ddcode));
             if (mod.Count > 0)
             {

@@ -18,7 +18,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         OrderItem DDMC = new OrderItem();
         Maticsoft.Model.DeliveryDetail LSMC = new Maticsoft.Model.DeliveryDetail();
         Maticsoft.Model.Delivery MC = new Maticsoft.Model.Delivery();
-        OrderBll DDBC = new OrderBll();
+        OrderItemService DDBC = new OrderItemService();
         Maticsoft.BLL.DeliveryDetail LSBC = new Maticsoft.BLL.DeliveryDetail();
         DeliveryManager BC = new DeliveryManager();
         #endregion
@@ -111,7 +111,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
             Maticsoft.Model.Delivery LSMC = new Maticsoft.Model.Delivery();
             Maticsoft.Model.DeliveryDetail LSMXMC = new Maticsoft.Model.DeliveryDetail();
 
-            Maticsoft.BLL.OrderBll DDBC = new Maticsoft.BLL.OrderBll();
+            Maticsoft.BLL.OrderItemService DDBC = new Maticsoft.BLL.OrderItemService();
             Maticsoft.BLL.DeliveryManager LSBC = new Maticsoft.BLL.DeliveryManager();
             Maticsoft.BLL.DeliveryDetail LSMXBC = new Maticsoft.BLL.DeliveryDetail();
             try
@@ -198,7 +198,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
                     BC.Update(MC);
                 }
                 //更新订单明细表数据
-                mlist = new OrderBll().GetPageList(100, 1, "ID", false, "ddcode = '" + ddcode + "' and isdel=0");
+                mlist = new OrderItemService().GetPageList(100, 1, "ID", false, "ddcode = '" + ddcode + "' and isdel=0");
                 if (mlist.Count > 0)
                 {
                     foreach (Maticsoft.Model.OrderItem dlmx in mlist)

@@ -21,13 +21,13 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
     {
         Model.Product PMMC = new Maticsoft.Model.Product();
         Model.Order MC = new Maticsoft.Model.Order();
-        Model.OrderItemSummary LSMC = new Maticsoft.Model.OrderItemSummary();
+        Model.OrderItemDraft LSMC = new Maticsoft.Model.OrderItemDraft();
         Model.OrderItem MXMC = new Maticsoft.Model.OrderItem();
         Model.CheckoutModel CKMC = new Maticsoft.Model.CheckoutModel();
         BLL.ProductService PMBC = new Maticsoft.BLL.ProductService();
         BLL.Order BC = new Maticsoft.BLL.Order();
         BLL.ddbmxls LSBC = new Maticsoft.BLL.ddbmxls();
-        BLL.OrderBll MXBC = new Maticsoft.BLL.OrderBll();
+        BLL.OrderItemService MXBC = new Maticsoft.BLL.OrderItemService();
         BLL.CheckoutBll CKBC = new Maticsoft.BLL.CheckoutBll();
         public string ddcode = "";
         public string OperatorName = "";
@@ -217,12 +217,12 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
             return ModelList;
         }
 
-        public static List<Model.BranchOffice> GetOrganizations()
+        public static List<Model.PriceBookCode> GetOrganizations()
         {
-            Maticsoft.BLL.BranchOfficeService bll = new Maticsoft.BLL.BranchOfficeService();
-            List<Model.BranchOffice> ModelList = new List<Maticsoft.Model.BranchOffice>();
-            List<Model.BranchOffice> dt = bll.GetPageList(100, 1, "id", false, "");
-            foreach (Model.BranchOffice itemo in dt)
+            Maticsoft.BLL.PriceBookCodeService bll = new Maticsoft.BLL.PriceBookCodeService();
+            List<Model.PriceBookCode> ModelList = new List<Maticsoft.Model.PriceBookCode>();
+            List<Model.PriceBookCode> dt = bll.GetPageList(100, 1, "id", false, "");
+            foreach (Model.PriceBookCode itemo in dt)
             {
                 ModelList.Add(itemo);
             }
@@ -262,7 +262,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
             string cgdh = (ddcode ?? "").Replace("'", "''");
             List<fhbedit.ProductInventory> products = new List<fhbedit.ProductInventory>();
 
-            List<Maticsoft.Model.OrderItem> ITtype = new Maticsoft.BLL.OrderBll().GetPageList(500000, 1, "ID", false, "ddcode = '" + cgdh + "' and isdel=0");
+            List<Maticsoft.Model.OrderItem> ITtype = new Maticsoft.BLL.OrderItemService().GetPageList(500000, 1, "ID", false, "ddcode = '" + cgdh + "' and isdel=0");
             foreach (var item in ITtype)
             {
                 // 转换为ProductInventory对象并添加到列表
@@ -303,7 +303,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         public static List<fhbedit.ProductInventory> GetSelectedProducts(List<int> productIds)
         {
             Maticsoft.Model.OrderItem PMMC = new Maticsoft.Model.OrderItem();
-            Maticsoft.BLL.OrderBll PMBC = new Maticsoft.BLL.OrderBll();
+            Maticsoft.BLL.OrderItemService PMBC = new Maticsoft.BLL.OrderItemService();
             Maticsoft.Model.Product pmmc = new Maticsoft.Model.Product();
             Maticsoft.BLL.ProductService pmbc = new Maticsoft.BLL.ProductService();
             List<fhbedit.ProductInventory> products = new List<fhbedit.ProductInventory>();
@@ -356,7 +356,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
             Maticsoft.Model.Delivery FMC = new Maticsoft.Model.Delivery();
             Maticsoft.Model.DeliveryDetail PF = new Maticsoft.Model.DeliveryDetail();
 
-            Maticsoft.BLL.OrderBll PBC = new Maticsoft.BLL.OrderBll();
+            Maticsoft.BLL.OrderItemService PBC = new Maticsoft.BLL.OrderItemService();
             Maticsoft.BLL.DeliveryManager FB = new Maticsoft.BLL.DeliveryManager();
             Maticsoft.BLL.DeliveryDetail MXB = new Maticsoft.BLL.DeliveryDetail();
 
@@ -468,7 +468,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
                     MC.syzhongl = MC.sjdw - MC.yfzhongl;
                     BC.Update(MC);
                 }
-                List<Maticsoft.Model.OrderItem> ITMX = new Maticsoft.BLL.OrderBll().GetPageList(100, 1, "ID", false, "ddcode = '" + hethFilter + "' and isdel=0");
+                List<Maticsoft.Model.OrderItem> ITMX = new Maticsoft.BLL.OrderItemService().GetPageList(100, 1, "ID", false, "ddcode = '" + hethFilter + "' and isdel=0");
                 if (ITMX.Count > 0)
                 {
                     foreach (var itemo in ITMX)

@@ -42,15 +42,15 @@ using System.Text.RegularExpressions;
 
         private Model.DeliveryDetail MXMC = new Maticsoft.Model.DeliveryDetail();
         private Model.DeliveryPiece PMC = new Maticsoft.Model.DeliveryPiece();
-        private Model.DeliveryHistory LSMC = new Maticsoft.Model.DeliveryHistory();
+        private Model.DeliveryPieceDraft LSMC = new Maticsoft.Model.DeliveryPieceDraft();
 
 
         private BLL.DeliveryManager BC = new Maticsoft.BLL.DeliveryManager();
         private BLL.Order DDBC = new Maticsoft.BLL.Order();
-        private BLL.OrderBll CKBC = new Maticsoft.BLL.OrderBll();
+        private BLL.OrderItemService CKBC = new Maticsoft.BLL.OrderItemService();
         private BLL.DeliveryDetail MXBC = new Maticsoft.BLL.DeliveryDetail();
         private BLL.DeliveryPiece PBC = new Maticsoft.BLL.DeliveryPiece();
-        private BLL.DeliveryHistory LSBC = new Maticsoft.BLL.DeliveryHistory();
+        private BLL.DeliveryPieceDraft LSBC = new Maticsoft.BLL.DeliveryPieceDraft();
 
         private Model.Warehouse KFMC = new Maticsoft.Model.Warehouse();
         private Model.Customer KHMC = new Maticsoft.Model.Customer();
@@ -128,7 +128,7 @@ using System.Text.RegularExpressions;
             double shul = 0, xsdwsl = 0,HJJE =0;
           
         
-                List<Model.OrderItem> listmx1 = new Maticsoft.BLL.OrderBll().GetPageList(1000, 1, "ID", false, "ddcode = '" + SqlValue(DDMC.ddcode) + "' and isdel=0");
+                List<Model.OrderItem> listmx1 = new Maticsoft.BLL.OrderItemService().GetPageList(1000, 1, "ID", false, "ddcode = '" + SqlValue(DDMC.ddcode) + "' and isdel=0");
 
             foreach (Model.OrderItem model in listmx1)
                 {

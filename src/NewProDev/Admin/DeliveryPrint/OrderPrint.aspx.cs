@@ -19,7 +19,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
         Maticsoft.BLL.Order BC = new Maticsoft.BLL.Order();
         CustomerService LSBC = new CustomerService();
 
-        OrderBll MXBC = new OrderBll();
+        OrderItemService MXBC = new OrderItemService();
 
         WarehouseService KFBC = new WarehouseService();
         #endregion

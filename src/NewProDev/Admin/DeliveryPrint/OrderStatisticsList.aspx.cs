@@ -18,7 +18,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
         Warehouse KFMC = new Warehouse();
         SalesDept XSMC = new SalesDept();
 
-        OrderBll BC = new OrderBll();
+        OrderItemService BC = new OrderItemService();
         CustomerService KHBC = new CustomerService();
         WarehouseService KFBC = new WarehouseService();
         SalesDeptService XSBC = new SalesDeptService();

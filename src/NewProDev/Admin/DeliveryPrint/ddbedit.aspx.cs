@@ -22,13 +22,13 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
 
         Maticsoft.Model.Product PMMC = new Maticsoft.Model.Product();
         Maticsoft.Model.Order MC = new Maticsoft.Model.Order();
-        Maticsoft.Model.OrderItemSummary LSMC= new Maticsoft.Model.OrderItemSummary();
+        Maticsoft.Model.OrderItemDraft LSMC= new Maticsoft.Model.OrderItemDraft();
         Maticsoft.Model.OrderItem MXMC = new Maticsoft.Model.OrderItem();
         Maticsoft.Model.INJ_NewsInfo HTMC = new Maticsoft.Model.INJ_NewsInfo();
         Maticsoft.BLL.ProductService PMBC = new Maticsoft.BLL.ProductService();
         Maticsoft.BLL.Order BC = new Maticsoft.BLL.Order();
         Maticsoft.BLL.ddbmxls LSBC = new Maticsoft.BLL.ddbmxls();
-        Maticsoft.BLL.OrderBll MXBC = new Maticsoft.BLL.OrderBll();
+        Maticsoft.BLL.OrderItemService MXBC = new Maticsoft.BLL.OrderItemService();
         Maticsoft.BLL.INJ_NewsInfo HTBC = new Maticsoft.BLL.INJ_NewsInfo();
 
         public string displaystr;
@@ -136,7 +136,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
         {
 
 
-            List<Maticsoft.Model.OrderItemSummary> LS = LSBC.GetPageList(20, pidx, "id", false, TiaoJian);
+            List<Maticsoft.Model.OrderItemDraft> LS = LSBC.GetPageList(20, pidx, "id", false, TiaoJian);
             GridView1.DataSource = LS;
             GridView1.DataBind();
 
@@ -327,11 +327,11 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
             }
             return persons;
         }
-        public static List<BranchOffice> GetPriceBookItems()
+        public static List<PriceBookCode> GetPriceBookItems()
         {
-            Maticsoft.BLL.BranchOfficeService B = new Maticsoft.BLL.BranchOfficeService();
-            List<BranchOffice> persons = new List<BranchOffice>();
-            List<BranchOffice> LS = B.GetPageList(100, 1, "id", false, "");
+            Maticsoft.BLL.PriceBookCodeService B = new Maticsoft.BLL.PriceBookCodeService();
+            List<PriceBookCode> persons = new List<PriceBookCode>();
+            List<PriceBookCode> LS = B.GetPageList(100, 1, "id", false, "");
             foreach (var a in LS)
             {
                 persons.Add(a);
@@ -429,7 +429,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
             Maticsoft.Model.ContractAttachment htfjt = new Maticsoft.Model.ContractAttachment();
             Maticsoft.BLL.ContractAttachment htfjBC = new Maticsoft.BLL.ContractAttachment();
 
-            Maticsoft.BLL.StockItemService jgbbc = new Maticsoft.BLL.StockItemService();
+            Maticsoft.BLL.PriceBookService jgbbc = new Maticsoft.BLL.PriceBookService();
             Maticsoft.Model.PriceBook jgbmodul = new Maticsoft.Model.PriceBook();
 
 
@@ -536,7 +536,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
             Maticsoft.Model.Inventory t = new Maticsoft.Model.Inventory();
 
             Maticsoft.BLL.Order ddbbc = new Maticsoft.BLL.Order();
-            Maticsoft.BLL.OrderBll ddbmxbc = new Maticsoft.BLL.OrderBll();
+            Maticsoft.BLL.OrderItemService ddbmxbc = new Maticsoft.BLL.OrderItemService();
             Maticsoft.BLL.InventoryBll kcbbc = new Maticsoft.BLL.InventoryBll();
             try
             {
@@ -734,7 +734,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
                             double xsdw = 0;
                             double je = 0;
 
-                            List<Maticsoft.Model.OrderItem> htxfj = new Maticsoft.BLL.OrderBll().GetPageList(1000, 1, "ID", false, "ddcode = '" + EscapeSql(ddcode) + "' and isdel=0");
+                            List<Maticsoft.Model.OrderItem> htxfj = new Maticsoft.BLL.OrderItemService().GetPageList(1000, 1, "ID", false, "ddcode = '" + EscapeSql(ddcode) + "' and isdel=0");
                             if (htxfj.Count > 0)
                             {
                                 foreach (var a in htxfj)

@@ -40,11 +40,11 @@ namespace Maticsoft.NewProDev.Admin.Payments
         protected System.Web.UI.WebControls.DropDownList DropDownList6;
         protected System.Web.UI.WebControls.Button btnSaveClass;
         private Maticsoft.Model.Payment MC = new Maticsoft.Model.Payment();
-        private Maticsoft.Model.LedgerEntry LSMC = new Maticsoft.Model.LedgerEntry();
-        private Maticsoft.Model.DetailItem MXMC = new Maticsoft.Model.DetailItem();
+        private Maticsoft.Model.TransferItemDraft LSMC = new Maticsoft.Model.TransferItemDraft();
+        private Maticsoft.Model.TransferItem MXMC = new Maticsoft.Model.TransferItem();
         private Maticsoft.BLL.PaymentService BC = new Maticsoft.BLL.PaymentService();
-        private Maticsoft.BLL.LedgerEntryService LSBC = new Maticsoft.BLL.LedgerEntryService();
-        private Maticsoft.BLL.DetailItemService MXBC = new Maticsoft.BLL.DetailItemService();
+        private Maticsoft.BLL.TransferItemDraftService LSBC = new Maticsoft.BLL.TransferItemDraftService();
+        private Maticsoft.BLL.TransferItemService MXBC = new Maticsoft.BLL.TransferItemService();
         protected void Page_Load(object sender, EventArgs e)
         {
             if (!IsPostBack)
@@ -168,12 +168,12 @@ namespace Maticsoft.NewProDev.Admin.Payments
             }
             return ret1;
         }
-        public static List<Maticsoft.Model.BranchOffice> GetBranchOffices()
+        public static List<Maticsoft.Model.PriceBookCode> GetBranchOffices()
         {
-            Maticsoft.BLL.BranchOfficeService bj = new Maticsoft.BLL.BranchOfficeService();
-            List<Maticsoft.Model.BranchOffice> ret1 = new List<Maticsoft.Model.BranchOffice>();
-            List<Maticsoft.Model.BranchOffice> plan = bj.GetPageList(100, 1, "id", false, "");
-            foreach (Maticsoft.Model.BranchOffice bjm in plan)
+            Maticsoft.BLL.PriceBookCodeService bj = new Maticsoft.BLL.PriceBookCodeService();
+            List<Maticsoft.Model.PriceBookCode> ret1 = new List<Maticsoft.Model.PriceBookCode>();
+            List<Maticsoft.Model.PriceBookCode> plan = bj.GetPageList(100, 1, "id", false, "");
+            foreach (Maticsoft.Model.PriceBookCode bjm in plan)
             {
                 ret1.Add(bjm);
             }

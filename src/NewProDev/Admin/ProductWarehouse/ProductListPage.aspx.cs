@@ -44,7 +44,7 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
         Maticsoft.Model.ContractAttachment HTMC = new Maticsoft.Model.ContractAttachment();
 
         Maticsoft.BLL.ProductService BC = new Maticsoft.BLL.ProductService();
-        Maticsoft.BLL.DeliveryBll JHBC = new Maticsoft.BLL.DeliveryBll();
+        Maticsoft.BLL.PurchaseDetailService JHBC = new Maticsoft.BLL.PurchaseDetailService();
         Maticsoft.BLL.CheckoutBll CKBC = new Maticsoft.BLL.CheckoutBll();
         Maticsoft.BLL.ContractAttachment HTBC = new Maticsoft.BLL.ContractAttachment();
         public string userid = "";

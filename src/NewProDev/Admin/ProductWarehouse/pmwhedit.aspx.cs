@@ -71,26 +71,26 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
         Maticsoft.Model.DeliveryDetail DDFHMC = new Maticsoft.Model.DeliveryDetail();
         Maticsoft.Model.DeliveryPiece DDFHZCMC = new Maticsoft.Model.DeliveryPiece();
         
-        Maticsoft.Model.DetailItem ZKMC = new Maticsoft.Model.DetailItem();
+        Maticsoft.Model.TransferItem ZKMC = new Maticsoft.Model.TransferItem();
 
         Maticsoft.Model.Inventory KCMC = new Maticsoft.Model.Inventory();
 
-        Maticsoft.Model.PinyinModel PYMC = new Maticsoft.Model.PinyinModel();
+        Maticsoft.Model.StockTakeLine PYMC = new Maticsoft.Model.StockTakeLine();
 
         Maticsoft.BLL.ProductService BC = new Maticsoft.BLL.ProductService();
         Maticsoft.BLL.CheckoutBll CKBC = new Maticsoft.BLL.CheckoutBll();
-        Maticsoft.BLL.DeliveryBll JHBC = new Maticsoft.BLL.DeliveryBll();
+        Maticsoft.BLL.PurchaseDetailService JHBC = new Maticsoft.BLL.PurchaseDetailService();
 
-        Maticsoft.BLL.OrderBll DDBC = new Maticsoft.BLL.OrderBll();
+        Maticsoft.BLL.OrderItemService DDBC = new Maticsoft.BLL.OrderItemService();
 
         Maticsoft.BLL.DeliveryDetail DDFHBC = new Maticsoft.BLL.DeliveryDetail();
         Maticsoft.BLL.DeliveryPiece DDFHZCBC = new Maticsoft.BLL.DeliveryPiece();
         
-        Maticsoft.BLL.DetailItemService ZKBC = new Maticsoft.BLL.DetailItemService();
+        Maticsoft.BLL.TransferItemService ZKBC = new Maticsoft.BLL.TransferItemService();
 
         Maticsoft.BLL.InventoryBll KCBC = new Maticsoft.BLL.InventoryBll();
 
-        Maticsoft.BLL.PinyinBll PYBC = new Maticsoft.BLL.PinyinBll();
+        Maticsoft.BLL.StockTakeLineService PYBC = new Maticsoft.BLL.StockTakeLineService();
         protected void Page_Load(object sender, EventArgs e)
         {
 

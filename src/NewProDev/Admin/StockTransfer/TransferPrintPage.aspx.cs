@@ -48,7 +48,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
             KFMC = KFBC.GetModel(int.Parse(zrid));
             ToUnitName = KFMC.kfmc;
           
-            List<DetailItem> ML = MXBC.GetPageList(10000, 1, "id", false, "zkcode = '" + MC.zkcode + "' and isdel=0");
+            List<TransferItem> ML = MXBC.GetPageList(10000, 1, "id", false, "zkcode = '" + MC.zkcode + "' and isdel=0");
             repeater.DataSource = ML;
             repeater.DataBind();
 
@@ -64,11 +64,11 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                 zkcode = MC.zkcode;
 
                 double shl = 0.00;
-                List<DetailItem> ML = MXBC.GetPageList(10000, 1, "id", true, "zkcode = '" + MC.zkcode + "' and isdel=0");
+                List<TransferItem> ML = MXBC.GetPageList(10000, 1, "id", true, "zkcode = '" + MC.zkcode + "' and isdel=0");
                 if (ML.Count > 0)
                 {
 
-                    foreach (DetailItem m in ML)
+                    foreach (TransferItem m in ML)
                     {
                         shl += m.shul;
                     }
@@ -88,11 +88,11 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                 zkcode = MC.zkcode;
 
                 double zhonglsh = 0.00;
-                List<DetailItem> ML = MXBC.GetPageList(10000, 1, "id", true, "zkcode = '" + MC.zkcode + "' and isdel=0");
+                List<TransferItem> ML = MXBC.GetPageList(10000, 1, "id", true, "zkcode = '" + MC.zkcode + "' and isdel=0");
                 if (ML.Count > 0)
                 {
 
-                    foreach (DetailItem m in ML)
+                    foreach (TransferItem m in ML)
                     {
                         zhonglsh += m.chukdunw;
                     }
@@ -109,7 +109,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
 
         Maticsoft.BLL.zkb BC = new Maticsoft.BLL.zkb();
         CustomerService LSBC = new CustomerService();
-        DetailItemService MXBC = new DetailItemService();
+        TransferItemService MXBC = new TransferItemService();
         WarehouseService KFBC = new WarehouseService();
     }
 }

@@ -102,12 +102,12 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
         protected System.Web.UI.WebControls.Label AmountTotalLabel;
         private Model.Product PMMC = new Model.Product();
         private Model.zkb MC = new Model.zkb();
-        private Model.LedgerEntry LSMC = new Model.LedgerEntry();
-        private Model.DetailItem MXMC = new Model.DetailItem();
+        private Model.TransferItemDraft LSMC = new Model.TransferItemDraft();
+        private Model.TransferItem MXMC = new Model.TransferItem();
         private BLL.ProductService PMBC = new BLL.ProductService();
         private BLL.zkb BC = new BLL.zkb();
-        private BLL.LedgerEntryService LSBC = new BLL.LedgerEntryService();
-        private BLL.DetailItemService MXBC = new BLL.DetailItemService();
+        private BLL.TransferItemDraftService LSBC = new BLL.TransferItemDraftService();
+        private BLL.TransferItemService MXBC = new BLL.TransferItemService();
 
         //列表当前条件
         public string TiaoJian
@@ -171,7 +171,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
         }
         public void MyDataBind(int pidx)
         {          
-            List<Model.LedgerEntry> list = LSBC.GetPageList(20, pidx, "id", false, TiaoJian);
+            List<Model.TransferItemDraft> list = LSBC.GetPageList(20, pidx, "id", false, TiaoJian);
             GridView1.DataSource = list;
             GridView1.DataBind();         
         }
@@ -200,7 +200,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
             AmountTotalLabel.Text = MC.heji.ToString();
             TiaoJian = "zkcode = '" + SqlValue(MC.zkcode) + "' and isdel=0";
 
-            List<Model.DetailItem> list = MXBC.GetPageList(1000, pidx, "id", true, TiaoJian);
+            List<Model.TransferItem> list = MXBC.GetPageList(1000, pidx, "id", true, TiaoJian);
             GridView1.DataSource = list;
             GridView1.DataBind();
         }
@@ -286,12 +286,12 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
             }
             return ds1;
         }
-        public static List<Model.BranchOffice> GetDepartments()
+        public static List<Model.PriceBookCode> GetDepartments()
         {
-            BLL.BranchOfficeService bll = new BLL.BranchOfficeService();
-            List<Model.BranchOffice> ds1 = new List<Model.BranchOffice>();
-            List<Model.BranchOffice> ds = bll.GetPageList(100, 1, "id", false, "");
-            foreach (Model.BranchOffice dr1 in ds)
+            BLL.PriceBookCodeService bll = new BLL.PriceBookCodeService();
+            List<Model.PriceBookCode> ds1 = new List<Model.PriceBookCode>();
+            List<Model.PriceBookCode> ds = bll.GetPageList(100, 1, "id", false, "");
+            foreach (Model.PriceBookCode dr1 in ds)
             {
                 ds1.Add(dr1);
             }
@@ -414,12 +414,12 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
             Model.zkb zkcode = new Model.zkb();
             Model.PurchaseDetail jhbmx = new Model.PurchaseDetail();
             Model.CheckoutModel ckbmx = new Model.CheckoutModel();
-            Model.DetailItem zkbmx = new Model.DetailItem();
+            Model.TransferItem zkbmx = new Model.TransferItem();
             Model.Inventory kcb = new Model.Inventory();
             BLL.zkb zkcodebll = new BLL.zkb();
-            BLL.DeliveryBll jhbmxbll = new BLL.DeliveryBll();
+            BLL.PurchaseDetailService jhbmxbll = new BLL.PurchaseDetailService();
             BLL.CheckoutBll ckbmxbll = new BLL.CheckoutBll();
-            BLL.DetailItemService zkbmxbll = new BLL.DetailItemService();
+            BLL.TransferItemService zkbmxbll = new BLL.TransferItemService();
             BLL.InventoryBll kcbbll = new BLL.InventoryBll();
 
             try
@@ -501,7 +501,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                                 zkbmx.beiz = product.beiz;
                                 zkbmx.isdel = int.Parse(product.isdel);
                                 zkbmxbll.Update(zkbmx);
-                                List<Model.PurchaseDetail> jhbmxlist = new BLL.DeliveryBll().GetPageList(1,1,"ID",false, "jhcode = '" + SqlValue(strs[9]) + "' and  ssgs = '" + SqlValue(strs[4]) + "' and pmbm = '" + SqlValue(product.zrpmbm) + "' and kfmc = '" + SqlValue(strs[5]) + "' and isdel=0");
+                                List<Model.PurchaseDetail> jhbmxlist = new BLL.PurchaseDetailService().GetPageList(1,1,"ID",false, "jhcode = '" + SqlValue(strs[9]) + "' and  ssgs = '" + SqlValue(strs[4]) + "' and pmbm = '" + SqlValue(product.zrpmbm) + "' and kfmc = '" + SqlValue(strs[5]) + "' and isdel=0");
                                 if (jhbmxlist.Count > 0)
                                 {
                                     int jhid = jhbmxlist[0].id;
@@ -1022,10 +1022,10 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                             double t1 = 0;
                             double t2 = 0;
                             double t3 = 0;
-                            List<Maticsoft.Model.DetailItem> zkbmxlist2 = new BLL.DetailItemService().GetPageList(1000, 1, "ID", false, "zkcode = '" + SqlValue(code) + "' and isdel=0");
+                            List<Maticsoft.Model.TransferItem> zkbmxlist2 = new BLL.TransferItemService().GetPageList(1000, 1, "ID", false, "zkcode = '" + SqlValue(code) + "' and isdel=0");
                             if (zkbmxlist2.Count>0)
                             {
-                                foreach (Model.DetailItem zp in zkbmxlist2)
+                                foreach (Model.TransferItem zp in zkbmxlist2)
                                 {
                                     t2 += zp.shul;
                                     t1 += zp.chukdunw;

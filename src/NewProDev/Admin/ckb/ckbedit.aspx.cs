@@ -328,12 +328,12 @@ namespace Maticsoft.NewProDev.Admin.ckb
             }
             return newalllist;
         }
-        public static List<Maticsoft.Model.BranchOffice> GetPriceGroupList()     //绑定价格表数据集
+        public static List<Maticsoft.Model.PriceBookCode> GetPriceGroupList()     //绑定价格表数据集
         {
-            Maticsoft.BLL.BranchOfficeService bll = new Maticsoft.BLL.BranchOfficeService();
-            List<Maticsoft.Model.BranchOffice> newalllist = new List<Maticsoft.Model.BranchOffice>();
-            List<Maticsoft.Model.BranchOffice> alllist = bll.GetPageList(100, 1, "id", false, "");
-            foreach (Maticsoft.Model.BranchOffice item in alllist)
+            Maticsoft.BLL.PriceBookCodeService bll = new Maticsoft.BLL.PriceBookCodeService();
+            List<Maticsoft.Model.PriceBookCode> newalllist = new List<Maticsoft.Model.PriceBookCode>();
+            List<Maticsoft.Model.PriceBookCode> alllist = bll.GetPageList(100, 1, "id", false, "");
+            foreach (Maticsoft.Model.PriceBookCode item in alllist)
             {
                 newalllist.Add(item);
             }
@@ -464,7 +464,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
             Maticsoft.BLL.ContractAttachment bllhtfj = new Maticsoft.BLL.ContractAttachment();
 
             Maticsoft.Model.PriceBook jgb = new Maticsoft.Model.PriceBook();
-            Maticsoft.BLL.StockItemService jgbbll = new Maticsoft.BLL.StockItemService();
+            Maticsoft.BLL.PriceBookService jgbbll = new Maticsoft.BLL.PriceBookService();
 
             Maticsoft.Model.Product pm = new Maticsoft.Model.Product();
             Maticsoft.BLL.ProductService pmbll = new Maticsoft.BLL.ProductService();
@@ -473,7 +473,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
             if (cklx == "0" || cklx == "2")  //GetProducts 对 0 和 2 都返回库存 id
             {
                 kcb = bll.GetModel(productId);
-                List<Maticsoft.Model.PriceBook> jgblist = new Maticsoft.BLL.StockItemService().GetPageList(1, 1, "ID", false, "rqbm='" + jgbcode + "'" + " and  mc='" + SqlText(kcb.pmmc) + "' and guige='" + SqlText(kcb.guige) + "' and caizhi ='" + SqlText(kcb.caizhi) + "'");
+                List<Maticsoft.Model.PriceBook> jgblist = new Maticsoft.BLL.PriceBookService().GetPageList(1, 1, "ID", false, "rqbm='" + jgbcode + "'" + " and  mc='" + SqlText(kcb.pmmc) + "' and guige='" + SqlText(kcb.guige) + "' and caizhi ='" + SqlText(kcb.caizhi) + "'");
                 if (jgblist.Count > 0)
                 {
                     if (jgsm == "网价")
@@ -527,7 +527,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
             else
             {
                 pm = pmbll.GetModel(productId);
-                List<Maticsoft.Model.PriceBook> jgblist2 = new Maticsoft.BLL.StockItemService().GetPageList(1, 1, "ID", false, "rqbm='" + jgbcode + "'" + " and  mc='" + SqlText(pm.pmmc) + "' and guige='" + SqlText(pm.guige) + "' and caizhi ='" + SqlText(pm.caizhi) + "'");
+                List<Maticsoft.Model.PriceBook> jgblist2 = new Maticsoft.BLL.PriceBookService().GetPageList(1, 1, "ID", false, "rqbm='" + jgbcode + "'" + " and  mc='" + SqlText(pm.pmmc) + "' and guige='" + SqlText(pm.guige) + "' and caizhi ='" + SqlText(pm.caizhi) + "'");
                 if (jgblist2.Count > 0)
                 {
                     if (jgsm == "网价")

@@ -18,13 +18,13 @@ namespace Maticsoft.NewProDev.Admin.ckb
         Maticsoft.Model.CheckoutModel CKMC = new Maticsoft.Model.CheckoutModel();
         Maticsoft.Model.DeliveryDetail MXMC = new Maticsoft.Model.DeliveryDetail();
         Maticsoft.Model.DeliveryPiece PMC = new Maticsoft.Model.DeliveryPiece();
-        Maticsoft.Model.DeliveryHistory LSMC = new Maticsoft.Model.DeliveryHistory();
+        Maticsoft.Model.DeliveryPieceDraft LSMC = new Maticsoft.Model.DeliveryPieceDraft();
         Maticsoft.BLL.DeliveryManager BC = new Maticsoft.BLL.DeliveryManager();
         Maticsoft.BLL.ckb DDBC = new Maticsoft.BLL.ckb();
         Maticsoft.BLL.CheckoutBll CKBC = new Maticsoft.BLL.CheckoutBll();
         Maticsoft.BLL.DeliveryDetail MXBC = new Maticsoft.BLL.DeliveryDetail();
         Maticsoft.BLL.DeliveryPiece PBC = new Maticsoft.BLL.DeliveryPiece();
-        Maticsoft.BLL.DeliveryHistory LSBC = new Maticsoft.BLL.DeliveryHistory();
+        Maticsoft.BLL.DeliveryPieceDraft LSBC = new Maticsoft.BLL.DeliveryPieceDraft();
         Maticsoft.Model.Warehouse KFMC = new Maticsoft.Model.Warehouse();
         Maticsoft.Model.Customer KHMC = new Maticsoft.Model.Customer();
         Maticsoft.Model.SalesDept XSMC = new Maticsoft.Model.SalesDept();

@@ -36,7 +36,7 @@ namespace Maticsoft.NewProDev.Admin.ckb {
         Maticsoft.Model.CheckoutModel CKMC = new Maticsoft.Model.CheckoutModel();
         Maticsoft.Model.ContractAttachment HTMC = new Maticsoft.Model.ContractAttachment();
         Maticsoft.BLL.INJ_NewsInfo BC = new Maticsoft.BLL.INJ_NewsInfo();
-        Maticsoft.BLL.DeliveryBll JHBC = new Maticsoft.BLL.DeliveryBll();
+        Maticsoft.BLL.PurchaseDetailService JHBC = new Maticsoft.BLL.PurchaseDetailService();
         Maticsoft.BLL.CheckoutBll CKBC = new Maticsoft.BLL.CheckoutBll();
         Maticsoft.BLL.ContractAttachment HTBC = new Maticsoft.BLL.ContractAttachment();
 

@@ -229,7 +229,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
             string jgsm = Request["jgsm"];
             string jgbcode = (Request["jgbcode"] ?? "").Replace("'", "''");
             string htcode = (Request["htcode"] ?? "").Replace("'", "''");
-            List<Maticsoft.Model.PriceBook> jglist = new Maticsoft.BLL.StockItemService().GetPageList(1, 1, "ID", false, "rqbm='" + jgbcode + "' and  mc='" + this.Eval("pmmc").ToString() + "' and guige='"+this.Eval("guige").ToString()+ "' and caizhi ='" + this.Eval("caizhi").ToString() + "'");
+            List<Maticsoft.Model.PriceBook> jglist = new Maticsoft.BLL.PriceBookService().GetPageList(1, 1, "ID", false, "rqbm='" + jgbcode + "' and  mc='" + this.Eval("pmmc").ToString() + "' and guige='"+this.Eval("guige").ToString()+ "' and caizhi ='" + this.Eval("caizhi").ToString() + "'");
             if (jglist.Count > 0)
             {
                 if (jgsm == "网价")

@@ -18,12 +18,12 @@ namespace Maticsoft.NewProDev.Admin.jgb
     {
         #region 变量
         PriceBook MC = new PriceBook();
-        StockLog MCLS = new StockLog();
-        BranchOffice MCBM = new BranchOffice();
+        PriceBookDraft MCLS = new PriceBookDraft();
+        PriceBookCode MCBM = new PriceBookCode();
         Product PMC = new Product();
-        StockItemService BC = new StockItemService();
-        StockLogService BCLS = new StockLogService();
-        BranchOfficeService BCBM = new BranchOfficeService();
+        PriceBookService BC = new PriceBookService();
+        PriceBookDraftService BCLS = new PriceBookDraftService();
+        PriceBookCodeService BCBM = new PriceBookCodeService();
         ProductService PBC = new ProductService();
         public string userid;
         public string username;
@@ -119,7 +119,7 @@ namespace Maticsoft.NewProDev.Admin.jgb
                 if (Session["check"] != null)
                 {
                     strcheck = Session["check"].ToString();
-                    List<StockLog> _resultList = BCLS.GetPageList(200, 1, "id", false, "");
+                    List<PriceBookDraft> _resultList = BCLS.GetPageList(200, 1, "id", false, "");
                     GridView1.DataSource = _resultList;
                     GridView1.DataBind();
                 }
@@ -134,7 +134,7 @@ namespace Maticsoft.NewProDev.Admin.jgb
         /// <param name="pidx"></param>
         public void MyDataBind(int pidx)
         {
-            List<StockLog> _resultList = BCLS.GetPageList(20, pidx, "id", false, TiaoJian);
+            List<PriceBookDraft> _resultList = BCLS.GetPageList(20, pidx, "id", false, TiaoJian);
             GridView1.DataSource = _resultList;
             GridView1.DataBind();
         }
@@ -198,7 +198,7 @@ namespace Maticsoft.NewProDev.Admin.jgb
                     BCLS.Updatewj(MCLS);
                 }
             }catch (Exception ep){MessageBox.Show(ep.Message);}
-            List<StockLog> _resultList = BCLS.GetPageList(200, 1, "id", false, "1=1");
+            List<PriceBookDraft> _resultList = BCLS.GetPageList(200, 1, "id", false, "1=1");
             GridView1.DataSource = _resultList;
             GridView1.DataBind();
             Response.Redirect("jgblist.aspx");
@@ -227,7 +227,7 @@ namespace Maticsoft.NewProDev.Admin.jgb
             {
                 MessageBox.Show(ep.Message);
             }
-            List<StockLog> _resultList = BCLS.GetPageList(200, 1, "id", false, "1=1");
+            List<PriceBookDraft> _resultList = BCLS.GetPageList(200, 1, "id", false, "1=1");
             GridView1.DataSource = _resultList;
             GridView1.DataBind();
             Response.Redirect("jgblist.aspx");
@@ -255,7 +255,7 @@ namespace Maticsoft.NewProDev.Admin.jgb
             {
                 MessageBox.Show(ep.Message);
             }
-            List<StockLog> _resultList = BCLS.GetPageList(200, 1, "id", false, "1=1");
+            List<PriceBookDraft> _resultList = BCLS.GetPageList(200, 1, "id", false, "1=1");
             GridView1.DataSource = _resultList;
             GridView1.DataBind();
             Response.Redirect("jgblist.aspx");
@@ -287,7 +287,7 @@ namespace Maticsoft.NewProDev.Admin.jgb
                     BCLS.Updatezxrq(MCLS);
                 }
             }catch (Exception ep){MessageBox.Show(ep.Message);}
-            List<StockLog> _resultList = BCLS.GetPageList(200, 1, "id", false, "");
+            List<PriceBookDraft> _resultList = BCLS.GetPageList(200, 1, "id", false, "");
             GridView1.DataSource = _resultList;
             GridView1.DataBind();
             Response.Redirect("jgblist.aspx");
@@ -327,7 +327,7 @@ namespace Maticsoft.NewProDev.Admin.jgb
             {
                 MessageBox.Show(ep.Message);
             }
-            List<StockLog> _resultList1 = BCLS.GetPageList(200, 1, "id", false, "");
+            List<PriceBookDraft> _resultList1 = BCLS.GetPageList(200, 1, "id", false, "");
             GridView1.DataSource = _resultList1;
             GridView1.DataBind();
         }
@@ -337,13 +337,13 @@ namespace Maticsoft.NewProDev.Admin.jgb
         public void DropLoadSet2()
         {DropDownList3.DataTextField = "rqbmc";DropDownList3.DataValueField = "rqbm";DropDownList3.DataSource = GetJgBm();DropDownList3.DataBind();ListItem fileT = new ListItem();fileT.Text = "请选择";fileT.Value = "";DropDownList3.Items.Add(fileT);DropDownList3.SelectedIndex = DropDownList3.Items.Count - 1;}
         //获取区域
-        public static List<Enterprise> Getnewtypestr()
-        {RegionService bbcls = new RegionService();List<Enterprise> all = new List<Enterprise>();List<Enterprise> bbcls1 = bbcls.GetPageList(100, 1, "id", true, "");
-            foreach (Enterprise da in bbcls1){all.Add(da);}return all;}
+        public static List<Region> Getnewtypestr()
+        {RegionService bbcls = new RegionService();List<Region> all = new List<Region>();List<Region> bbcls1 = bbcls.GetPageList(100, 1, "id", true, "");
+            foreach (Region da in bbcls1){all.Add(da);}return all;}
 
-        public static List<BranchOffice> GetJgBm()
-        {BranchOfficeService bbcls = new BranchOfficeService();List<BranchOffice> all = new List<BranchOffice>();List<BranchOffice> bbcls1 = bbcls.GetPageList(100, 1, "id", false, "");
-            foreach (BranchOffice da in bbcls1){all.Add(da);}return all;}
+        public static List<PriceBookCode> GetJgBm()
+        {PriceBookCodeService bbcls = new PriceBookCodeService();List<PriceBookCode> all = new List<PriceBookCode>();List<PriceBookCode> bbcls1 = bbcls.GetPageList(100, 1, "id", false, "");
+            foreach (PriceBookCode da in bbcls1){all.Add(da);}return all;}
 
         protected void Button7_Click(object sender, EventArgs e)//修改库存
         {            
@@ -362,7 +362,7 @@ namespace Maticsoft.NewProDev.Admin.jgb
                 }
             }
             catch (Exception ep) { MessageBox.Show(ep.Message); }
-            List<StockLog> _resultList = BCLS.GetPageList(200, 1, "id", false, "1=1");
+            List<PriceBookDraft> _resultList = BCLS.GetPageList(200, 1, "id", false, "1=1");
             GridView1.DataSource = _resultList;
             GridView1.DataBind();
             Response.Redirect("jgblist.aspx");
@@ -510,7 +510,7 @@ namespace Maticsoft.NewProDev.Admin.jgb
                 TiaoJian += " and zhijing > " + SqlNumber(TextBox1.Text) + " and zhijing < " + SqlNumber(TextBox4.Text);
             }//直径
             if (!string.IsNullOrEmpty(TextBox2.Text)) { Session["shichangjia"] = TextBox2.Text; TiaoJian += " and shichangjia = " + SqlNumber(TextBox2.Text); }
-            List<StockLog> _resultList = BCLS.GetPageList(200, 1, "id", false, TiaoJian);
+            List<PriceBookDraft> _resultList = BCLS.GetPageList(200, 1, "id", false, TiaoJian);
             GridView1.DataSource = _resultList;
             GridView1.DataBind();
         }
@@ -527,7 +527,7 @@ namespace Maticsoft.NewProDev.Admin.jgb
                 string str = DropDownList3.SelectedValue;
                 Session["mobanstr"] = str;
                 TiaoJian = "rqbm = '" + SqlText(str) + "'";
-                List<PriceBook> _resultList = new StockItemService().GetPageList(100, 1, "id", true, TiaoJian);
+                List<PriceBook> _resultList = new PriceBookService().GetPageList(100, 1, "id", true, TiaoJian);
                 if (_resultList.Count > 0)
                 {
                     foreach (PriceBook model in _resultList)
@@ -550,7 +550,7 @@ namespace Maticsoft.NewProDev.Admin.jgb
                         BCLS.Add(MCLS);
                     }
                 }
-                List<StockLog> _resultList1 = BCLS.GetPageList(200, 1, "id", false, "1=1");
+                List<PriceBookDraft> _resultList1 = BCLS.GetPageList(200, 1, "id", false, "1=1");
                 GridView1.DataSource = _resultList1;
                 GridView1.DataBind();
             }

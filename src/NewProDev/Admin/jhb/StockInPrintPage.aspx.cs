@@ -21,7 +21,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
         BLL.Purchase BC = new BLL.Purchase();
         BLL.ProductService PMBC = new BLL.ProductService();
         BLL.CustomerService LSBC = new BLL.CustomerService();
-        BLL.DeliveryBll MXBC = new BLL.DeliveryBll();
+        BLL.PurchaseDetailService MXBC = new BLL.PurchaseDetailService();
         BLL.WarehouseService KFBC = new BLL.WarehouseService();
         public string WarehouseName;
         public string jhcode;

@@ -33,7 +33,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
         Model.Warehouse KFMC = new Model.Warehouse();
         Model.SalesDept XSMC = new Model.SalesDept();
 
-        BLL.DeliveryBll BC = new BLL.DeliveryBll();
+        BLL.PurchaseDetailService BC = new BLL.PurchaseDetailService();
         BLL.CustomerService KHBC = new BLL.CustomerService();
         BLL.WarehouseService KFBC = new BLL.WarehouseService();
         BLL.SalesDeptService XSBC = new BLL.SalesDeptService();

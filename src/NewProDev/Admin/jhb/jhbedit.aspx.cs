@@ -30,13 +30,13 @@ namespace Maticsoft.NewProDev.Admin.jhb
         }
         Maticsoft.Model.Product PMMC = new Maticsoft.Model.Product();
         Maticsoft.Model.Purchase MC = new Maticsoft.Model.Purchase();
-        Maticsoft.Model.DraftItem LSMC = new Maticsoft.Model.DraftItem();
+        Maticsoft.Model.PurchaseDetailDraft LSMC = new Maticsoft.Model.PurchaseDetailDraft();
         Maticsoft.Model.PurchaseDetail MXMC = new Maticsoft.Model.PurchaseDetail();
 
         Maticsoft.BLL.ProductService PMBC = new Maticsoft.BLL.ProductService();
         Maticsoft.BLL.Purchase BC = new Maticsoft.BLL.Purchase();
-        Maticsoft.BLL.DraftItemService LSBC = new Maticsoft.BLL.DraftItemService();
-        Maticsoft.BLL.DeliveryBll MXBC = new Maticsoft.BLL.DeliveryBll();
+        Maticsoft.BLL.PurchaseDetailDraftService LSBC = new Maticsoft.BLL.PurchaseDetailDraftService();
+        Maticsoft.BLL.PurchaseDetailService MXBC = new Maticsoft.BLL.PurchaseDetailService();
 
 
         // 保存结果模型类
@@ -133,7 +133,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
         #region 数据绑定 1
         public void MyDataBind(int pidx)
         {
-            List<DraftItem> li = LSBC.GetPageList(20, pidx, "id",false, TiaoJian);
+            List<PurchaseDetailDraft> li = LSBC.GetPageList(20, pidx, "id",false, TiaoJian);
             GridView1.DataSource = li; GridView1.DataBind();
         }
         protected void GridView1_RowDataBound(object sender, GridViewRowEventArgs e)
@@ -425,7 +425,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
 
             Maticsoft.BLL.Purchase jhbll = new Maticsoft.BLL.Purchase();
             Maticsoft.BLL.InventoryBll kcbll = new Maticsoft.BLL.InventoryBll();
-            Maticsoft.BLL.DeliveryBll jhmxbll = new Maticsoft.BLL.DeliveryBll();
+            Maticsoft.BLL.PurchaseDetailService jhmxbll = new Maticsoft.BLL.PurchaseDetailService();
 
             try
             {
@@ -776,7 +776,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
                             }
                             //更新重量内容
                             double shl = 0d; double yzl = 0d; double jcl = 0d; double hj = 0d;
-                            List<PurchaseDetail> lx = new Maticsoft.BLL.DeliveryBll().GetPageList(1000, 1, "ID", false, "jhcode = '" + SqlStr(dcode) + "' and isdel=0");
+                            List<PurchaseDetail> lx = new Maticsoft.BLL.PurchaseDetailService().GetPageList(1000, 1, "ID", false, "jhcode = '" + SqlStr(dcode) + "' and isdel=0");
                             if (lx.Count > 0)
                             {
                                 foreach (PurchaseDetail item in lx)
@@ -1020,7 +1020,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
             LSMC.yunfei = 0;
             LSMC.isdel = 0;
             LSBC.Add(LSMC);
-            List<DraftItem> li = LSBC.GetPageList(100, 1,"id",false, TiaoJian);
+            List<PurchaseDetailDraft> li = LSBC.GetPageList(100, 1,"id",false, TiaoJian);
             GridView1.DataSource = li;
             GridView1.DataBind();
         }

@@ -25,7 +25,7 @@ namespace Maticsoft.NewProDev.Admin.kfwh
 
         Maticsoft.BLL.WarehouseService BC = new Maticsoft.BLL.WarehouseService();
 
-        Maticsoft.BLL.DeliveryBll JHBC = new Maticsoft.BLL.DeliveryBll();
+        Maticsoft.BLL.PurchaseDetailService JHBC = new Maticsoft.BLL.PurchaseDetailService();
         Maticsoft.BLL.CheckoutBll CKBC = new Maticsoft.BLL.CheckoutBll();
         #endregion
         #region 表格绑定

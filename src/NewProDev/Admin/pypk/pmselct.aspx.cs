@@ -19,7 +19,7 @@ namespace Maticsoft.NewProDev.Admin.pypk
         Maticsoft.Model.CheckoutModel CKMC = new Maticsoft.Model.CheckoutModel();
         Maticsoft.Model.ContractAttachment HTMC = new Maticsoft.Model.ContractAttachment();
         Maticsoft.BLL.ProductService BC = new Maticsoft.BLL.ProductService();
-        Maticsoft.BLL.DeliveryBll JHBC = new Maticsoft.BLL.DeliveryBll();
+        Maticsoft.BLL.PurchaseDetailService JHBC = new Maticsoft.BLL.PurchaseDetailService();
         Maticsoft.BLL.CheckoutBll CKBC = new Maticsoft.BLL.CheckoutBll();
         Maticsoft.BLL.ContractAttachment HTBC = new Maticsoft.BLL.ContractAttachment();
 

@@ -29,13 +29,13 @@ namespace Maticsoft.NewProDev.Admin.pypk
         protected Label Label3;
 
         Maticsoft.Model.pypkls PMMC = new Maticsoft.Model.pypkls();
-        PackingItem MC = new PackingItem();
-        PinyinModel LSMC = new PinyinModel();
+        StockTake MC = new StockTake();
+        StockTakeLine LSMC = new StockTakeLine();
         PurchaseDetail MXMC = new PurchaseDetail();
         Maticsoft.BLL.pypkls PMBC = new Maticsoft.BLL.pypkls();
-        PackingItemManager BC = new PackingItemManager();
-        PinyinBll LSBC = new PinyinBll();
-        DeliveryBll MXBC = new DeliveryBll();
+        StockTakeService BC = new StockTakeService();
+        StockTakeLineService LSBC = new StockTakeLineService();
+        PurchaseDetailService MXBC = new PurchaseDetailService();
         public string TiaoJian
         {
             get { if (this.ViewState["UseThingsTiaoJian"] == null)
@@ -61,7 +61,7 @@ namespace Maticsoft.NewProDev.Admin.pypk
                     TextBox3.Text = "示例公司";
                     Label4.Text = MC.shul.ToString();
                     Label3.Text = MC.zhongl.ToString();
-                    List<PinyinModel> GList = LSBC.GetPageList(200, 1, "id", true, "pycode='"+ SafeSql(MC.pycode) + "' and isdel=0");
+                    List<StockTakeLine> GList = LSBC.GetPageList(200, 1, "id", true, "pycode='"+ SafeSql(MC.pycode) + "' and isdel=0");
                     GridView1.DataSource = GList;
                     GridView1.DataBind();
                 } 
@@ -135,16 +135,16 @@ namespace Maticsoft.NewProDev.Admin.pypk
         public static pypkedit.SaveResult SaveProducts(List<ProductData> products)
         {
             pypkedit.SaveResult result = new pypkedit.SaveResult { Success = false, Message = "保存失败", SaveId = "0" };
-            PackingItem MCs = new PackingItem();
+            StockTake MCs = new StockTake();
             PurchaseDetail MXs = new PurchaseDetail();
             CheckoutModel MCKs = new CheckoutModel();
             Inventory MKs = new Inventory();
-            PinyinModel LSMCs = new PinyinModel();
-            PackingItemManager BCs = new PackingItemManager();
-            DeliveryBll MXBCs = new DeliveryBll();
+            StockTakeLine LSMCs = new StockTakeLine();
+            StockTakeService BCs = new StockTakeService();
+            PurchaseDetailService MXBCs = new PurchaseDetailService();
             CheckoutBll MCKBCs = new CheckoutBll();
             InventoryBll kcBCs = new InventoryBll();
-            PinyinBll LSBCs = new PinyinBll();
+            StockTakeLineService LSBCs = new StockTakeLineService();
             try
             {
                 string mycode = "";
@@ -209,7 +209,7 @@ namespace Maticsoft.NewProDev.Admin.pypk
                             LSMCs.shul = double.Parse(p.Quantity);
                             LSMCs.zhongl = double.Parse(p.zhongl);
                             LSBCs.Update(LSMCs);
-                            List<PurchaseDetail> jhList = new DeliveryBll().GetPageList(1, 1, "ID", false, "pmbm = '" + SafeSql(p.ProductCode) + "' and jhcode ='" + SafeSql(LSMCs.pycode) + "'");
+                            List<PurchaseDetail> jhList = new PurchaseDetailService().GetPageList(1, 1, "ID", false, "pmbm = '" + SafeSql(p.ProductCode) + "' and jhcode ='" + SafeSql(LSMCs.pycode) + "'");
                             if (jhList.Count > 0)
                             {
                                 MXs = MXBCs.GetModel(jhList[0].id);
@@ -430,7 +430,7 @@ namespace Maticsoft.NewProDev.Admin.pypk
                         {
                             double shul = 0;
                             double zhongl = 0;
-                            List<PinyinModel> monList = new PinyinBll().GetPageList(1000, 1, "ID", false, "pycode = '" + SafeSql(mycode) + "' and isdel=0");
+                            List<StockTakeLine> monList = new StockTakeLineService().GetPageList(1000, 1, "ID", false, "pycode = '" + SafeSql(mycode) + "' and isdel=0");
                             if (monList.Count > 0)
                             {
                                 foreach (var pype in monList)
@@ -456,7 +456,7 @@ namespace Maticsoft.NewProDev.Admin.pypk
                     }
                     iu = iu + 1;
                 }
-                List<PackingItem> MList1 = new PackingItemManager().GetPageList(1, 1, "ID", false, "pycode = '" + SafeSql(mycode) + "'");
+                List<StockTake> MList1 = new StockTakeService().GetPageList(1, 1, "ID", false, "pycode = '" + SafeSql(mycode) + "'");
                 if (MList1.Count > 0)
                 {
                     result.SaveId = MList1[0].id.ToString();

@@ -15,13 +15,13 @@ namespace Maticsoft.NewProDev.Admin.pypk
 {
     public partial class pypklist : System.Web.UI.Page
     {
-        Maticsoft.Model.PackingItem MC = new Maticsoft.Model.PackingItem();
+        Maticsoft.Model.StockTake MC = new Maticsoft.Model.StockTake();
         Maticsoft.Model.PurchaseDetail JHMC = new Maticsoft.Model.PurchaseDetail();
         Maticsoft.Model.CheckoutModel CKMC = new Maticsoft.Model.CheckoutModel();
         Maticsoft.Model.Warehouse KFMC = new Maticsoft.Model.Warehouse();
 
-        Maticsoft.BLL.PackingItemManager BC = new BLL.PackingItemManager();
-        Maticsoft.BLL.DeliveryBll JHBC = new Maticsoft.BLL.DeliveryBll();
+        Maticsoft.BLL.StockTakeService BC = new BLL.StockTakeService();
+        Maticsoft.BLL.PurchaseDetailService JHBC = new Maticsoft.BLL.PurchaseDetailService();
         Maticsoft.BLL.CheckoutBll CKBC = new Maticsoft.BLL.CheckoutBll();
         Maticsoft.BLL.WarehouseService KFBC = new Maticsoft.BLL.WarehouseService();
 
@@ -57,7 +57,7 @@ namespace Maticsoft.NewProDev.Admin.pypk
         public void MyDataBind(int pidx)
         {
             AspNetPager1.RecordCount = BC.GetCount(TiaoJian);
-            List<PackingItem> c = BC.GetPageList(20, pidx, "id", false, TiaoJian);
+            List<StockTake> c = BC.GetPageList(20, pidx, "id", false, TiaoJian);
             GridView1.DataSource = c;
             GridView1.DataBind();
         }

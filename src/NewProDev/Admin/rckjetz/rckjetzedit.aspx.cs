@@ -40,11 +40,11 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
         protected Button btnSaveClass;
 
         Maticsoft.Model.rckjetz MC = new Maticsoft.Model.rckjetz();
-        Maticsoft.Model.LedgerEntry LSMC = new Maticsoft.Model.LedgerEntry();
-        Maticsoft.Model.DetailItem MXMC = new Maticsoft.Model.DetailItem();
+        Maticsoft.Model.TransferItemDraft LSMC = new Maticsoft.Model.TransferItemDraft();
+        Maticsoft.Model.TransferItem MXMC = new Maticsoft.Model.TransferItem();
         Maticsoft.BLL.rckjetz BC = new Maticsoft.BLL.rckjetz();
-        Maticsoft.BLL.LedgerEntryService LSBC = new Maticsoft.BLL.LedgerEntryService();
-        Maticsoft.BLL.DetailItemService MXBC = new Maticsoft.BLL.DetailItemService();
+        Maticsoft.BLL.TransferItemDraftService LSBC = new Maticsoft.BLL.TransferItemDraftService();
+        Maticsoft.BLL.TransferItemService MXBC = new Maticsoft.BLL.TransferItemService();
 
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -154,12 +154,12 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
             }
             return adsList;
         }
-        public static List<BranchOffice> GetOrgList()
+        public static List<PriceBookCode> GetOrgList()
         {
-            Maticsoft.BLL.BranchOfficeService bll = new Maticsoft.BLL.BranchOfficeService();
-            List<Maticsoft.Model.BranchOffice> adsList = new List<Maticsoft.Model.BranchOffice>();
-            List<Maticsoft.Model.BranchOffice> modelList = bll.GetPageList(100, 1, "id", false, "");
-            foreach (Maticsoft.Model.BranchOffice model in modelList)
+            Maticsoft.BLL.PriceBookCodeService bll = new Maticsoft.BLL.PriceBookCodeService();
+            List<Maticsoft.Model.PriceBookCode> adsList = new List<Maticsoft.Model.PriceBookCode>();
+            List<Maticsoft.Model.PriceBookCode> modelList = bll.GetPageList(100, 1, "id", false, "");
+            foreach (Maticsoft.Model.PriceBookCode model in modelList)
             {
                 adsList.Add(model);
             }

@@ -55,12 +55,12 @@ namespace Maticsoft.NewProDev.Admin.wlfh
         Maticsoft.Model.CheckoutModel CKMC = new Maticsoft.Model.CheckoutModel();
         Maticsoft.Model.DeliveryDetail MXMC = new Maticsoft.Model.DeliveryDetail();
         Maticsoft.Model.DeliveryPiece PMC = new Maticsoft.Model.DeliveryPiece();
-        Maticsoft.Model.DeliveryHistory LSMC = new Maticsoft.Model.DeliveryHistory();
+        Maticsoft.Model.DeliveryPieceDraft LSMC = new Maticsoft.Model.DeliveryPieceDraft();
         Maticsoft.BLL.DeliveryManager BC = new Maticsoft.BLL.DeliveryManager();
         Maticsoft.BLL.CheckoutBll CKBC = new Maticsoft.BLL.CheckoutBll();
         Maticsoft.BLL.DeliveryDetail MXBC = new Maticsoft.BLL.DeliveryDetail();
         Maticsoft.BLL.DeliveryPiece PBC = new Maticsoft.BLL.DeliveryPiece();
-        Maticsoft.BLL.DeliveryHistory LSBC = new Maticsoft.BLL.DeliveryHistory();
+        Maticsoft.BLL.DeliveryPieceDraft LSBC = new Maticsoft.BLL.DeliveryPieceDraft();
         protected void Page_Load(object sender, EventArgs e)
         {
             if (!IsPostBack)
@@ -124,7 +124,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
             }
             else
             {
-                List<Maticsoft.Model.DeliveryHistory> ppmc = LSBC.GetPageList(20, 1, "id", false, "fhcode ='" + SqlText(MC.fhcode) + "'");
+                List<Maticsoft.Model.DeliveryPieceDraft> ppmc = LSBC.GetPageList(20, 1, "id", false, "fhcode ='" + SqlText(MC.fhcode) + "'");
                 GridView2.DataSource = ppmc;
                 GridView2.DataBind();
             }
@@ -166,7 +166,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
             Maticsoft.BLL.DeliveryManager PBC3 = new Maticsoft.BLL.DeliveryManager();
             Maticsoft.BLL.InventoryBll PBC4 = new Maticsoft.BLL.InventoryBll();
             Maticsoft.BLL.CheckoutBll PBC5 = new Maticsoft.BLL.CheckoutBll();
-            Maticsoft.BLL.OrderBll PBC6 = new Maticsoft.BLL.OrderBll();
+            Maticsoft.BLL.OrderItemService PBC6 = new Maticsoft.BLL.OrderItemService();
             Maticsoft.BLL.DeliveryDetail PBC7 = new Maticsoft.BLL.DeliveryDetail();
             try
             {
@@ -259,7 +259,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
                             }
                             //获取计划ID
                             int jhid = 0;
-                            List<Maticsoft.Model.OrderItem> jhllmc = new Maticsoft.BLL.OrderBll().GetPageList(1, 1, "ID", false, "ddcode = '" + SqlText(mc[0]) + "' and pmbm='" + SqlText(product.ProductCode) + "'" ?? "");
+                            List<Maticsoft.Model.OrderItem> jhllmc = new Maticsoft.BLL.OrderItemService().GetPageList(1, 1, "ID", false, "ddcode = '" + SqlText(mc[0]) + "' and pmbm='" + SqlText(product.ProductCode) + "'" ?? "");
                             if (jhllmc.Count > 0)
                             {
                                 jhid = jhllmc[0].id;
@@ -380,7 +380,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
                         #endregion
                         #region 计划明细
 
-                        List<Maticsoft.Model.OrderItem> itemList = new Maticsoft.BLL.OrderBll().GetPageList(1000, 1, "ID", false, "ddcode = '" + SqlText(mc[0]) + "' and isdel=0");
+                        List<Maticsoft.Model.OrderItem> itemList = new Maticsoft.BLL.OrderItemService().GetPageList(1000, 1, "ID", false, "ddcode = '" + SqlText(mc[0]) + "' and isdel=0");
                         if (itemList.Count > 0)
                         {
                             foreach (var jhbllist in itemList)

@@ -25,7 +25,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
         Maticsoft.Model.Warehouse KFMC = new Maticsoft.Model.Warehouse();
         Maticsoft.Model.SalesDept XSMC = new Maticsoft.Model.SalesDept();
         Maticsoft.Model.PaymentMethod FSMC = new Maticsoft.Model.PaymentMethod();
-        Maticsoft.BLL.OrderBll BC = new Maticsoft.BLL.OrderBll();
+        Maticsoft.BLL.OrderItemService BC = new Maticsoft.BLL.OrderItemService();
         Maticsoft.BLL.CustomerService KHBC = new Maticsoft.BLL.CustomerService();
         Maticsoft.BLL.WarehouseService KFBC = new Maticsoft.BLL.WarehouseService();
         Maticsoft.BLL.SalesDeptService XSBC = new Maticsoft.BLL.SalesDeptService();
@@ -187,7 +187,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
             string pmbm = this.Eval("pmbm").ToString();
             string ddcode = this.Eval("ddcode").ToString();
             double shul=0.0;
-            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderBll().GetPageList(1, 1, "ID", false, "pmbm = @pmbm and ddcode = @ddcode and isdel=0", new MySqlParameter("@pmbm", pmbm), new MySqlParameter("@ddcode", ddcode));
+            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderItemService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm and ddcode = @ddcode and isdel=0", new MySqlParameter("@pmbm", pmbm), new MySqlParameter("@ddcode", ddcode));
             if (orderList.Count > 0)
             {
                 shul = orderList[0].shul;
@@ -199,7 +199,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
             string pmbm = this.Eval("pmbm").ToString();
             string ddcode = this.Eval("ddcode").ToString();
             double zhongl = 0.0;
-            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderBll().GetPageList(1, 1, "ID", false, "pmbm = @pmbm and ddcode = @ddcode and isdel=0", new MySqlParameter("@pmbm", pmbm), new MySqlParameter("@ddcode", ddcode));
+            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderItemService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm and ddcode = @ddcode and isdel=0", new MySqlParameter("@pmbm", pmbm), new MySqlParameter("@ddcode", ddcode));
             if (orderList.Count > 0)
             {
                 zhongl = orderList[0].xsdw;
@@ -211,7 +211,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
             string pmbm = this.Eval("pmbm").ToString();
             string ddcode = this.Eval("ddcode").ToString();
             double shul = 0.0;
-            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderBll().GetPageList(1, 1, "ID", false, "pmbm = @pmbm and ddcode = @ddcode and isdel=0", new MySqlParameter("@pmbm", pmbm), new MySqlParameter("@ddcode", ddcode));
+            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderItemService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm and ddcode = @ddcode and isdel=0", new MySqlParameter("@pmbm", pmbm), new MySqlParameter("@ddcode", ddcode));
             if (orderList.Count > 0)
             {
                 shul = orderList[0].yfpshul;
@@ -223,7 +223,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
             string pmbm = this.Eval("pmbm").ToString();
             string ddcode = this.Eval("ddcode").ToString();
             double zhongl = 0.0;
-            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderBll().GetPageList(1, 1, "ID", false, "pmbm = @pmbm and ddcode = @ddcode and isdel=0", new MySqlParameter("@pmbm", pmbm), new MySqlParameter("@ddcode", ddcode));
+            List<Maticsoft.Model.OrderItem> orderList = new Maticsoft.BLL.OrderItemService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm and ddcode = @ddcode and isdel=0", new MySqlParameter("@pmbm", pmbm), new MySqlParameter("@ddcode", ddcode));
             if (orderList.Count > 0)
             {
                 zhongl = orderList[0].yfpdw;

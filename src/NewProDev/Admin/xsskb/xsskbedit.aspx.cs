@@ -15,11 +15,11 @@ namespace Maticsoft.NewProDev.Admin.xsskb
     public partial class xsskbedit : System.Web.UI.Page
     {
         private Maticsoft.Model.xsskb MC = new Maticsoft.Model.xsskb();
-        private Maticsoft.Model.LedgerEntry LSMC = new Maticsoft.Model.LedgerEntry();
-        private Maticsoft.Model.DetailItem MXMC = new Maticsoft.Model.DetailItem();
+        private Maticsoft.Model.TransferItemDraft LSMC = new Maticsoft.Model.TransferItemDraft();
+        private Maticsoft.Model.TransferItem MXMC = new Maticsoft.Model.TransferItem();
         private Maticsoft.BLL.xsskb BC = new Maticsoft.BLL.xsskb();
-        private Maticsoft.BLL.LedgerEntryService LSBC = new Maticsoft.BLL.LedgerEntryService();
-        private Maticsoft.BLL.DetailItemService MXBC = new Maticsoft.BLL.DetailItemService();
+        private Maticsoft.BLL.TransferItemDraftService LSBC = new Maticsoft.BLL.TransferItemDraftService();
+        private Maticsoft.BLL.TransferItemService MXBC = new Maticsoft.BLL.TransferItemService();
 
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -183,11 +183,11 @@ namespace Maticsoft.NewProDev.Admin.xsskb
             return list;
         }
 
-        public static List<Maticsoft.Model.BranchOffice> GetDepartments()
+        public static List<Maticsoft.Model.PriceBookCode> GetDepartments()
         {
-            Maticsoft.BLL.BranchOfficeService bll = new BranchOfficeService();
-            List<Maticsoft.Model.BranchOffice> list = new List<BranchOffice>();
-            List<Maticsoft.Model.BranchOffice> kfklist = bll.GetPageList(100, 1, "id", false, "");
+            Maticsoft.BLL.PriceBookCodeService bll = new PriceBookCodeService();
+            List<Maticsoft.Model.PriceBookCode> list = new List<PriceBookCode>();
+            List<Maticsoft.Model.PriceBookCode> kfklist = bll.GetPageList(100, 1, "id", false, "");
             foreach (var item in kfklist)
             {
                 list.Add(item);

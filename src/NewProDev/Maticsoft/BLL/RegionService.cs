@@ -1,6 +1,6 @@
 namespace Maticsoft.BLL
 {
-    public class RegionService : BllBase<Model.Enterprise>
+    public class RegionService : BllBase<Model.Region>
     {
         public RegionService() : base("qywh") { }
     }

@@ -1,6 +1,6 @@
 namespace Maticsoft.BLL
 {
-    public class ddbmxls : BllBase<Model.OrderItemSummary>
+    public class ddbmxls : BllBase<Model.OrderItemDraft>
     {
         public ddbmxls() : base("ddbmxls") { }
     }

@@ -1,7 +1,7 @@
 namespace Maticsoft.Model
 {
     /// <summary>Row of table pypkls.</summary>
-    public class pypkls : PinyinModel
+    public class pypkls : StockTakeLine
     {
     }
 }

@@ -1,8 +1,8 @@
 namespace Maticsoft.BLL
 {
-    public class OrderBll : BllBase<Model.OrderItem>
+    public class OrderItemService : BllBase<Model.OrderItem>
     {
-        public OrderBll() : base("ddbmx") { }
+        public OrderItemService() : base("ddbmx") { }
 
         public bool UpdateByThdw(Model.OrderItem model)
         {

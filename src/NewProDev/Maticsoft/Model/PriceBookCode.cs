@@ -1,7 +1,7 @@
 namespace Maticsoft.Model
 {
     /// <summary>Row of table jgbbm.</summary>
-    public class BranchOffice
+    public class PriceBookCode
     {
         public int id { get; set; }
         public string rqbm { get; set; }

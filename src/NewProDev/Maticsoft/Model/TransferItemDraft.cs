@@ -1,7 +1,7 @@
 namespace Maticsoft.Model
 {
     /// <summary>Row of table zkbmxls.</summary>
-    public class LedgerEntry : DetailItem
+    public class TransferItemDraft : TransferItem
     {
     }
 }

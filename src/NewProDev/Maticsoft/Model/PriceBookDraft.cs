@@ -1,7 +1,7 @@
 namespace Maticsoft.Model
 {
     /// <summary>Row of table jgbls.</summary>
-    public class StockLog : PriceBook
+    public class PriceBookDraft : PriceBook
     {
         public int pid { get; set; }
     }

@@ -1,7 +1,7 @@
 namespace Maticsoft.Model
 {
     /// <summary>Row of table ddbmxls.</summary>
-    public class OrderItemSummary : OrderItem
+    public class OrderItemDraft : OrderItem
     {
     }
 }

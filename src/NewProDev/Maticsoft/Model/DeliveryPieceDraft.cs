@@ -1,7 +1,7 @@
 namespace Maticsoft.Model
 {
     /// <summary>Row of table ddfhbmxzcls.</summary>
-    public class DeliveryHistory : DeliveryPiece
+    public class DeliveryPieceDraft : DeliveryPiece
     {
     }
 }

@@ -1,7 +1,7 @@
 namespace Maticsoft.Model
 {
     /// <summary>Row of table qywh.</summary>
-    public class Enterprise
+    public class Region
     {
         public int id { get; set; }
         public string qymc { get; set; }

@@ -1,7 +1,7 @@
 namespace Maticsoft.Model
 {
     /// <summary>Row of table jhbmxls.</summary>
-    public class DraftItem : PurchaseDetail
+    public class PurchaseDetailDraft : PurchaseDetail
     {
     }
 }

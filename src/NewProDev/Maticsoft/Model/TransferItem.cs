@@ -3,7 +3,7 @@ using System;
 namespace Maticsoft.Model
 {
     /// <summary>Row of table zkbmx.</summary>
-    public class DetailItem
+    public class TransferItem
     {
         public string beiz { get; set; }
         public string caizhi { get; set; }

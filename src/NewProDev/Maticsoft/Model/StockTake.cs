@@ -3,7 +3,7 @@ using System;
 namespace Maticsoft.Model
 {
     /// <summary>Row of table pypkb.</summary>
-    public class PackingItem
+    public class StockTake
     {
         public int id { get; set; }
         public int isdel { get; set; }

@@ -1,8 +1,8 @@
 namespace Maticsoft.BLL
 {
-    public class DeliveryBll : BllBase<Model.PurchaseDetail>
+    public class PurchaseDetailService : BllBase<Model.PurchaseDetail>
     {
-        public DeliveryBll() : base("jhbmx") { }
+        public PurchaseDetailService() : base("jhbmx") { }
 
         public bool UpdateByThdw(Model.PurchaseDetail model)
         {

@@ -1,7 +1,7 @@
 namespace Maticsoft.Model
 {
     /// <summary>Row of table pypkmx.</summary>
-    public class PinyinModel
+    public class StockTakeLine
     {
         public string caizhi { get; set; }
         public string chandi { get; set; }

@@ -2,9 +2,9 @@ using Maticsoft.DBUtility;
 
 namespace Maticsoft.BLL
 {
-    public class StockLogService : BllBase<Model.StockLog>
+    public class PriceBookDraftService : BllBase<Model.PriceBookDraft>
     {
-        public StockLogService() : base("jgbls") { }
+        public PriceBookDraftService() : base("jgbls") { }
 
         /// <summary>Empties the work copy of the price table (the callers pass 0).</summary>
         public bool DeleteAll(int id)
@@ -12,27 +12,27 @@ namespace Maticsoft.BLL
             return DbHelperMySQL.ExecuteSql("delete from `jgbls`") >= 0;
         }
 
-        public bool Updatewj(Model.StockLog model)
+        public bool Updatewj(Model.PriceBookDraft model)
         {
             return UpdateBy(model, "id", "wj");
         }
 
-        public bool Updatejsj(Model.StockLog model)
+        public bool Updatejsj(Model.PriceBookDraft model)
         {
             return UpdateBy(model, "id", "jsj");
         }
 
-        public bool Updatebdsm(Model.StockLog model)
+        public bool Updatebdsm(Model.PriceBookDraft model)
         {
             return UpdateBy(model, "id", "bdsm");
         }
 
-        public bool Updatekc(Model.StockLog model)
+        public bool Updatekc(Model.PriceBookDraft model)
         {
             return UpdateBy(model, "id", "kc");
         }
 
-        public bool Updatezxrq(Model.StockLog model)
+        public bool Updatezxrq(Model.PriceBookDraft model)
         {
             return UpdateBy(model, "id", "rqbm");
         }

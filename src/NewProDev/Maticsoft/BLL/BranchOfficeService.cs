@@ -1,7 +1,0 @@
-namespace Maticsoft.BLL
-{
-    public class BranchOfficeService : BllBase<Model.BranchOffice>
-    {
-        public BranchOfficeService() : base("jgbbm") { }
-    }
-}

@@ -1,0 +1,7 @@
+namespace Maticsoft.BLL
+{
+    public class DeliveryPieceDraft : BllBase<Model.DeliveryPieceDraft>
+    {
+        public DeliveryPieceDraft() : base("ddfhbmxzcls") { }
+    }
+}

@@ -1,7 +1,0 @@
-namespace Maticsoft.BLL
-{
-    public class DraftItemService : BllBase<Model.DraftItem>
-    {
-        public DraftItemService() : base("jhbmxls") { }
-    }
-}

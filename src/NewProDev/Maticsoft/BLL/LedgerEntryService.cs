@@ -1,7 +1,0 @@
-namespace Maticsoft.BLL
-{
-    public class LedgerEntryService : BllBase<Model.LedgerEntry>
-    {
-        public LedgerEntryService() : base("zkbmxls") { }
-    }
-}

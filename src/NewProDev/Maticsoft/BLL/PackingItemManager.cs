@@ -1,7 +1,0 @@
-namespace Maticsoft.BLL
-{
-    public class PackingItemManager : BllBase<Model.PackingItem>
-    {
-        public PackingItemManager() : base("pypkb") { }
-    }
-}

@@ -1,0 +1,7 @@
+namespace Maticsoft.BLL
+{
+    public class PriceBookCodeService : BllBase<Model.PriceBookCode>
+    {
+        public PriceBookCodeService() : base("jgbbm") { }
+    }
+}

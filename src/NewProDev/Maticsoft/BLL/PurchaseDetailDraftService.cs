@@ -1,0 +1,7 @@
+namespace Maticsoft.BLL
+{
+    public class PurchaseDetailDraftService : BllBase<Model.PurchaseDetailDraft>
+    {
+        public PurchaseDetailDraftService() : base("jhbmxls") { }
+    }
+}

@@ -1,7 +1,0 @@
-namespace Maticsoft.BLL
-{
-    public class StockItemService : BllBase<Model.PriceBook>
-    {
-        public StockItemService() : base("jgb") { }
-    }
-}

@@ -1,0 +1,7 @@
+namespace Maticsoft.BLL
+{
+    public class StockTakeService : BllBase<Model.StockTake>
+    {
+        public StockTakeService() : base("pypkb") { }
+    }
+}
