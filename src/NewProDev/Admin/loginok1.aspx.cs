@@ -17,8 +17,8 @@ namespace NewProDev.Admin
             string username = Request["username"].Trim();
             string pass = Request["pass"].Trim();
 
-            Maticsoft.BLL.Users BLL = new Maticsoft.BLL.Users();
-            System.Collections.Generic.List<Maticsoft.Model.Users> userList = BLL.GetModelList("userName='" + username.Replace("'", "''") + "'");
+            Maticsoft.BLL.Users userBll = new Maticsoft.BLL.Users();
+            System.Collections.Generic.List<Maticsoft.Model.Users> userList = userBll.GetModelList("userName='" + username.Replace("'", "''") + "'");
             Maticsoft.Model.Users model = userList.Count == 0 ? null : userList[0];
             if (model != null)
             {

@@ -12,9 +12,9 @@ namespace NewProDev.Admin.Plan
 {
     public partial class PlanWzAdd : PageBase
     {
-        Maticsoft.BLL.ly_inma0010 BLL = new Maticsoft.BLL.ly_inma0010();
-        Maticsoft.BLL.ly_material_plan_detail BLLDET = new Maticsoft.BLL.ly_material_plan_detail();
-        Maticsoft.BLL.ly_bm0031 ly_bm0031 = new Maticsoft.BLL.ly_bm0031();
+        Maticsoft.BLL.ly_inma0010 materialBll = new Maticsoft.BLL.ly_inma0010();
+        Maticsoft.BLL.ly_material_plan_detail planDetailBll = new Maticsoft.BLL.ly_material_plan_detail();
+        Maticsoft.BLL.ly_bm0031 bomBll = new Maticsoft.BLL.ly_bm0031();
         protected void Page_Load(object sender, EventArgs e)
         {
             if (string.IsNullOrEmpty(Request.QueryString["plan_id"]))
@@ -46,7 +46,7 @@ namespace NewProDev.Admin.Plan
             this.RadioButtonList1.Items.Clear();
             string value = txtValue.Text.Trim().Replace("'", "''");
             string plan_id = int.Parse(Request.QueryString["plan_id"]).ToString();
-            System.Data.DataTable source = this.BLL.GetList(String.Format(" (wzbh like '%{0}%' or  mch like '%{1}%' or  xhc like '%{2}%') and is_use=1  and wzbh not in ( select wzbh from ly_material_plan_detail where plan_id={3})  ", value, value, value, plan_id)).Tables[0];
+            System.Data.DataTable source = this.materialBll.GetList(String.Format(" (wzbh like '%{0}%' or  mch like '%{1}%' or  xhc like '%{2}%') and is_use=1  and wzbh not in ( select wzbh from ly_material_plan_detail where plan_id={3})  ", value, value, value, plan_id)).Tables[0];
 
             for (int i = 0; i < source.Rows.Count; i++)
             {
@@ -72,7 +72,7 @@ namespace NewProDev.Admin.Plan
 
             string wzbh = RadioButtonList1.SelectedItem.Text.Split('-')[0].Trim();
             //检查是否有技术BOM
-            List<Maticsoft.Model.ly_bm0031> bommodellist = this.ly_bm0031.GetModelList(" component='"+ wzbh.Replace("'", "''")+"' and parent is null ");
+            List<Maticsoft.Model.ly_bm0031> bommodellist = this.bomBll.GetModelList(" component='"+ wzbh.Replace("'", "''")+"' and parent is null ");
             if (bommodellist.Count <= 0) { Alert.ShowInTop("所选择物资："+ wzbh + " 没有技术BOM！"); return; }
             Maticsoft.Model.ly_material_plan_detail model = new Maticsoft.Model.ly_material_plan_detail();
             model.plan_count = decimal.Parse(txtNum.Text);
@@ -80,7 +80,7 @@ namespace NewProDev.Admin.Plan
             model.plan_id = int.Parse(Request.QueryString["plan_id"]);
             model.sys_date = System.DateTime.Now;
             model.employee = this.GetIdentityUser().userName;
-            int row = this.BLLDET.Add(model);
+            int row = this.planDetailBll.Add(model);
             if (row > 0)
             {
                 PageContext.RegisterStartupScript(ActiveWindow.GetWriteBackValueReference(new System.String[]
