@@ -98,9 +98,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
 
         private void EditBind()
         {
-            object objid = Request.QueryString["id"];
-            int intid = int.Parse(objid.ToString());
-            MC = BC.GetModel(intid);
+            MC = BC.GetModel(int.Parse(Request.QueryString["id"]));
 
             this.DropDownList1.SelectedValue = MC.ssqy;
             this.DropDownList2.SelectedValue = MC.zt;
@@ -151,19 +149,19 @@ namespace Maticsoft.NewProDev.Admin.Customers
         public static List<Maticsoft.Model.Users> Getuser()
         {
             Maticsoft.BLL.Users mybll = new Maticsoft.BLL.Users();
-            List<Maticsoft.Model.Users> sdad1 = new List<Maticsoft.Model.Users>();
-            List<Maticsoft.Model.Users> sdad2 = mybll.GetPageList(100, 1, "userId", true, "");
-            foreach (Maticsoft.Model.Users sa in sdad2)
+            List<Maticsoft.Model.Users> list = new List<Maticsoft.Model.Users>();
+            List<Maticsoft.Model.Users> modelList = mybll.GetPageList(100, 1, "userId", true, "");
+            foreach (Maticsoft.Model.Users model in modelList)
             {
-                sdad1.Add(sa);
+                list.Add(model);
             }
-            return sdad1;
+            return list;
         }
         public void DropLoadSet1()
         {
             this.DropDownList1.DataTextField = "ssdq";
             this.DropDownList1.DataValueField = "ssdq";
-            this.DropDownList1.DataSource = Getnewtypestr();
+            this.DropDownList1.DataSource = GetRegions();
             this.DropDownList1.DataBind();
             ListItem lit1 = new ListItem();
             lit1.Text = "请选择";
@@ -176,7 +174,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
         {
             this.DropDownList3.DataTextField = "qymc";
             this.DropDownList3.DataValueField = "qymc";
-            this.DropDownList3.DataSource = Getnewtypestr();
+            this.DropDownList3.DataSource = GetRegions();
             this.DropDownList3.DataBind();
             ListItem lit1 = new ListItem();
             lit1.Text = "请选择";
@@ -192,7 +190,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
             {
                 try
                 {
-                    MC = BC.GetModel(int.Parse(Request.QueryString["id"].ToString()));
+                    MC = BC.GetModel(int.Parse(Request.QueryString["id"]));
                     
                     MC.ssqy = this.DropDownList1.SelectedValue;
                     MC.zt = this.DropDownList2.SelectedValue;
@@ -202,7 +200,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
                     MC.sjdw = this.TextBox16.Text;
                     MC.ssywy = this.DropDownList16.SelectedValue;
                     MC.sxlx = this.DropDownList4.SelectedValue;
-                    MC.sxje = double.Parse(this.TextBox5.Text.ToString());
+                    MC.sxje = double.Parse(this.TextBox5.Text);
                     MC.khpy = this.TextBox6.Text;
                     MC.lxdh = this.TextBox7.Text;
                     MC.lxr = this.TextBox8.Text;
@@ -220,9 +218,9 @@ namespace Maticsoft.NewProDev.Admin.Customers
                     MC.jxbs = this.DropDownList12.SelectedValue;
                     MC.khxz = this.DropDownList14.SelectedValue;
                     MC.glryfp = this.DropDownList15.SelectedValue;
-                    MC.tcbl = double.Parse(this.TextBox15.Text.ToString());
+                    MC.tcbl = double.Parse(this.TextBox15.Text);
                     MC.lb = this.DropDownList13.SelectedValue;
-                    MC.ts = Convert.ToInt32(this.TextBox1.Text.ToString());
+                    MC.ts = Convert.ToInt32(this.TextBox1.Text);
 
                     MC.isdel = 0;
                     if (!string.IsNullOrEmpty(upimg.Value))
@@ -307,7 +305,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
                     MC.sjdw = this.TextBox16.Text;
                     MC.ssywy = this.DropDownList16.SelectedValue;
                     MC.sxlx = this.DropDownList4.SelectedValue;
-                    MC.sxje = double.Parse(this.TextBox5.Text.ToString());
+                    MC.sxje = double.Parse(this.TextBox5.Text);
                     MC.khpy = this.TextBox6.Text;
                     MC.lxdh = this.TextBox7.Text;
                     MC.lxr = this.TextBox8.Text;
@@ -325,9 +323,9 @@ namespace Maticsoft.NewProDev.Admin.Customers
                     MC.jxbs = this.DropDownList12.SelectedValue;
                     MC.khxz = this.DropDownList14.SelectedValue;
                     MC.glryfp = this.DropDownList15.SelectedValue;
-                    MC.tcbl = double.Parse(this.TextBox15.Text.ToString());
+                    MC.tcbl = double.Parse(this.TextBox15.Text);
                     MC.lb = this.DropDownList13.SelectedValue;
-                    MC.ts = Convert.ToInt32(this.TextBox1.Text.ToString());
+                    MC.ts = Convert.ToInt32(this.TextBox1.Text);
 
 
                     MC.upimg = upimg.Value.Replace(",", "");
@@ -361,16 +359,16 @@ namespace Maticsoft.NewProDev.Admin.Customers
         public static List<AutoCompleteItem> GetCustomerSuggestions(string prefix)
         {
             List<AutoCompleteItem> list = new List<AutoCompleteItem>();
-            Maticsoft.BLL.CustomerService cktm = new Maticsoft.BLL.CustomerService();
+            Maticsoft.BLL.CustomerService bll = new Maticsoft.BLL.CustomerService();
             string keyword = (prefix ?? "").Replace("'", "''");
-            List<Maticsoft.Model.Customer> md = cktm.GetPageList(500000, 1, "ID", false, "khjc like '%" + keyword + "%' or khpy like '%" + keyword + "%'");
-            foreach (Maticsoft.Model.Customer userinfo in md)
+            List<Maticsoft.Model.Customer> customers = bll.GetPageList(500000, 1, "ID", false, "khjc like '%" + keyword + "%' or khpy like '%" + keyword + "%'");
+            foreach (Maticsoft.Model.Customer customer in customers)
             {
                 list.Add(new AutoCompleteItem
                 {
-                    id = Convert.ToInt32(userinfo.id),
-                    label = userinfo.khjc.ToString(),
-                    value = userinfo.khjc.ToString()
+                    id = customer.id,
+                    label = customer.khjc,
+                    value = customer.khjc
                 });
             }
             return list;
@@ -430,28 +428,28 @@ namespace Maticsoft.NewProDev.Admin.Customers
             }
         }
 
-        public static List<Maticsoft.Model.Region> Getnewtypestr()
+        public static List<Maticsoft.Model.Region> GetRegions()
         {
             Maticsoft.BLL.RegionService mybll = new Maticsoft.BLL.RegionService();
-            List<Maticsoft.Model.Region> sdad1 = new List<Maticsoft.Model.Region>();
-            List<Maticsoft.Model.Region> sdad2 = mybll.GetPageList(100, 1, "id", true, "");
-            foreach (Maticsoft.Model.Region sa in sdad2)
+            List<Maticsoft.Model.Region> list = new List<Maticsoft.Model.Region>();
+            List<Maticsoft.Model.Region> modelList = mybll.GetPageList(100, 1, "id", true, "");
+            foreach (Maticsoft.Model.Region model in modelList)
             {
-                sdad1.Add(sa);
+                list.Add(model);
             }
-            return sdad1;
+            return list;
         }
 
         public static List<Maticsoft.Model.Customer> GetCustomers()
         {
             Maticsoft.BLL.CustomerService mybll = new Maticsoft.BLL.CustomerService();
-            List<Maticsoft.Model.Customer> sdad1 = new List<Maticsoft.Model.Customer>();
-            List<Maticsoft.Model.Customer> sdad2 = mybll.GetPageList(100, 1, "id", true, "");
-            foreach (Maticsoft.Model.Customer sa in sdad2)
+            List<Maticsoft.Model.Customer> list = new List<Maticsoft.Model.Customer>();
+            List<Maticsoft.Model.Customer> modelList = mybll.GetPageList(100, 1, "id", true, "");
+            foreach (Maticsoft.Model.Customer model in modelList)
             {
-                sdad1.Add(sa);
+                list.Add(model);
             }
-            return sdad1;
+            return list;
         }
     }
 }
