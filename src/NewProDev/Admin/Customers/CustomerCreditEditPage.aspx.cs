@@ -34,9 +34,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
 
         private void EditBind()
         {
-            object objid = Request.QueryString["id"];
-            int intid = int.Parse(objid.ToString());
-            MC = BC.GetModel(intid);
+            MC = BC.GetModel(int.Parse(Request.QueryString["id"]));
 
             this.TextBox5.Text = MC.sxje.ToString("0.00");
             this.DropDownList1.SelectedValue = MC.sxtype;
@@ -51,8 +49,8 @@ namespace Maticsoft.NewProDev.Admin.Customers
                 {
 
 
-                    MC = BC.GetModel(int.Parse(Request.QueryString["id"].ToString()));
-                    MC.sxje = double.Parse(this.TextBox5.Text.ToString());
+                    MC = BC.GetModel(int.Parse(Request.QueryString["id"]));
+                    MC.sxje = double.Parse(this.TextBox5.Text);
                     MC.sxtype = DropDownList1.SelectedValue;
                     BC.Update(MC);
 

@@ -71,7 +71,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
         /// </summary>
         private void EditBind()
         {
-            MC = BC.GetModel(int.Parse(Request.QueryString["id"].ToString()));
+            MC = BC.GetModel(int.Parse(Request.QueryString["id"]));
             DropDownList1.SelectedValue = MC.ssqy;
             DropDownList2.SelectedValue = MC.zt;
             DropDownList3.SelectedValue = MC.jgbqy;
@@ -138,7 +138,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
         {
             DropDownList1.DataTextField = "ssdq";
             DropDownList1.DataValueField = "ssdq";
-            DropDownList1.DataSource = Getnewtypestr();
+            DropDownList1.DataSource = GetRegions();
             DropDownList1.DataBind();
             ListItem lit = new ListItem();
             lit.Text = "请选择";
@@ -153,7 +153,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
         {
             DropDownList3.DataTextField = "qymc";
             DropDownList3.DataValueField = "qymc";
-            DropDownList3.DataSource = Getnewtypestr();
+            DropDownList3.DataSource = GetRegions();
             DropDownList3.DataBind();
             ListItem lit = new ListItem();
             lit.Text = "请选择";
@@ -177,7 +177,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
             DropDownList17.SelectedIndex = (DropDownList17.Items.Count - 1);
         }
 
-        public static List<Maticsoft.Model.Region> Getnewtypestr()
+        public static List<Maticsoft.Model.Region> GetRegions()
         {
             Maticsoft.BLL.RegionService bll = new Maticsoft.BLL.RegionService();
             List<Maticsoft.Model.Region> newlist = new List<Maticsoft.Model.Region>();
@@ -208,7 +208,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
             {
                 try
                 {
-                    MC = BC.GetModel(int.Parse(Request.QueryString["id"].ToString()));
+                    MC = BC.GetModel(int.Parse(Request.QueryString["id"]));
                     MC.ssqy = DropDownList1.SelectedValue;
                     MC.zt = DropDownList2.SelectedValue;
                     MC.jgbqy = DropDownList3.SelectedValue;
@@ -217,7 +217,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
                     MC.sjdw = DropDownList17.SelectedValue;
                     MC.ssywy = DropDownList16.SelectedValue;
                     MC.sxlx = DropDownList4.SelectedValue;
-                    MC.sxje = double.Parse(TextBox5.Text.ToString());
+                    MC.sxje = double.Parse(TextBox5.Text);
                     MC.khpy = TextBox6.Text;
                     MC.lxdh= TextBox7.Text;
                     MC.lxr = TextBox8.Text;
@@ -235,10 +235,10 @@ namespace Maticsoft.NewProDev.Admin.Customers
                     MC.jxbs = DropDownList12.SelectedValue;
                     MC.khxz = DropDownList14.SelectedValue;
                     MC.glryfp = DropDownList15.SelectedValue;
-                    MC.tcbl= double.Parse(TextBox15.Text.ToString());
+                    MC.tcbl= double.Parse(TextBox15.Text);
 
                     MC.lb = DropDownList13.SelectedValue;
-                    MC.ts = Convert.ToInt32(TextBox1.Text.ToString());
+                    MC.ts = Convert.ToInt32(TextBox1.Text);
                     MC.isdel = 0;
                     BC.Update(MC);
                     MessageBox.Show("修改成功！");
@@ -261,7 +261,7 @@ namespace Maticsoft.NewProDev.Admin.Customers
                     MC.sjdw = DropDownList17.SelectedValue;
                     MC.ssywy = DropDownList16.SelectedValue;
                     MC.sxlx = DropDownList4.SelectedValue;
-                    MC.sxje = double.Parse(TextBox5.Text.ToString());
+                    MC.sxje = double.Parse(TextBox5.Text);
                     MC.khpy = TextBox6.Text;
                     MC.lxdh = TextBox7.Text;
                     MC.lxr = TextBox8.Text;
@@ -279,9 +279,9 @@ namespace Maticsoft.NewProDev.Admin.Customers
                     MC.jxbs = DropDownList12.SelectedValue;
                     MC.khxz = DropDownList14.SelectedValue;
                     MC.glryfp = DropDownList15.SelectedValue;
-                    MC.tcbl = double.Parse(TextBox15.Text.ToString());
+                    MC.tcbl = double.Parse(TextBox15.Text);
                     MC.lb = DropDownList13.SelectedValue;
-                    MC.ts = Convert.ToInt32(TextBox1.Text.ToString());
+                    MC.ts = Convert.ToInt32(TextBox1.Text);
                     MC.upimg = upimg.Value;
                     MC.sxtype = "0";
                     MC.isdel = 0;
