@@ -61,7 +61,7 @@ namespace Maticsoft.NewProDev.Admin.Payments
                 TiaoJian = "";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
                 TextBox2.Text = DateTime.Now.ToString("yyyy-MM-dd");
                 TextBox1.Text = DateTime.Now.ToString("yyyy-MM-dd");
@@ -113,25 +113,25 @@ namespace Maticsoft.NewProDev.Admin.Payments
         }
         public static List<Maticsoft.Model.SalesDept> GetSalesDepts()
         {
-            Maticsoft.BLL.SalesDeptService bj = new Maticsoft.BLL.SalesDeptService();
-            List<Maticsoft.Model.SalesDept> ret1 = new List<Maticsoft.Model.SalesDept>();
-            List<Maticsoft.Model.SalesDept> plan = bj.GetPageList(100, 1, "id", true, "");
-            foreach (Maticsoft.Model.SalesDept bjm in plan)
+            Maticsoft.BLL.SalesDeptService bll = new Maticsoft.BLL.SalesDeptService();
+            List<Maticsoft.Model.SalesDept> list = new List<Maticsoft.Model.SalesDept>();
+            List<Maticsoft.Model.SalesDept> modelList = bll.GetPageList(100, 1, "id", true, "");
+            foreach (Maticsoft.Model.SalesDept model in modelList)
             {
-                ret1.Add(bjm);
+                list.Add(model);
             }
-            return ret1;
+            return list;
         }
         public static List<Maticsoft.Model.PaymentMethod> GetPaymentMethods()
         {
-            Maticsoft.BLL.PaymentMethodService bj = new Maticsoft.BLL.PaymentMethodService();
-            List<Maticsoft.Model.PaymentMethod> ret1 = new List<Maticsoft.Model.PaymentMethod>();
-            List<Maticsoft.Model.PaymentMethod> plan = bj.GetPageList(100, 1, "id", true, "");
-            foreach (Maticsoft.Model.PaymentMethod bjm in plan)
+            Maticsoft.BLL.PaymentMethodService bll = new Maticsoft.BLL.PaymentMethodService();
+            List<Maticsoft.Model.PaymentMethod> list = new List<Maticsoft.Model.PaymentMethod>();
+            List<Maticsoft.Model.PaymentMethod> modelList = bll.GetPageList(100, 1, "id", true, "");
+            foreach (Maticsoft.Model.PaymentMethod model in modelList)
             {
-                ret1.Add(bjm);
+                list.Add(model);
             }
-            return ret1;
+            return list;
         }
         public string GetSalesDeptName()
         {
@@ -150,13 +150,13 @@ namespace Maticsoft.NewProDev.Admin.Payments
         }
         public string GetPaymentMethodName()
         {
-            string xsd = this.Eval("fkfs").ToString();
+            string fkfs = this.Eval("fkfs").ToString();
             string str = "";
-            if (!string.IsNullOrEmpty(xsd))
+            if (!string.IsNullOrEmpty(fkfs))
             {
-                if (FSBC.GetCount("id=" + xsd) > 0)
+                if (FSBC.GetCount("id=" + fkfs) > 0)
                 {
-                    FSMC = FSBC.GetModel(Convert.ToInt32(xsd));
+                    FSMC = FSBC.GetModel(Convert.ToInt32(fkfs));
                     str = FSMC.fkfsm;
                 }
             }

@@ -64,7 +64,7 @@ namespace Maticsoft.NewProDev.Admin.Payments
         }
         public void MyDataBind2(int pidx)
         {
-            MC = BC.GetModel(int.Parse(Request.QueryString["id"].ToString()));
+            MC = BC.GetModel(int.Parse(Request.QueryString["id"]));
             DropDownList1.SelectedValue = MC.sklx;
             TextBox1.Text = MC.thdw+ ","+ MC.thdwmc;
             TextBox3.Text = MC.jine.ToString("0.00");
@@ -89,14 +89,14 @@ namespace Maticsoft.NewProDev.Admin.Payments
         }
         public static List<Maticsoft.Model.INJ_NewsInfo> Gethtcode(string khid)
         {
-            Maticsoft.BLL.INJ_NewsInfo bj = new Maticsoft.BLL.INJ_NewsInfo();
-            List<Maticsoft.Model.INJ_NewsInfo> ret1 = new List<Maticsoft.Model.INJ_NewsInfo>();
-            List<Maticsoft.Model.INJ_NewsInfo> plan = bj.GetPageList(100, 1, "NewsID", true, "khid = '"+ SqlSafe(khid)+"'");
-            foreach (Maticsoft.Model.INJ_NewsInfo bjm in plan)
+            Maticsoft.BLL.INJ_NewsInfo bll = new Maticsoft.BLL.INJ_NewsInfo();
+            List<Maticsoft.Model.INJ_NewsInfo> list = new List<Maticsoft.Model.INJ_NewsInfo>();
+            List<Maticsoft.Model.INJ_NewsInfo> modelList = bll.GetPageList(100, 1, "NewsID", true, "khid = '"+ SqlSafe(khid)+"'");
+            foreach (Maticsoft.Model.INJ_NewsInfo model in modelList)
             {
-                ret1.Add(bjm);
+                list.Add(model);
             }
-            return ret1;
+            return list;
         }
         public void DropLoadSet2()
         {
@@ -126,85 +126,85 @@ namespace Maticsoft.NewProDev.Admin.Payments
         }
         public static List<Maticsoft.Model.SalesDept> GetSalesDeptOptions()
         {
-            Maticsoft.BLL.SalesDeptService bj = new Maticsoft.BLL.SalesDeptService();
-            List<Maticsoft.Model.SalesDept> ret1 = new List<Maticsoft.Model.SalesDept>();
-            List<Maticsoft.Model.SalesDept> plan = bj.GetPageList(100, 1, "id", true, "");
-            foreach (Maticsoft.Model.SalesDept bjm in plan)
+            Maticsoft.BLL.SalesDeptService bll = new Maticsoft.BLL.SalesDeptService();
+            List<Maticsoft.Model.SalesDept> list = new List<Maticsoft.Model.SalesDept>();
+            List<Maticsoft.Model.SalesDept> modelList = bll.GetPageList(100, 1, "id", true, "");
+            foreach (Maticsoft.Model.SalesDept model in modelList)
             {
-                ret1.Add(bjm);
+                list.Add(model);
             }
-            return ret1;
+            return list;
         }
-        public static List<Maticsoft.Model.Customer> Getnewtypestr()
+        public static List<Maticsoft.Model.Customer> GetCustomers()
         {
-            Maticsoft.BLL.CustomerService bj = new Maticsoft.BLL.CustomerService();
-            List<Maticsoft.Model.Customer> ret1 = new List<Maticsoft.Model.Customer>();
-            List<Maticsoft.Model.Customer> plan = bj.GetPageList(100, 1, "id", true, "");
-            foreach (Maticsoft.Model.Customer bjm in plan)
+            Maticsoft.BLL.CustomerService bll = new Maticsoft.BLL.CustomerService();
+            List<Maticsoft.Model.Customer> list = new List<Maticsoft.Model.Customer>();
+            List<Maticsoft.Model.Customer> modelList = bll.GetPageList(100, 1, "id", true, "");
+            foreach (Maticsoft.Model.Customer model in modelList)
             {
-                ret1.Add(bjm);
+                list.Add(model);
             }
-            return ret1;
+            return list;
         }
         public static List<Maticsoft.Model.SalesDept> GetSalesDeptItems()
         {
-            Maticsoft.BLL.SalesDeptService bj = new Maticsoft.BLL.SalesDeptService();
-            List<Maticsoft.Model.SalesDept> ret1 = new List<Maticsoft.Model.SalesDept>();
-            List<Maticsoft.Model.SalesDept> plan = bj.GetPageList(100, 1, "id", true, "");
-            foreach (Maticsoft.Model.SalesDept bjm in plan)
+            Maticsoft.BLL.SalesDeptService bll = new Maticsoft.BLL.SalesDeptService();
+            List<Maticsoft.Model.SalesDept> list = new List<Maticsoft.Model.SalesDept>();
+            List<Maticsoft.Model.SalesDept> modelList = bll.GetPageList(100, 1, "id", true, "");
+            foreach (Maticsoft.Model.SalesDept model in modelList)
             {
-                ret1.Add(bjm);
+                list.Add(model);
             }
-            return ret1;
+            return list;
         }
         public static List<Maticsoft.Model.PaymentMethod> GetPaymentMethods()
         {
-            Maticsoft.BLL.PaymentMethodService bj = new Maticsoft.BLL.PaymentMethodService();
-            List<Maticsoft.Model.PaymentMethod> ret1 = new List<Maticsoft.Model.PaymentMethod>();
-            List<Maticsoft.Model.PaymentMethod> plan = bj.GetPageList(100, 1, "id", true, "");
-            foreach (Maticsoft.Model.PaymentMethod bjm in plan)
+            Maticsoft.BLL.PaymentMethodService bll = new Maticsoft.BLL.PaymentMethodService();
+            List<Maticsoft.Model.PaymentMethod> list = new List<Maticsoft.Model.PaymentMethod>();
+            List<Maticsoft.Model.PaymentMethod> modelList = bll.GetPageList(100, 1, "id", true, "");
+            foreach (Maticsoft.Model.PaymentMethod model in modelList)
             {
-                ret1.Add(bjm);
+                list.Add(model);
             }
-            return ret1;
+            return list;
         }
         public static List<Maticsoft.Model.PriceBookCode> GetBranchOffices()
         {
-            Maticsoft.BLL.PriceBookCodeService bj = new Maticsoft.BLL.PriceBookCodeService();
-            List<Maticsoft.Model.PriceBookCode> ret1 = new List<Maticsoft.Model.PriceBookCode>();
-            List<Maticsoft.Model.PriceBookCode> plan = bj.GetPageList(100, 1, "id", false, "");
-            foreach (Maticsoft.Model.PriceBookCode bjm in plan)
+            Maticsoft.BLL.PriceBookCodeService bll = new Maticsoft.BLL.PriceBookCodeService();
+            List<Maticsoft.Model.PriceBookCode> list = new List<Maticsoft.Model.PriceBookCode>();
+            List<Maticsoft.Model.PriceBookCode> modelList = bll.GetPageList(100, 1, "id", false, "");
+            foreach (Maticsoft.Model.PriceBookCode model in modelList)
             {
-                ret1.Add(bjm);
+                list.Add(model);
             }
-            return ret1;
+            return list;
         }
         public static List<Maticsoft.Model.Users> Getuser()
         {
-            Maticsoft.BLL.Users bj = new Maticsoft.BLL.Users();
-            List<Maticsoft.Model.Users> ret1 = new List<Maticsoft.Model.Users>();
-            List<Maticsoft.Model.Users> plan = bj.GetPageList(100, 1, "userId", true, "");
-            foreach (Maticsoft.Model.Users bjm in plan)
+            Maticsoft.BLL.Users bll = new Maticsoft.BLL.Users();
+            List<Maticsoft.Model.Users> list = new List<Maticsoft.Model.Users>();
+            List<Maticsoft.Model.Users> modelList = bll.GetPageList(100, 1, "userId", true, "");
+            foreach (Maticsoft.Model.Users model in modelList)
             {
-                ret1.Add(bjm);
+                list.Add(model);
             }
-            return ret1;
+            return list;
         }
         [WebMethod]
         [ScriptMethod(ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
         public static List<AutoCompleteItem> GetCustomerSuggestions(string prefix)
         {
             List<AutoCompleteItem> suggestions = new List<AutoCompleteItem>();
-            Maticsoft.BLL.CustomerService bj = new Maticsoft.BLL.CustomerService();
+            Maticsoft.BLL.CustomerService bll = new Maticsoft.BLL.CustomerService();
             string keyword = SqlSafe(prefix);
-            List<Maticsoft.Model.Customer> plan = bj.GetPageList(500000, 1, "ID", false, "khjc like '%" + keyword + "%' or khpy like '%" + keyword + "%'");
-            foreach (Maticsoft.Model.Customer bjm in plan)
+            List<Maticsoft.Model.Customer> customers = bll.GetPageList(500000, 1, "ID", false, "khjc like '%" + keyword + "%' or khpy like '%" + keyword + "%'");
+            foreach (Maticsoft.Model.Customer customer in customers)
             {
                 suggestions.Add(new AutoCompleteItem
                 {
-                    id = Convert.ToInt32(bjm.id),
-                    label = bjm.khjc.ToString(),//自动补全选项
-                    value = bjm.id.ToString() + "," + bjm.khjc.ToString()//输入预选字符
+                    id = customer.id,
+                    label = customer.khjc,//自动补全选项
+                    value = customer.id + "," + customer.khjc//输入预选字符
                 });
             }
 
@@ -215,15 +215,15 @@ namespace Maticsoft.NewProDev.Admin.Payments
         public static List<AutoCompleteItem> GetContractSuggestions(int productId)
         {
             List<AutoCompleteItem> suggestions = new List<AutoCompleteItem>();
-            Maticsoft.BLL.INJ_NewsInfo bj = new Maticsoft.BLL.INJ_NewsInfo();
-            List<Maticsoft.Model.INJ_NewsInfo> plan = bj.GetPageList(500000, 1, "NewsID", false, "khid = " + productId + "");
-            foreach (Maticsoft.Model.INJ_NewsInfo bjm in plan)
+            Maticsoft.BLL.INJ_NewsInfo bll = new Maticsoft.BLL.INJ_NewsInfo();
+            List<Maticsoft.Model.INJ_NewsInfo> contracts = bll.GetPageList(500000, 1, "NewsID", false, "khid = " + productId + "");
+            foreach (Maticsoft.Model.INJ_NewsInfo contract in contracts)
             {
                 suggestions.Add(new AutoCompleteItem
                 {
-                    id = Convert.ToInt32(bjm.NewsID),
-                    label = bjm.htbh.ToString(),//自动补全选项
-                    value = bjm.htbh.ToString()//输入预选字符
+                    id = contract.NewsID,
+                    label = contract.htbh,//自动补全选项
+                    value = contract.htbh//输入预选字符
                 });
             }
 
@@ -237,9 +237,9 @@ namespace Maticsoft.NewProDev.Admin.Payments
                 {
                     MC = BC.GetModel(int.Parse(Request["id"]));
                     MC.sklx = DropDownList1.SelectedValue;
-                    string[] aa = TextBox1.Text.Split(new char[] {','});
-                    MC.thdw = aa[0];
-                    MC.thdwmc = aa[1];
+                    string[] parts = TextBox1.Text.Split(new char[] {','});
+                    MC.thdw = parts[0];
+                    MC.thdwmc = parts[1];
                     MC.jine = double.Parse(TextBox3.Text);
                     MC.txje = double.Parse(TextBox4.Text);
                     MC.fkfs = DropDownList3.SelectedValue;
@@ -265,9 +265,9 @@ namespace Maticsoft.NewProDev.Admin.Payments
                 try
                 {
                     MC.sklx = DropDownList1.SelectedValue;
-                    string[] aa = TextBox1.Text.Split(new char[] { ',' });
-                    MC.thdw = aa[0];
-                    MC.thdwmc = aa[1];
+                    string[] parts = TextBox1.Text.Split(new char[] { ',' });
+                    MC.thdw = parts[0];
+                    MC.thdwmc = parts[1];
                     MC.jine = double.Parse(TextBox3.Text);
                     MC.txje = double.Parse(TextBox4.Text);
                     MC.fkfs = DropDownList3.SelectedValue;
