@@ -46,7 +46,7 @@ namespace Maticsoft.NewProDev.Admin.xsskb
         public void MyDataBind2()
         {
 
-            this.MC = this.BC.GetModel(int.Parse(Request.QueryString["id"].ToString()));
+            this.MC = this.BC.GetModel(int.Parse(Request.QueryString["id"]));
             DropDownList1.SelectedValue = MC.sklx;
             TextBox1.Text = MC.khdw + "," + MC.khdwmc;
             TextBox3.Text = MC.shishoujine.ToString("0.00");
@@ -75,8 +75,8 @@ namespace Maticsoft.NewProDev.Admin.xsskb
         {
             Maticsoft.BLL.INJ_NewsInfo bll = new Maticsoft.BLL.INJ_NewsInfo();
             List<Maticsoft.Model.INJ_NewsInfo> list = new List<Maticsoft.Model.INJ_NewsInfo>();
-            List<Maticsoft.Model.INJ_NewsInfo> khdhlist = bll.GetPageList(100, 1, "NewsID", true, "khid = '" + (khid ?? "").Replace("'", "''") + "'");
-            foreach (var item in khdhlist)
+            List<Maticsoft.Model.INJ_NewsInfo> modelList = bll.GetPageList(100, 1, "NewsID", true, "khid = '" + (khid ?? "").Replace("'", "''") + "'");
+            foreach (var item in modelList)
             {
                 list.Add(item);
             }
@@ -125,7 +125,7 @@ namespace Maticsoft.NewProDev.Admin.xsskb
         {
             this.DropDownList4.DataTextField = "xsbm";
             this.DropDownList4.DataValueField = "id";
-            this.DropDownList4.DataSource = GetWarehouses();
+            this.DropDownList4.DataSource = GetSalesDepts();
             this.DropDownList4.DataBind();
 
             ListItem item = new ListItem();
@@ -139,32 +139,32 @@ namespace Maticsoft.NewProDev.Admin.xsskb
         {
             Maticsoft.BLL.SalesDeptService bll = new SalesDeptService();
             List<Maticsoft.Model.SalesDept> list = new List<SalesDept>();
-            List<Maticsoft.Model.SalesDept> kfklist = bll.GetPageList(100, 1, "id", true, "");
-            foreach (var item in kfklist)
+            List<Maticsoft.Model.SalesDept> modelList = bll.GetPageList(100, 1, "id", true, "");
+            foreach (var item in modelList)
             {
                 list.Add(item);
             }
             return list;
         }
 
-        public static List<Maticsoft.Model.Customer> Getnewtypestr()
+        public static List<Maticsoft.Model.Customer> GetCustomers()
         {
             Maticsoft.BLL.CustomerService bll = new CustomerService();
             List<Maticsoft.Model.Customer> list = new List<Customer>();
-            List<Maticsoft.Model.Customer> kfklist = bll.GetPageList(100, 1, "id", true, "");
-            foreach (var item in kfklist)
+            List<Maticsoft.Model.Customer> modelList = bll.GetPageList(100, 1, "id", true, "");
+            foreach (var item in modelList)
             {
                 list.Add(item);
             }
             return list;
         }
 
-        public static List<Maticsoft.Model.SalesDept> GetWarehouses()
+        public static List<Maticsoft.Model.SalesDept> GetSalesDepts()
         {
             Maticsoft.BLL.SalesDeptService bll = new SalesDeptService();
             List<Maticsoft.Model.SalesDept> list = new List<SalesDept>();
-            List<Maticsoft.Model.SalesDept> kfklist = bll.GetPageList(100, 1, "id", true, "");
-            foreach (var item in kfklist)
+            List<Maticsoft.Model.SalesDept> modelList = bll.GetPageList(100, 1, "id", true, "");
+            foreach (var item in modelList)
             {
                 list.Add(item);
             }
@@ -175,8 +175,8 @@ namespace Maticsoft.NewProDev.Admin.xsskb
         {
             Maticsoft.BLL.PaymentMethodService bll = new PaymentMethodService();
             List<Maticsoft.Model.PaymentMethod> list = new List<PaymentMethod>();
-            List<Maticsoft.Model.PaymentMethod> kfklist = bll.GetPageList(100, 1, "id", true, "");
-            foreach (var item in kfklist)
+            List<Maticsoft.Model.PaymentMethod> modelList = bll.GetPageList(100, 1, "id", true, "");
+            foreach (var item in modelList)
             {
                 list.Add(item);
             }
@@ -187,8 +187,8 @@ namespace Maticsoft.NewProDev.Admin.xsskb
         {
             Maticsoft.BLL.PriceBookCodeService bll = new PriceBookCodeService();
             List<Maticsoft.Model.PriceBookCode> list = new List<PriceBookCode>();
-            List<Maticsoft.Model.PriceBookCode> kfklist = bll.GetPageList(100, 1, "id", false, "");
-            foreach (var item in kfklist)
+            List<Maticsoft.Model.PriceBookCode> modelList = bll.GetPageList(100, 1, "id", false, "");
+            foreach (var item in modelList)
             {
                 list.Add(item);
             }
@@ -199,8 +199,8 @@ namespace Maticsoft.NewProDev.Admin.xsskb
         {
             Maticsoft.BLL.Users bll = new Maticsoft.BLL.Users();
             List<Maticsoft.Model.Users> list = new List<Maticsoft.Model.Users>();
-            List<Maticsoft.Model.Users> kfklist = bll.GetPageList(100, 1, "userId", true, "");
-            foreach (var item in kfklist)
+            List<Maticsoft.Model.Users> modelList = bll.GetPageList(100, 1, "userId", true, "");
+            foreach (var item in modelList)
             {
                 list.Add(item);
             }
@@ -211,39 +211,39 @@ namespace Maticsoft.NewProDev.Admin.xsskb
         [System.Web.Script.Services.ScriptMethod(ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
         public static List<AutoCompleteItem> GetHzkh(string prefix)
         {
-            List<AutoCompleteItem> Items = new List<AutoCompleteItem>();
+            List<AutoCompleteItem> suggestions = new List<AutoCompleteItem>();
             string safePrefix = (prefix ?? "").Replace("'", "''");
-            List<Maticsoft.Model.Customer> items = new Maticsoft.BLL.CustomerService().GetPageList(500000, 1, "ID", false, "khjc like '%" + safePrefix + "%' or khpy like '%" + safePrefix + "%'");
+            List<Maticsoft.Model.Customer> customers = new Maticsoft.BLL.CustomerService().GetPageList(500000, 1, "ID", false, "khjc like '%" + safePrefix + "%' or khpy like '%" + safePrefix + "%'");
 
-            foreach (Maticsoft.Model.Customer x in items)
+            foreach (Maticsoft.Model.Customer customer in customers)
             {
-                Items.Add(new AutoCompleteItem
+                suggestions.Add(new AutoCompleteItem
                 {
-                    id = Convert.ToInt32(x.id),
-                    label = x.khjc.ToString(),
-                    value = x.id.ToString() + "," + x.khjc.ToString()
+                    id = customer.id,
+                    label = customer.khjc,
+                    value = customer.id + "," + customer.khjc
                 });
             }
-            return Items;
+            return suggestions;
         }
 
         [WebMethod]
         [System.Web.Script.Services.ScriptMethod(ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
         public static List<AutoCompleteItem> GetKhHt(int productId)
         {
-            List<AutoCompleteItem> Items = new List<AutoCompleteItem>();
-            List<Maticsoft.Model.INJ_NewsInfo> items = new Maticsoft.BLL.INJ_NewsInfo().GetPageList(500000, 1, "NewsID", false, ("khid = " + productId) ?? "");
+            List<AutoCompleteItem> suggestions = new List<AutoCompleteItem>();
+            List<Maticsoft.Model.INJ_NewsInfo> contracts = new Maticsoft.BLL.INJ_NewsInfo().GetPageList(500000, 1, "NewsID", false, "khid = " + productId);
 
-            foreach (Maticsoft.Model.INJ_NewsInfo x in items)
+            foreach (Maticsoft.Model.INJ_NewsInfo contract in contracts)
             {
-                Items.Add(new AutoCompleteItem
+                suggestions.Add(new AutoCompleteItem
                 {
-                    id = Convert.ToInt32(x.NewsID),
-                    label = x.htbh.ToString(),
-                    value = x.htbh.ToString()
+                    id = contract.NewsID,
+                    label = contract.htbh,
+                    value = contract.htbh
                 });
             }
-            return Items;
+            return suggestions;
         }
 
         protected void btnSaveClass_Click(object sender, EventArgs e)
