@@ -59,7 +59,7 @@ namespace Maticsoft.NewProDev.Admin.xsskb
 
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    this.TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    this.TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
                 MyDataBind(1);
             }
@@ -191,10 +191,9 @@ namespace Maticsoft.NewProDev.Admin.xsskb
         {
             AspNetPager1.RecordCount = this.BC.GetCount(this.TiaoJian);
 
-            List<Maticsoft.Model.xsskb> st = new List<Maticsoft.Model.xsskb>();
-            st = this.BC.GetPageList(20, pidx, "id", false, this.TiaoJian);
+            List<Maticsoft.Model.xsskb> list = this.BC.GetPageList(20, pidx, "id", false, this.TiaoJian);
 
-            this.GridView1.DataSource = st;
+            this.GridView1.DataSource = list;
 
             this.GridView1.DataBind();
         }
@@ -223,26 +222,26 @@ namespace Maticsoft.NewProDev.Admin.xsskb
         /// <returns></returns>
         public string GetActionLinks()
         {
-            string dd = this.Eval("id").ToString();
+            string id = this.Eval("id").ToString();
 
-            string sss = "";
+            string html = "";
 
             if (this.BC.GetCount(this.TiaoJian) > 0)
             {
 
-                sss = sss + "<a href='xsskbedit.aspx?id=" + dd + "&edit=edit'>修改</a>&nbsp;&nbsp;";
-                sss = sss + "<input type='checkbox' name='ppdelid' value=" + dd + " onClick=\"checkItem(this, 'blogall')\">";
+                html = html + "<a href='xsskbedit.aspx?id=" + id + "&edit=edit'>修改</a>&nbsp;&nbsp;";
+                html = html + "<input type='checkbox' name='ppdelid' value=" + id + " onClick=\"checkItem(this, 'blogall')\">";
             }
             else
             {
-                sss = "还没有信息！";
+                html = "还没有信息！";
             }
-            return sss;
+            return html;
         }
 
         public string Cptype()
         {
-            string dd = this.Eval("id").ToString();
+            string id = this.Eval("id").ToString();
 
             string lxs = "";
             return lxs;
@@ -308,10 +307,9 @@ namespace Maticsoft.NewProDev.Admin.xsskb
 
             AspNetPager1.RecordCount = this.BC.GetCount(this.TiaoJian);
 
-            List<Maticsoft.Model.xsskb> st = new List<Maticsoft.Model.xsskb>();
-            st = this.BC.GetPageList(20, 1, "id", false, this.TiaoJian);
+            List<Maticsoft.Model.xsskb> list = this.BC.GetPageList(20, 1, "id", false, this.TiaoJian);
 
-            this.GridView1.DataSource = st;
+            this.GridView1.DataSource = list;
 
             this.GridView1.DataBind();
 

@@ -56,7 +56,7 @@ namespace Maticsoft.NewProDev.Admin.xsskb
                 TiaoJian = "";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
                 TextBox2.Text = System.DateTime.Now.ToString("yyyy-MM-dd");
                 TextBox1.Text = System.DateTime.Now.ToString("yyyy-MM-dd");
@@ -113,22 +113,22 @@ namespace Maticsoft.NewProDev.Admin.xsskb
         //销售点
         public static List<Maticsoft.Model.SalesDept> GetSalesUnits()
         {
-            Maticsoft.BLL.SalesDeptService cgd = new Maticsoft.BLL.SalesDeptService();
-            List<Maticsoft.Model.SalesDept> blist = new List<Maticsoft.Model.SalesDept>();
-            List<Maticsoft.Model.SalesDept> alist = cgd.GetPageList(100, 1, "id", true, "");
-            foreach (Maticsoft.Model.SalesDept list in alist)
-                blist.Add(list);
-            return blist;
+            Maticsoft.BLL.SalesDeptService bll = new Maticsoft.BLL.SalesDeptService();
+            List<Maticsoft.Model.SalesDept> list = new List<Maticsoft.Model.SalesDept>();
+            List<Maticsoft.Model.SalesDept> modelList = bll.GetPageList(100, 1, "id", true, "");
+            foreach (Maticsoft.Model.SalesDept model in modelList)
+                list.Add(model);
+            return list;
         }
         //付款方式
         public static List<Maticsoft.Model.PaymentMethod> GetPaymentMethods()
         {
-            Maticsoft.BLL.PaymentMethodService cgd = new Maticsoft.BLL.PaymentMethodService();
-            List<Maticsoft.Model.PaymentMethod> blist = new List<Maticsoft.Model.PaymentMethod>();
-            List<Maticsoft.Model.PaymentMethod> alist = cgd.GetPageList(100, 1, "id", true, "");
-            foreach (Maticsoft.Model.PaymentMethod list in alist)
-                blist.Add(list);
-            return blist;
+            Maticsoft.BLL.PaymentMethodService bll = new Maticsoft.BLL.PaymentMethodService();
+            List<Maticsoft.Model.PaymentMethod> list = new List<Maticsoft.Model.PaymentMethod>();
+            List<Maticsoft.Model.PaymentMethod> modelList = bll.GetPageList(100, 1, "id", true, "");
+            foreach (Maticsoft.Model.PaymentMethod model in modelList)
+                list.Add(model);
+            return list;
         }
         //销售点
         public string GetSalesUnitName()
