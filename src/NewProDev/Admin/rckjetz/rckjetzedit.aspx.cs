@@ -65,7 +65,7 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
 
         public void MyDataBind2(int pidx)
         {
-            MC = BC.GetModel(int.Parse(Request["id"].ToString()));
+            MC = BC.GetModel(int.Parse(Request["id"]));
             TextBox1.Text = MC.rq.ToString("yyyy-MM-dd");
             TextBox2.Text = MC.thdw + "," + MC.thdwmc;
             TextBox1.Text = MC.rq.ToString("yyyy-MM-dd");
@@ -87,19 +87,19 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
         public static List<Maticsoft.Model.INJ_NewsInfo> Gethtcode(string khid)
         {
             Maticsoft.BLL.INJ_NewsInfo bll = new Maticsoft.BLL.INJ_NewsInfo();
-            List<Maticsoft.Model.INJ_NewsInfo> adsList = new List<Maticsoft.Model.INJ_NewsInfo>();
+            List<Maticsoft.Model.INJ_NewsInfo> list = new List<Maticsoft.Model.INJ_NewsInfo>();
             List<Maticsoft.Model.INJ_NewsInfo> modelList = bll.GetPageList(100, 1, "NewsID", true, "khid = '" + (khid ?? "").Replace("'", "''") + "'");
             foreach (Maticsoft.Model.INJ_NewsInfo model in modelList)
             {
-                adsList.Add(model);
+                list.Add(model);
             }
-            return adsList;
+            return list;
         }
         public void DropLoadSet3()
         {
             DropDownList4.DataTextField = "xsbm";
             DropDownList4.DataValueField = "id";
-            DropDownList4.DataSource = GetCustomerList();
+            DropDownList4.DataSource = GetSalesDeptList();
             DropDownList4.DataBind();
             System.Web.UI.WebControls.ListItem item = new System.Web.UI.WebControls.ListItem();
             item.Text = "请选择";
@@ -111,72 +111,72 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
         public static List<SalesDept> GetSalesUnitList()
         {
             Maticsoft.BLL.SalesDeptService bll = new Maticsoft.BLL.SalesDeptService();
-            List<Maticsoft.Model.SalesDept> adsList = new List<Maticsoft.Model.SalesDept>();
+            List<Maticsoft.Model.SalesDept> list = new List<Maticsoft.Model.SalesDept>();
             List<Maticsoft.Model.SalesDept> modelList = bll.GetPageList(100, 1, "id", true, "");
             foreach (Maticsoft.Model.SalesDept model in modelList)
             {
-                adsList.Add(model);
+                list.Add(model);
             }
-            return adsList;
+            return list;
         }
 
-        public static List<Customer> Getnewtypestr()
+        public static List<Customer> GetCustomers()
         {
             Maticsoft.BLL.CustomerService bll = new Maticsoft.BLL.CustomerService();
-            List<Maticsoft.Model.Customer> adsList = new List<Maticsoft.Model.Customer>();
+            List<Maticsoft.Model.Customer> list = new List<Maticsoft.Model.Customer>();
             List<Maticsoft.Model.Customer> modelList = bll.GetPageList(100, 1, "id", true, "");
             foreach (Maticsoft.Model.Customer model in modelList)
             {
-                adsList.Add(model);
+                list.Add(model);
             }
-            return adsList;
+            return list;
         }
 
-        public static List<SalesDept> GetCustomerList()
+        public static List<SalesDept> GetSalesDeptList()
         {
             Maticsoft.BLL.SalesDeptService bll = new Maticsoft.BLL.SalesDeptService();
-            List<Maticsoft.Model.SalesDept> adsList = new List<Maticsoft.Model.SalesDept>();
+            List<Maticsoft.Model.SalesDept> list = new List<Maticsoft.Model.SalesDept>();
             List<Maticsoft.Model.SalesDept> modelList = bll.GetPageList(100, 1, "id", true, "");
             foreach (Maticsoft.Model.SalesDept model in modelList)
             {
-                adsList.Add(model);
+                list.Add(model);
             }
-            return adsList;
+            return list;
         }
         public static List<PaymentMethod> GetPaymentMethodList()
         {
             Maticsoft.BLL.PaymentMethodService bll = new Maticsoft.BLL.PaymentMethodService();
-            List<Maticsoft.Model.PaymentMethod> adsList = new List<Maticsoft.Model.PaymentMethod>();
+            List<Maticsoft.Model.PaymentMethod> list = new List<Maticsoft.Model.PaymentMethod>();
             List<Maticsoft.Model.PaymentMethod> modelList = bll.GetPageList(100, 1, "id", true, "");
             foreach (Maticsoft.Model.PaymentMethod model in modelList)
             {
-                adsList.Add(model);
+                list.Add(model);
             }
-            return adsList;
+            return list;
         }
         public static List<PriceBookCode> GetOrgList()
         {
             Maticsoft.BLL.PriceBookCodeService bll = new Maticsoft.BLL.PriceBookCodeService();
-            List<Maticsoft.Model.PriceBookCode> adsList = new List<Maticsoft.Model.PriceBookCode>();
+            List<Maticsoft.Model.PriceBookCode> list = new List<Maticsoft.Model.PriceBookCode>();
             List<Maticsoft.Model.PriceBookCode> modelList = bll.GetPageList(100, 1, "id", false, "");
             foreach (Maticsoft.Model.PriceBookCode model in modelList)
             {
-                adsList.Add(model);
+                list.Add(model);
             }
-            return adsList;
+            return list;
         }
       
 
         public static List<Maticsoft.Model.Users> Getuser()
         {
             Maticsoft.BLL.Users bll = new Maticsoft.BLL.Users();
-            List<Maticsoft.Model.Users> adsList = new List<Maticsoft.Model.Users>();
+            List<Maticsoft.Model.Users> list = new List<Maticsoft.Model.Users>();
             List<Maticsoft.Model.Users> modelList = bll.GetPageList(100, 1, "userId", true, "");
             foreach (Maticsoft.Model.Users model in modelList)
             {
-                adsList.Add(model);
+                list.Add(model);
             }
-            return adsList;
+            return list;
         }
 
         [WebMethod]
@@ -187,13 +187,13 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
 
             string safePrefix = (prefix ?? "").Replace("'", "''");
             List<Customer> modelList = new Maticsoft.BLL.CustomerService().GetPageList(500000, 1, "ID", false, "khjc like '%" + safePrefix + "%' or khpy like '%" + safePrefix + "%'");
-            foreach (Customer pr in modelList)
+            foreach (Customer customer in modelList)
             {
                 AutoCompleteItem item = new AutoCompleteItem()
                 {
-                    id = Convert.ToInt32(pr.id),
-                    label = pr.khjc.ToString(),
-                    value = pr.id.ToString() + "," + pr.khjc.ToString()
+                    id = customer.id,
+                    label = customer.khjc,
+                    value = customer.id + "," + customer.khjc
                 };
                 items.Add(item);
             }
@@ -208,13 +208,13 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
 
 
             List<Maticsoft.Model.INJ_NewsInfo> modelList = new Maticsoft.BLL.INJ_NewsInfo().GetPageList(999999999, 1, "NewsID", false, "khid = " + productId + "");
-            foreach (Maticsoft.Model.INJ_NewsInfo pr in modelList)
+            foreach (Maticsoft.Model.INJ_NewsInfo contract in modelList)
             {
                 AutoCompleteItem item = new AutoCompleteItem()
                 {
-                    id = Convert.ToInt32(pr.NewsID),
-                    label = pr.htbh.ToString(),
-                    value = pr.htbh.ToString()
+                    id = contract.NewsID,
+                    label = contract.htbh,
+                    value = contract.htbh
                 };
                 items.Add(item);
             }
