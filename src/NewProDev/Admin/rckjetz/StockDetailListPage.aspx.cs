@@ -63,7 +63,7 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
                 TiaoJian = "";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
                 TextBox2.Text = DateTime.Now.ToString("yyyy-MM-dd");
                 TextBox1.Text = DateTime.Now.ToString("yyyy-MM-dd");
@@ -90,7 +90,7 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
         {
             DropDownList4.DataTextField = "xsbm";
             DropDownList4.DataValueField = "id";
-            DropDownList4.DataSource = GetSalesUnitName2();
+            DropDownList4.DataSource = GetSalesUnits();
             DropDownList4.DataBind();
             System.Web.UI.WebControls.ListItem item = new System.Web.UI.WebControls.ListItem();
             item.Text = "请选择";
@@ -98,27 +98,27 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
             DropDownList4.Items.Add(item);
             DropDownList4.SelectedIndex = DropDownList4.Items.Count - 1;
         }
-        public static List<SalesDept> GetSalesUnitName2()
+        public static List<SalesDept> GetSalesUnits()
         {
             Maticsoft.BLL.SalesDeptService bll = new Maticsoft.BLL.SalesDeptService();
-            List<Maticsoft.Model.SalesDept> adsList = new List<Maticsoft.Model.SalesDept>();
+            List<Maticsoft.Model.SalesDept> list = new List<Maticsoft.Model.SalesDept>();
             List<Maticsoft.Model.SalesDept> modelList = bll.GetPageList(100, 1, "id", true, "");
             foreach (Maticsoft.Model.SalesDept model in modelList)
             {
-                adsList.Add(model);
+                list.Add(model);
             }
-            return adsList;
+            return list;
         }
-        public static List<PaymentMethod> GetCustomerList()
+        public static List<PaymentMethod> GetPaymentMethods()
         {
             Maticsoft.BLL.PaymentMethodService bll = new Maticsoft.BLL.PaymentMethodService();
-            List<Maticsoft.Model.PaymentMethod> adsList = new List<Maticsoft.Model.PaymentMethod>();
+            List<Maticsoft.Model.PaymentMethod> list = new List<Maticsoft.Model.PaymentMethod>();
             List<Maticsoft.Model.PaymentMethod> modelList = bll.GetPageList(100, 1, "id", true, "");
             foreach (Maticsoft.Model.PaymentMethod model in modelList)
             {
-                adsList.Add(model);
+                list.Add(model);
             }
-            return adsList;
+            return list;
         }
         public string GetSalesUnitName()
         {
@@ -148,16 +148,16 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
             }
             return retStr;
         }
-        public string GetAuditStatus()
+        public string GetSettlementText()
         {
             string retStr = "";
-            string satate = Eval("sksm").ToString();
-            if (satate == "0")
+            string state = Eval("sksm").ToString();
+            if (state == "0")
             {
                 retStr = "现金";
 
             }
-            else if (satate == "1")
+            else if (state == "1")
             {
                 retStr = "承兑";
             }
@@ -166,14 +166,14 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
         protected string GetTotal(string objName)
         {
             Label lab;
-            double testJinE = 0.0;
+            double total = 0.0;
             for (int i = 0; i < repeater.Items.Count; i++)
             {
                 lab = (Label)(repeater.Items[i].FindControl(objName));
-                testJinE += Convert.ToDouble(lab.Text);
+                total += Convert.ToDouble(lab.Text);
 
             }
-            return testJinE.ToString();
+            return total.ToString();
         }
 
         protected void ImageButton2_Click(object sender, EventArgs e)

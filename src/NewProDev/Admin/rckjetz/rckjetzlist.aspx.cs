@@ -67,7 +67,7 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
                 TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
                 MyDataBind(1);
             }
@@ -78,29 +78,29 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
         public string Getjhtype()
         {
             string retStr = "";
-            string satate = Eval("jhtype").ToString();
-            if (satate == "1")
+            string state = Eval("jhtype").ToString();
+            if (state == "1")
             {
                 retStr = "布库入库";
 
             }
-            else if (satate == "2")
+            else if (state == "2")
             {
                 retStr = "厂家直供";
             }
-            else if (satate == "3")
+            else if (state == "3")
             {
                 retStr = "外地散购";
             }
-            else if (satate == "4")
+            else if (state == "4")
             {
                 retStr = "本地散购";
             }
-            else if (satate == "5")
+            else if (state == "5")
             {
                 retStr = "临时调拨";
             }
-            else if (satate == "6")
+            else if (state == "6")
             {
                 retStr = "借还换货";
             }
@@ -112,12 +112,12 @@ namespace Maticsoft.NewProDev.Admin.rckjetz
         public string GetAuditStatus()
         {
             string retStr = "";
-            string satate = Eval("shsign").ToString();
-            if (satate == "0")
+            string state = Eval("shsign").ToString();
+            if (state == "0")
             {
                 retStr = "<font color=red><strong>×</strong></font>";
             }
-            else if (satate == "1")
+            else if (state == "1")
             {
                 retStr = "<font color=blue><strong>√</strong></font>";
             }
