@@ -39,10 +39,7 @@ namespace Maticsoft.NewProDev.Admin.jzrwh
         /// </summary>
         private void EditBind()
         {
-            object obj = Request.QueryString["id"];
-            int ID = 0;
-            ID = int.Parse(obj.ToString());
-            MC = BC.GetModel(ID);
+            MC = BC.GetModel(int.Parse(Request.QueryString["id"]));
             
                 DropDownList1.SelectedValue = MC.jzsm;
             
@@ -52,14 +49,14 @@ namespace Maticsoft.NewProDev.Admin.jzrwh
         protected void btnSaveClass_Click(object sender, EventArgs e)
         {
 
-            string newsObj = Request["edit"];
-            if (newsObj == "edit")
+            string edit = Request["edit"];
+            if (edit == "edit")
             {
                 try
                 {
-                    MC = BC.GetModel(int.Parse(Request.QueryString["id"].ToString()));
+                    MC = BC.GetModel(int.Parse(Request.QueryString["id"]));
                     MC.jzsm = DropDownList1.SelectedValue;
-                    MC.yjr = System.Convert.ToInt32(TextBox2.Text.ToString());
+                    MC.yjr = System.Convert.ToInt32(TextBox2.Text);
                     BC.Update(MC);
                     MessageBox.Show("修改成功！");
                 }
@@ -78,7 +75,7 @@ namespace Maticsoft.NewProDev.Admin.jzrwh
                 try
                 {
                     MC.jzsm = DropDownList1.SelectedValue;
-                    MC.yjr = System.Convert.ToInt32(TextBox2.Text.ToString());
+                    MC.yjr = System.Convert.ToInt32(TextBox2.Text);
                     BC.Add(MC);
                     MessageBox.Show("保存成功！");
                 }

@@ -49,7 +49,7 @@ namespace Maticsoft.NewProDev.Admin.jzrwh
                 TiaoJian = "";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
                 MyDataBind(1);
             }
@@ -94,28 +94,28 @@ namespace Maticsoft.NewProDev.Admin.jzrwh
         public string GetActionHtml()
         {
             string id = this.Eval("id").ToString();
-            string RecID = "";
+            string html = "";
             if (BC.GetCount(TiaoJian) > 0)
             {
 
-                RecID += "<a href='jzrwhedit.aspx?id=" + this.Eval("id") + "&edit=edit'>" + "修改</a>&nbsp;&nbsp;";
+                html += "<a href='jzrwhedit.aspx?id=" + this.Eval("id") + "&edit=edit'>" + "修改</a>&nbsp;&nbsp;";
                 
                 
-                RecID += "<input type='checkbox' name='ppdelid' value=" + this.Eval("id") + " onClick=\"checkItem(this, 'blogall')\">";
+                html += "<input type='checkbox' name='ppdelid' value=" + this.Eval("id") + " onClick=\"checkItem(this, 'blogall')\">";
             }
             else
             {
-                RecID = "还没有信息！";
+                html = "还没有信息！";
             }
-            return RecID;
+            return html;
         }
         
         public string Cptype()
         {
             string id = this.Eval("id").ToString();
-            string RecID = "";
+            string html = "";
 
-            return RecID;
+            return html;
         }
 
         #endregion
