@@ -255,9 +255,9 @@ namespace Maticsoft.NewProDev.Admin.xsskb
                     MC = BC.GetModel(int.Parse(Request["id"]));
                     MC.sklx = DropDownList1.SelectedValue;
 
-                    string[] ss = TextBox1.Text.Split(',');
-                    MC.khdw = ss[0];
-                    MC.khdwmc = ss[1];
+                    string[] parts = TextBox1.Text.Split(',');
+                    MC.khdw = parts[0];
+                    MC.khdwmc = parts[1];
                     MC.shishoujine = double.Parse(TextBox3.Text);
                     MC.youhuijine = double.Parse(TextBox4.Text);
                     MC.fkfs = DropDownList3.SelectedValue;
@@ -293,9 +293,9 @@ namespace Maticsoft.NewProDev.Admin.xsskb
                 {
                     MC.sklx = DropDownList1.SelectedValue;
 
-                    string[] ss = TextBox1.Text.Split(',');
-                    MC.khdw = ss[0];
-                    MC.khdwmc = ss[1];
+                    string[] parts = TextBox1.Text.Split(',');
+                    MC.khdw = parts[0];
+                    MC.khdwmc = parts[1];
                     MC.shishoujine = double.Parse(TextBox3.Text);
                     MC.youhuijine = double.Parse(TextBox4.Text);
                     MC.fkfs = DropDownList3.SelectedValue;

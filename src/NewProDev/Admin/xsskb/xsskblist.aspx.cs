@@ -324,17 +324,17 @@ namespace Maticsoft.NewProDev.Admin.xsskb
         {
             try
             {
-                string Select_All = Request["ppdelid"];
-                if (string.IsNullOrEmpty(Select_All))
+                string ids = Request["ppdelid"];
+                if (string.IsNullOrEmpty(ids))
                 {
                     MessageBox.Show("请选择记录!");
                 }
                 else
                 {
-                    string[] strarr = Select_All.Split(',');
-                    for (int i = 0; i <= strarr.Length - 1; i++)
+                    string[] idArray = ids.Split(',');
+                    for (int i = 0; i <= idArray.Length - 1; i++)
                     {
-                        MC = BC.GetModel(int.Parse(strarr[i]));
+                        MC = BC.GetModel(int.Parse(idArray[i]));
 
                         if (MC.shsign > 0)
                         {
