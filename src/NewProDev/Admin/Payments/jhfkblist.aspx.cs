@@ -232,12 +232,12 @@ namespace Maticsoft.NewProDev.Admin.Payments
 
         public string GetActionLinks()
         {
-            string ID = this.Eval("id").ToString();
+            string id = this.Eval("id").ToString();
             string caozuo = "";
             if (BC.GetCount(this.TiaoJian) > 0)
             {
-                caozuo += "<a href='PaymentEditPage.aspx?id=" + ID + "&edit=edit'>修改</a>&nbsp;&nbsp;";
-                caozuo += "<input type='checkbox' name='ppdelid' value=" + ID + " onClick=\"checkItem(this, 'blogall')\">";
+                caozuo += "<a href='PaymentEditPage.aspx?id=" + id + "&edit=edit'>修改</a>&nbsp;&nbsp;";
+                caozuo += "<input type='checkbox' name='ppdelid' value=" + id + " onClick=\"checkItem(this, 'blogall')\">";
             }
             else {
                 caozuo = "还没有信息！";
@@ -248,7 +248,7 @@ namespace Maticsoft.NewProDev.Admin.Payments
 
         public string Cptype()
         {
-            string ID = this.Eval("id").ToString();
+            string id = this.Eval("id").ToString();
             string caozuo = "";
             return caozuo;
         }
