@@ -38,7 +38,7 @@ namespace Maticsoft.NewProDev.Admin.kfwh
                 if (Request.Params["edit"] == "edit")
                 {
                     EditBind();
-                    int kfId = int.Parse(Request.QueryString["id"].ToString());
+                    int kfId = int.Parse(Request.QueryString["id"]);
                     //判断库房是否有出入库记录，如果有则库房代码不允许修改
                     if (CKBC.GetCount("thd='" + kfId + "'") > 0 || JHBC.GetCount("kfmc='" + kfId + "'") > 0)
                     {
@@ -167,9 +167,7 @@ namespace Maticsoft.NewProDev.Admin.kfwh
         /// </summary>
         private void EditBind()
         {
-            object obj = Request.QueryString["id"];
-            int ID = 0;
-            ID = int.Parse(obj.ToString());
+            int ID = int.Parse(Request.QueryString["id"]);
             MC = BC.GetModel(ID);
 
             TextBox1.Text = MC.sm;
@@ -191,8 +189,8 @@ namespace Maticsoft.NewProDev.Admin.kfwh
 
         protected void btnSaveClass_Click(object sender, EventArgs e)
         {
-            string newsObj = Request["edit"];
-            if (newsObj == "edit")
+            string edit = Request["edit"];
+            if (edit == "edit")
             {
                 try
                 {
