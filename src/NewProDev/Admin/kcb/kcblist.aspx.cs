@@ -120,31 +120,31 @@ namespace Maticsoft.NewProDev.Admin.kcb
         public string GetDevelopmentName()
         {
             string id = this.Eval("kfmc").ToString();
-            string RecID = "";
+            string name = "";
             int kfId;
             if (!string.IsNullOrEmpty(id) && int.TryParse(id, out kfId))
             {
                 if (KFBC.GetCount("id=" + kfId) > 0)
                 {
                     KFMC = KFBC.GetModel(kfId);
-                    RecID = KFMC.kfmc;
+                    name = KFMC.kfmc;
                 }
             }
-            return RecID;
+            return name;
         }
         public string GetPinJi()
         {
-            string id = this.Eval("pmbm").ToString();
-            string RecID = "";
-            if (!string.IsNullOrEmpty(id))
+            string pmbm = this.Eval("pmbm").ToString();
+            string grade = "";
+            if (!string.IsNullOrEmpty(pmbm))
             {
-                List<Maticsoft.Model.Product> pmmc = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + id.Replace("'", "''") + "'");
-                if (pmmc.Count > 0)
+                List<Maticsoft.Model.Product> products = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm.Replace("'", "''") + "'");
+                if (products.Count > 0)
                 {
-                    RecID = pmmc[0].pinjism;
+                    grade = products[0].pinjism;
                 }
             }
-            return RecID;
+            return grade;
         }
         #endregion
         #endregion
@@ -188,17 +188,17 @@ namespace Maticsoft.NewProDev.Admin.kcb
         public string GetActionHtml()
         {
             string id = this.Eval("id").ToString();
-            string RecID = "";
+            string html = "";
 
             if (BC.GetCount(TiaoJian) > 0)
             {
-                RecID +=  "<input type='checkbox' name='ppdelid' value=" + this.Eval("id") + " onClick=\"checkItem(this, 'blogall')\">";
+                html +=  "<input type='checkbox' name='ppdelid' value=" + this.Eval("id") + " onClick=\"checkItem(this, 'blogall')\">";
             }
             else
             {
-                RecID = "还没有信息！";
+                html = "还没有信息！";
             }
-            return RecID;
+            return html;
         }
 
         #endregion

@@ -100,26 +100,26 @@ namespace Maticsoft.NewProDev.Admin.kfwh
         public string GetActionHtml()
         {
             string id = this.Eval("id").ToString();
-            string RecID = "";
+            string html = "";
 
             if (BC.GetCount(TiaoJian) > 0)
             {
-                RecID += "<a href='kfwhedit.aspx?id=" + this.Eval("id") + "&edit=edit'>" + "修改</a>&nbsp;&nbsp;";
-                RecID += "<input type='checkbox' name='ppdelid' value=" + this.Eval("id") + " onClick=\"checkItem(this, 'blogall')\">";
+                html += "<a href='kfwhedit.aspx?id=" + this.Eval("id") + "&edit=edit'>" + "修改</a>&nbsp;&nbsp;";
+                html += "<input type='checkbox' name='ppdelid' value=" + this.Eval("id") + " onClick=\"checkItem(this, 'blogall')\">";
             }
             else
             {
-                RecID = "还没有信息！";
+                html = "还没有信息！";
             }
-            return RecID;
+            return html;
         }
 
         public string Cptype()
         {
             string id = this.Eval("id").ToString();
-            string RecID = "";
+            string html = "";
 
-            return RecID;
+            return html;
         }
 
         #endregion
