@@ -83,14 +83,14 @@ namespace Maticsoft.NewProDev.Admin.pypk
 
         public static List<Warehouse> GetWarehouseList()
         {
-            WarehouseService BC = new WarehouseService();
-            List<Warehouse> GetList = new List<Warehouse>();
-            List<Warehouse> Yuangong = BC.GetPageList(100, 1, "id", true, "");
-            foreach (Warehouse Model in Yuangong)
+            WarehouseService bll = new WarehouseService();
+            List<Warehouse> list = new List<Warehouse>();
+            List<Warehouse> warehouses = bll.GetPageList(100, 1, "id", true, "");
+            foreach (Warehouse warehouse in warehouses)
             {
-                GetList.Add(Model);
+                list.Add(warehouse);
             }
-            return GetList;
+            return list;
         }
 
         public void MyDataBind(int pidx)
@@ -150,14 +150,14 @@ namespace Maticsoft.NewProDev.Admin.pypk
                 string mycode = "";
                 string mycodeP = "HPY-" + DateTime.Now.ToString("yyyyMMddHHmmssffff");
                 string mycodeK = "HPK-" + DateTime.Now.ToString("yyyyMMddHHmmssffff");
-                int iu = 0;
+                int i = 0;
                 foreach (var p in products)
                 {
 
-                    if (iu > 0)
+                    if (i > 0)
                     {
-                        string[] shua = p.PackedValues.Split('@');
-                        string ttype = shua[0];
+                        string[] header = p.PackedValues.Split('@');
+                        string ttype = header[0];
                         if (ttype == "盘盈")
                         {
                             mycode = mycodeP;
@@ -166,35 +166,35 @@ namespace Maticsoft.NewProDev.Admin.pypk
                         {
                             mycode = mycodeK;
                         }
-                        if (shua[4] == "edit")
+                        if (header[4] == "edit")
                         {
-                            MCs = BCs.GetModel(int.Parse(shua[3]));
+                            MCs = BCs.GetModel(int.Parse(header[3]));
                             mycode = MCs.pycode;
                         }
-                        if (iu == 1)
+                        if (i == 1)
                         {
-                            if (shua[4] == "edit")
+                            if (header[4] == "edit")
                             {
-                                MCs = BCs.GetModel(int.Parse(shua[3]));
-                                MCs.pypktype = shua[0];
-                                MCs.rq = Convert.ToDateTime(shua[2]);
-                                MCs.kfmc = shua[1];
+                                MCs = BCs.GetModel(int.Parse(header[3]));
+                                MCs.pypktype = header[0];
+                                MCs.rq = Convert.ToDateTime(header[2]);
+                                MCs.kfmc = header[1];
 
-                                MCs.shul = double.Parse(shua[6]);
-                                MCs.zhongl = double.Parse(shua[7]);
+                                MCs.shul = double.Parse(header[6]);
+                                MCs.zhongl = double.Parse(header[7]);
                                 MCs.pycode = mycode;
                                 BCs.Update(MCs);
                             }
                             else
                             {
 
-                                MCs.pypktype = shua[0];
-                                MCs.rq = Convert.ToDateTime(shua[2]);
-                                MCs.kfmc = shua[1];
+                                MCs.pypktype = header[0];
+                                MCs.rq = Convert.ToDateTime(header[2]);
+                                MCs.kfmc = header[1];
                                 MCs.pycode = mycode;
                                 MCs.shsign = 0;
-                                MCs.shul = double.Parse(shua[6]);
-                                MCs.zhongl = double.Parse(shua[7]);
+                                MCs.shul = double.Parse(header[6]);
+                                MCs.zhongl = double.Parse(header[7]);
                                 MCs.shr = "";
                                 MCs.isdel = 0;
                                 BCs.Add(MCs);
@@ -202,7 +202,7 @@ namespace Maticsoft.NewProDev.Admin.pypk
                             }
 
                         }
-                        if (shua[4] == "edit" && !string.IsNullOrEmpty(p.RecordId))
+                        if (header[4] == "edit" && !string.IsNullOrEmpty(p.RecordId))
                         {
                             LSMCs = LSBCs.GetModel(int.Parse(p.RecordId));
                             LSMCs.isdel = int.Parse(p.isdel);
@@ -245,12 +245,12 @@ namespace Maticsoft.NewProDev.Admin.pypk
                             if (ttype == "盘盈")
                             {
                                 MXs.jhcode = mycode;
-                                MXs.kfmc = shua[1];
+                                MXs.kfmc = header[1];
                                 MXs.jhdw = "";
                                 MXs.jhdwmc = "";
-                                MXs.rkdate = Convert.ToDateTime(shua[2]);
+                                MXs.rkdate = Convert.ToDateTime(header[2]);
                                 MXs.jhtype = "";
-                                MXs.ssgs = shua[5];
+                                MXs.ssgs = header[5];
                                 MXs.bs = "0";
                                 MXs.jbr = "";
                                 MXs.zffs = "";
@@ -259,7 +259,7 @@ namespace Maticsoft.NewProDev.Admin.pypk
                                 MXs.jhhsm = "";
                                 MXs.xsd = "";
                                 MXs.zt = "";
-                                MXs.mdrq = Convert.ToDateTime(shua[2]);
+                                MXs.mdrq = Convert.ToDateTime(header[2]);
                                 MXs.bz1 = "";
                                 MXs.jcbz = "";
                                 MXs.pmbm = p.ProductCode;
@@ -301,12 +301,12 @@ namespace Maticsoft.NewProDev.Admin.pypk
                                 MCKs.fkfs = "";
                                 MCKs.thdw = "";
                                 MCKs.thdwmc = "";
-                                MCKs.ssgs = shua[5];
-                                MCKs.thd = shua[1];
+                                MCKs.ssgs = header[5];
+                                MCKs.thd = header[1];
                                 MCKs.htcode = "";
                                 MCKs.xsd = "";
                                 MCKs.tihfs = "";
-                                MCKs.ckdate = Convert.ToDateTime(shua[2]);
+                                MCKs.ckdate = Convert.ToDateTime(header[2]);
                                 MCKs.jbr = "";
                                 MCKs.ycode = "";
                                 MCKs.qqbm = "";
@@ -350,11 +350,11 @@ namespace Maticsoft.NewProDev.Admin.pypk
                                 MCKBCs.Add(MCKs);
                             }
                         }
-                        if (kcBCs.GetCount("ssgs = '" + SafeSql(shua[5]) + "' and pmbm = '" + SafeSql(p.ProductCode) + "' and kfmc = '" + SafeSql(shua[1]) + "'") > 0)
+                        if (kcBCs.GetCount("ssgs = '" + SafeSql(header[5]) + "' and pmbm = '" + SafeSql(p.ProductCode) + "' and kfmc = '" + SafeSql(header[1]) + "'") > 0)
                         {
-                            List<Inventory> MList = new InventoryBll().GetPageList(1, 1, "ID", false, "ssgs = '" + SafeSql(shua[5]) + "' and pmbm = '" + SafeSql(p.ProductCode) + "' and kfmc = '" + SafeSql(shua[1]) + "'");
-                            DataSet ds = DbHelper.ExecuteDataSet("select sum(zhongl) as shul,sum(shishou) as sjzl from jhbmx where ssgs = '" + SafeSql(shua[5]) + "' and  pmbm = '" + SafeSql(p.ProductCode) + "' and kfmc = '" + SafeSql(shua[1]) + "' and isdel=0");
-                            DataSet dc = DbHelper.ExecuteDataSet("select sum(shul) as shul,sum(sjdw) as sjzl from ckbmx where ssgs = '" + SafeSql(shua[5]) + "' and  pmbm = '" + SafeSql(p.ProductCode) + "' and thd = '" + SafeSql(shua[1]) + "'  and isdel=0");
+                            List<Inventory> MList = new InventoryBll().GetPageList(1, 1, "ID", false, "ssgs = '" + SafeSql(header[5]) + "' and pmbm = '" + SafeSql(p.ProductCode) + "' and kfmc = '" + SafeSql(header[1]) + "'");
+                            DataSet ds = DbHelper.ExecuteDataSet("select sum(zhongl) as shul,sum(shishou) as sjzl from jhbmx where ssgs = '" + SafeSql(header[5]) + "' and  pmbm = '" + SafeSql(p.ProductCode) + "' and kfmc = '" + SafeSql(header[1]) + "' and isdel=0");
+                            DataSet dc = DbHelper.ExecuteDataSet("select sum(shul) as shul,sum(sjdw) as sjzl from ckbmx where ssgs = '" + SafeSql(header[5]) + "' and  pmbm = '" + SafeSql(p.ProductCode) + "' and thd = '" + SafeSql(header[1]) + "'  and isdel=0");
                             double shulin = 0;
                             double sjzlin = 0;
                             if (!string.IsNullOrEmpty(ds.Tables[0].Rows[0]["shul"].ToString()))
@@ -404,20 +404,20 @@ namespace Maticsoft.NewProDev.Admin.pypk
                         else
                         {
                             List<Product> pmList = new ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + SafeSql(p.ProductCode) + "'");
-                            string pypinyi = "";
+                            string pymc = "";
                             if (pmList.Count > 0)
                             {
-                                pypinyi = pmList[0].pymc;
+                                pymc = pmList[0].pymc;
                             }
-                            MKs.ssgs = shua[5];
+                            MKs.ssgs = header[5];
                             MKs.pmbm = p.ProductCode;
                             MKs.pmmc = p.ProductName;
-                            MKs.kfmc = shua[1];
+                            MKs.kfmc = header[1];
                             MKs.ganghao = "";
                             MKs.luhao = "";
                             MKs.guige = p.guige;
                             MKs.caizhi = p.caizhi;
-                            MKs.pinji = pypinyi;
+                            MKs.pinji = pymc;
                             MKs.chandi = p.chandi;
                             MKs.danw = "";
                             MKs.meijshul = 0;
@@ -426,26 +426,26 @@ namespace Maticsoft.NewProDev.Admin.pypk
                             MKs.yzhongl = double.Parse(p.yzhongl);
                             kcBCs.Add(MKs);
                         }
-                        if (shua[4] == "edit")
+                        if (header[4] == "edit")
                         {
                             double shul = 0;
                             double zhongl = 0;
-                            List<StockTakeLine> monList = new StockTakeLineService().GetPageList(1000, 1, "ID", false, "pycode = '" + SafeSql(mycode) + "' and isdel=0");
-                            if (monList.Count > 0)
+                            List<StockTakeLine> lines = new StockTakeLineService().GetPageList(1000, 1, "ID", false, "pycode = '" + SafeSql(mycode) + "' and isdel=0");
+                            if (lines.Count > 0)
                             {
-                                foreach (var pype in monList)
+                                foreach (var line in lines)
                                 {
-                                    shul = shul + pype.shul;
-                                    zhongl = zhongl + pype.zhongl;
+                                    shul = shul + line.shul;
+                                    zhongl = zhongl + line.zhongl;
                                 }
                             }
-                            MCs = BCs.GetModel(int.Parse(shua[3]));
+                            MCs = BCs.GetModel(int.Parse(header[3]));
                             MCs.shul = shul;
                             MCs.zhongl = zhongl;
                             BCs.Update(MCs);
                             if (LSBCs.GetCount("pycode = '" + SafeSql(mycode) + "' and isdel=0") == 0)
                             {
-                                MCs = BCs.GetModel(int.Parse(shua[3]));
+                                MCs = BCs.GetModel(int.Parse(header[3]));
                                 MCs.isdel = 1;
                                 BCs.Update(MCs);
                             }
@@ -454,7 +454,7 @@ namespace Maticsoft.NewProDev.Admin.pypk
 
 
                     }
-                    iu = iu + 1;
+                    i = i + 1;
                 }
                 List<StockTake> MList1 = new StockTakeService().GetPageList(1, 1, "ID", false, "pycode = '" + SafeSql(mycode) + "'");
                 if (MList1.Count > 0)
