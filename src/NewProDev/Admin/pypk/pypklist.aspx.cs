@@ -57,8 +57,8 @@ namespace Maticsoft.NewProDev.Admin.pypk
         public void MyDataBind(int pidx)
         {
             AspNetPager1.RecordCount = BC.GetCount(TiaoJian);
-            List<StockTake> c = BC.GetPageList(20, pidx, "id", false, TiaoJian);
-            GridView1.DataSource = c;
+            List<StockTake> list = BC.GetPageList(20, pidx, "id", false, TiaoJian);
+            GridView1.DataSource = list;
             GridView1.DataBind();
         }
 

@@ -96,45 +96,45 @@ namespace Maticsoft.NewProDev.Admin.pypk
         public static System.Collections.Generic.List<Maticsoft.Model.Warehouse> GetWarehouses()
         {
             Maticsoft.BLL.WarehouseService BC = new Maticsoft.BLL.WarehouseService();
-            System.Collections.Generic.List<Maticsoft.Model.Warehouse> nodelist = new System.Collections.Generic.List<Maticsoft.Model.Warehouse>();
-            System.Collections.Generic.List<Maticsoft.Model.Warehouse> l = BC.GetPageList(100, 1, "id", true, "");
-            foreach (Model.Warehouse t in l)
+            System.Collections.Generic.List<Maticsoft.Model.Warehouse> list = new System.Collections.Generic.List<Maticsoft.Model.Warehouse>();
+            System.Collections.Generic.List<Maticsoft.Model.Warehouse> warehouses = BC.GetPageList(100, 1, "id", true, "");
+            foreach (Model.Warehouse warehouse in warehouses)
             {
-                nodelist.Add(t);
+                list.Add(warehouse);
             }
-            return nodelist;
+            return list;
         }
 
         public string GetWarehouseName()
         {
             string id = this.Eval("kfmc").ToString();
-            string mma;
+            string name;
             if (KFBC.GetCount("id=" + id) > 0)
             {
                 KFMC = KFBC.GetModel(int.Parse(id));
-                mma = KFMC.kfmc;
+                name = KFMC.kfmc;
             }
             else
             {
-                mma = "";
+                name = "";
             }
-            return mma;
+            return name;
         }
 
         public string GetTransferWarehouseName()
         {
             string id = this.Eval("rkkfmc").ToString();
-            string mma;
+            string name;
             if (KFBC.GetCount("id=" + id) > 0)
             {
                 KFMC = KFBC.GetModel(int.Parse(id));
-                mma = KFMC.kfmc;
+                name = KFMC.kfmc;
             }
             else
             {
-                mma = "";
+                name = "";
             }
-            return mma;
+            return name;
         }
 
         protected string GetTotal(string objName)
@@ -198,7 +198,7 @@ namespace Maticsoft.NewProDev.Admin.pypk
                 TiaoJian = TiaoJian + " and b.zhongl <= '" + SqlValue(TextBox14.Text) + "'";
             }
         //查询条件
-            repeater.DataSource = repeater.DataSource = CNVP.Framework.Helper.DbHelper.ExecuteDataSet("select DISTINCT(b.id),a.pypktype,a.rq,a.kfmc,a.pycode,a.shul,a.zhongl,b.pmbm,b.pmmc,b.guige,b.caizhi,b.chandi,b.shul as bshul,b.zhongl as bzhongl  from pypkb as a,pypkmx as b where a.pycode = b.pycode and b.isdel=0" + TiaoJian);
+            repeater.DataSource = CNVP.Framework.Helper.DbHelper.ExecuteDataSet("select DISTINCT(b.id),a.pypktype,a.rq,a.kfmc,a.pycode,a.shul,a.zhongl,b.pmbm,b.pmmc,b.guige,b.caizhi,b.chandi,b.shul as bshul,b.zhongl as bzhongl  from pypkb as a,pypkmx as b where a.pycode = b.pycode and b.isdel=0" + TiaoJian);
             repeater.DataBind();
 
         }
