@@ -56,11 +56,11 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
 
         public string Getshul()
         {
-            string ghsh = "";
+            string total = "";
             if (!string.IsNullOrEmpty(Request["id"]))
             {
                 string id = Request.QueryString["id"];
-                MC = BC.GetModel(int.Parse(id.ToString()));
+                MC = BC.GetModel(int.Parse(id));
                 zkcode = MC.zkcode;
 
                 double shl = 0.00;
@@ -73,18 +73,18 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                         shl += m.shul;
                     }
                 }
-                ghsh = shl.ToString("0.00");
+                total = shl.ToString("0.00");
             }
-            return ghsh;
+            return total;
         }
 
         public string Getzhongl()
         {
-            string ghsh = "";
+            string total = "";
             if (!string.IsNullOrEmpty(Request["id"]))
             {
                 string id = Request.QueryString["id"];
-                MC = BC.GetModel(int.Parse(id.ToString()));
+                MC = BC.GetModel(int.Parse(id));
                 zkcode = MC.zkcode;
 
                 double zhonglsh = 0.00;
@@ -97,9 +97,9 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                         zhonglsh += m.chukdunw;
                     }
                 }
-                ghsh = zhonglsh.ToString("0.0000");
+                total = zhonglsh.ToString("0.0000");
             }
-            return ghsh;
+            return total;
         }
 
         Customer LSMC = new Customer();

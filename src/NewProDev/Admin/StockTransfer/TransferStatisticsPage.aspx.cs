@@ -109,14 +109,14 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
 
         public static List<Warehouse> GetWarehouses()
         {
-            WarehouseService aa = new WarehouseService();
-            List<Warehouse> LC = new List<Warehouse>();
-            List<Warehouse> IL = aa.GetPageList(100, 1, "id", true, "");
-            foreach (Warehouse i in IL)
+            WarehouseService bll = new WarehouseService();
+            List<Warehouse> list = new List<Warehouse>();
+            List<Warehouse> warehouses = bll.GetPageList(100, 1, "id", true, "");
+            foreach (Warehouse warehouse in warehouses)
             {
-                LC.Add(i);
+                list.Add(warehouse);
             }
-            return LC;
+            return list;
 
         }
 
@@ -204,7 +204,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
             
 
 
-            repeater.DataSource = repeater.DataSource = DbHelper.ExecuteDataSet("select  DISTINCT(b.id),a.ckgs,a.rkgs,a.ckkfmc,a.rkkfmc,a.caozr,b.* from zkb as a,zkbmx as b where a.zkcode = b.zkcode" + TiaoJian);
+            repeater.DataSource = DbHelper.ExecuteDataSet("select  DISTINCT(b.id),a.ckgs,a.rkgs,a.ckkfmc,a.rkkfmc,a.caozr,b.* from zkb as a,zkbmx as b where a.zkcode = b.zkcode" + TiaoJian);
             repeater.DataBind();
         }
 

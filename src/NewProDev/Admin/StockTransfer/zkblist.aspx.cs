@@ -143,12 +143,12 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
         }
         public static List<Maticsoft.Model.Warehouse> GetWarehouses()
         {
-            Maticsoft.BLL.WarehouseService cgd = new Maticsoft.BLL.WarehouseService();
-            List<Maticsoft.Model.Warehouse> blist = new List<Maticsoft.Model.Warehouse>();
-            List<Maticsoft.Model.Warehouse> alist = cgd.GetPageList(100, 1, "id", true, "");
-            foreach (Maticsoft.Model.Warehouse list in alist)
-                blist.Add(list);
-            return blist;
+            Maticsoft.BLL.WarehouseService bll = new Maticsoft.BLL.WarehouseService();
+            List<Maticsoft.Model.Warehouse> list = new List<Maticsoft.Model.Warehouse>();
+            List<Maticsoft.Model.Warehouse> warehouses = bll.GetPageList(100, 1, "id", true, "");
+            foreach (Maticsoft.Model.Warehouse warehouse in warehouses)
+                list.Add(warehouse);
+            return list;
         }
 
         #region  控件
