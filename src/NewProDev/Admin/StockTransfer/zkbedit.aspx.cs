@@ -327,29 +327,28 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
         [System.Web.Script.Services.ScriptMethod(ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
         public static List<AutoCompleteItem> GetProducts(string prefix)
         {
-            List<AutoCompleteItem> customers = new List<AutoCompleteItem>();
+            List<AutoCompleteItem> items = new List<AutoCompleteItem>();
 
             List<Model.Inventory> list = new BLL.InventoryBll().GetPageList(500000, 1, "ID", false, "");
 
-            foreach (var customerID in list)
+            foreach (var item in list)
             {
-                customers.Add(new AutoCompleteItem
+                items.Add(new AutoCompleteItem
                 {
-                    id = Convert.ToInt32(customerID.id),
-                    label = "名称：" + customerID.pmmc.ToString() + "丨材质：" + customerID.caizhi.ToString() + "丨规格：" + customerID.guige.ToString() + "丨数量：" + customerID.shul.ToString() + "丨重量：" + customerID.sjzl.ToString(),
-                    value = customerID.pmmc.ToString()
+                    id = item.id,
+                    label = "名称：" + item.pmmc.ToString() + "丨材质：" + item.caizhi.ToString() + "丨规格：" + item.guige.ToString() + "丨数量：" + item.shul.ToString() + "丨重量：" + item.sjzl.ToString(),
+                    value = item.pmmc.ToString()
                 });
             }
-            return customers;
+            return items;
         }
 
         [WebMethod]
         [System.Web.Script.Services.ScriptMethod(ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
         public static ProductDetails GetProductDetails(int productId)
         {
-            Model.Inventory pro = new Model.Inventory();
             BLL.InventoryBll bll = new BLL.InventoryBll();
-            pro = bll.GetModel(productId);
+            Model.Inventory pro = bll.GetModel(productId);
             List<Maticsoft.Model.Product> list = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm='" + SqlValue(pro.pmbm) + "'");
             return new ProductDetails
             {
@@ -372,28 +371,27 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
         [System.Web.Script.Services.ScriptMethod(ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
         public static List<AutoCompleteItem> GetProductszr(string prefix)
         {
-            List<AutoCompleteItem> customers = new List<AutoCompleteItem>();
+            List<AutoCompleteItem> items = new List<AutoCompleteItem>();
 
             List<Model.Product> list = new BLL.ProductService().GetPageList(500000, 1, "ID", false, "");
 
-            foreach (var customerID in list)
+            foreach (var item in list)
             {
-                customers.Add(new AutoCompleteItem
+                items.Add(new AutoCompleteItem
                 {
-                    id = Convert.ToInt32(customerID.id),
-                    label = "名称：" + customerID.pmmc.ToString() + "丨材质：" + customerID.caizhi.ToString() + "丨规格：" + customerID.guige.ToString(),
-                    value = customerID.pmmc.ToString()
+                    id = item.id,
+                    label = "名称：" + item.pmmc.ToString() + "丨材质：" + item.caizhi.ToString() + "丨规格：" + item.guige.ToString(),
+                    value = item.pmmc.ToString()
                 });
             }
-            return customers;
+            return items;
         }
         [WebMethod]
         [System.Web.Script.Services.ScriptMethod(ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
         public static ProductDetails GetProductDetailszr(int productId)
         {
-            Model.Product pro = new Model.Product();
             BLL.ProductService bll = new BLL.ProductService();
-            pro = bll.GetModel(productId);
+            Model.Product pro = bll.GetModel(productId);
             return new ProductDetails
             {
                 ProductID = pro.id,
@@ -600,11 +598,11 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                                 {
                                     //添加
 
-                                    List<Maticsoft.Model.Product> pimijx = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + SqlValue(product.pmbm) + "'");
+                                    List<Maticsoft.Model.Product> pmList = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + SqlValue(product.pmbm) + "'");
                                     string pmpymc = "";
-                                    if (pimijx.Count > 0)
+                                    if (pmList.Count > 0)
                                     {
-                                        pmpymc = pimijx[0].pymc;
+                                        pmpymc = pmList[0].pymc;
 
                                     }
                                     kcb.ssgs = strs[2];
@@ -683,11 +681,11 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                                 {
                                     //添加
 
-                                    List<Maticsoft.Model.Product> pimijx = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + SqlValue(product.zrpmbm) + "'");
+                                    List<Maticsoft.Model.Product> pmList = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + SqlValue(product.zrpmbm) + "'");
                                     string pmpymc = "";
-                                    if (pimijx.Count > 0)
+                                    if (pmList.Count > 0)
                                     {
-                                        pmpymc = pimijx[0].pymc;
+                                        pmpymc = pmList[0].pymc;
 
                                     }
                                     kcb.ssgs = strs[4];
@@ -908,11 +906,11 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                                     {
                                         //添加
 
-                                        List<Maticsoft.Model.Product> pimijx = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + SqlValue(product.pmbm) + "'");
+                                        List<Maticsoft.Model.Product> pmList = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + SqlValue(product.pmbm) + "'");
                                         string pmpymc = "";
-                                        if (pimijx.Count > 0)
+                                        if (pmList.Count > 0)
                                         {
-                                            pmpymc = pimijx[0].pymc;
+                                            pmpymc = pmList[0].pymc;
 
                                         }
                                         kcb.ssgs = strs[2];
@@ -991,11 +989,11 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                                     {
                                         //添加
 
-                                        List<Maticsoft.Model.Product> pimijx = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + SqlValue(product.zrpmbm) + "'");
+                                        List<Maticsoft.Model.Product> pmList = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + SqlValue(product.zrpmbm) + "'");
                                         string pmpymc = "";
-                                        if (pimijx.Count > 0)
+                                        if (pmList.Count > 0)
                                         {
-                                            pmpymc = pimijx[0].pymc;
+                                            pmpymc = pmList[0].pymc;
 
                                         }
                                         kcb.ssgs = strs[4];
@@ -1247,11 +1245,11 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                                 {
                                     //添加
 
-                                    List<Maticsoft.Model.Product> pimijx = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + SqlValue(product.pmbm) + "'");
+                                    List<Maticsoft.Model.Product> pmList = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + SqlValue(product.pmbm) + "'");
                                     string pmpymc = "";
-                                    if (pimijx.Count > 0)
+                                    if (pmList.Count > 0)
                                     {
-                                        pmpymc = pimijx[0].pymc;
+                                        pmpymc = pmList[0].pymc;
 
                                     }
                                     kcb.ssgs = strs[2];
@@ -1330,11 +1328,11 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                                 {
                                     //添加
 
-                                    List<Maticsoft.Model.Product> pimijx = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + SqlValue(product.zrpmbm) + "'");
+                                    List<Maticsoft.Model.Product> pmList = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + SqlValue(product.zrpmbm) + "'");
                                     string pmpymc = "";
-                                    if (pimijx.Count > 0)
+                                    if (pmList.Count > 0)
                                     {
-                                        pmpymc = pimijx[0].pymc;
+                                        pmpymc = pmList[0].pymc;
 
                                     }
                                     kcb.ssgs = strs[4];
@@ -1360,10 +1358,10 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                     }
                     i++;
                 }
-                List<Model.zkb> zkbmxlist = new BLL.zkb().GetPageList(1, 1, "ID", false, "zkcode = '" + SqlValue(code) + "'");
-                if (zkbmxlist.Count > 0)
+                List<Model.zkb> headers = new BLL.zkb().GetPageList(1, 1, "ID", false, "zkcode = '" + SqlValue(code) + "'");
+                if (headers.Count > 0)
                 {
-                    result.Sid = zkbmxlist[0].id.ToString();
+                    result.Sid = headers[0].id.ToString();
                 }
                 result.Success = true;
                 result.Message = "数据保存成功！";
