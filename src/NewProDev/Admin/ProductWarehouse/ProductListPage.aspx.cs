@@ -118,9 +118,9 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
 
         public string YesNoLabel()
         {
-            string ss = Eval("sfwj").ToString();
+            string sfwj = Eval("sfwj").ToString();
             string zt = "";
-            if (ss == "0")
+            if (sfwj == "0")
             {
                 zt = "否";
             }
@@ -162,7 +162,7 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
 
         public string Cptype()
         {
-            string pmbm= Eval("id").ToString();
+            string id= Eval("id").ToString();
             string cz = "";
             return cz;
         }
@@ -224,8 +224,7 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                         oFile1.SaveAs(HttpContext.Current.Request.MapPath(uploadPath) + url); //将流写入目标       
                     }
                 }
-                DataTable dt = new DataTable();
-                dt = Import(rootPath + "/Admin/uploads/" + url);
+                DataTable dt = Import(rootPath + "/Admin/uploads/" + url);
                 ds.Tables.Add(dt);
                 if (ds.Tables[0].Rows.Count > 0)//插入之前先判断数据是否重复
                 {

@@ -111,7 +111,7 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
 
         protected void btnSaveClass_Click(object sender, EventArgs e)
         {
-            string iszj = Request["edit"];
+            string edit = Request["edit"];
 
 
             //判断如果是理论重达
@@ -125,7 +125,7 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
             }
 
 
-            if (iszj == "edit")
+            if (edit == "edit")
             {
                 try
                 {
@@ -237,9 +237,9 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
 
                 }
 
-                catch (Exception ac)
+                catch (Exception ex)
                 {
-                    MessageBox.Show("操作失败！" + ac.Message);
+                    MessageBox.Show("操作失败！" + ex.Message);
                     return;
                 }
 
@@ -300,9 +300,9 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                     }
                 }
 
-                catch (Exception ac)
+                catch (Exception ex)
                 {
-                    MessageBox.Show("操作失败！" + ac.Message);
+                    MessageBox.Show("操作失败！" + ex.Message);
                     return;
                 }
 

@@ -127,10 +127,8 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
         /// </summary>
         private void EditBind()
         {
-            object cid = Request.QueryString["id"];
-
-            int pmbm = int.Parse(cid.ToString());
-            MC = BC.GetModel(pmbm);
+            int id = int.Parse(Request.QueryString["id"]);
+            MC = BC.GetModel(id);
 
             TextBox1.Text = MC.pmbm;
             TextBox2.Text = MC.chandi;
