@@ -130,7 +130,7 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                 try
                 {
                     //判断修改了那些信息
-                    if (TextBox2.Text.Trim().ToString() != TextBox8.Text.Trim().ToString() || TextBox3.Text.Trim().ToString() != TextBox9.Text.Trim().ToString() || TextBox5.Text.Trim().ToString() != TextBox10.Text.Trim().ToString() || TextBox7.Text.Trim().ToString() != TextBox11.Text.Trim().ToString())
+                    if (TextBox2.Text.Trim() != TextBox8.Text.Trim() || TextBox3.Text.Trim() != TextBox9.Text.Trim() || TextBox5.Text.Trim() != TextBox10.Text.Trim() || TextBox7.Text.Trim() != TextBox11.Text.Trim())
                     {
                         if (BC.GetCount("chandi='" + TextBox2.Text.Replace("'", "''") + "' and pmmc='" + TextBox3.Text.Replace("'", "''") + "' and guige='" + TextBox5.Text.Replace("'", "''") + "' and caizhi='" + TextBox7.Text.Replace("'", "''") + "'") > 0)
                         {
@@ -147,25 +147,25 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                                 MC.pmmc = TextBox3.Text;
                                 MC.pymc = GetAbbreviation(TextBox3.Text)+TextBox5.Text;
                                 MC.guige = TextBox5.Text;
-                                MC.changdu = double.Parse(TextBox6.Text.ToString());
+                                MC.changdu = double.Parse(TextBox6.Text);
                                 MC.danwei = DropDownList1.SelectedValue;
                                 MC.caizhi = TextBox7.Text;
                                 MC.pinjism = DropDownList2.SelectedValue;
                                 MC.xiaoleib = DropDownList3.SelectedValue;
                                 MC.dalei = DropDownList4.SelectedValue;
-                                MC.zhijing = Convert.ToInt32(TextBox12.Text.ToString());
-                                MC.meijianshul = Convert.ToInt32(TextBox13.Text.ToString());
-                                MC.meijianzhongl = double.Parse(TextBox14.Text.ToString());
+                                MC.zhijing = Convert.ToInt32(TextBox12.Text);
+                                MC.meijianshul = Convert.ToInt32(TextBox13.Text);
+                                MC.meijianzhongl = double.Parse(TextBox14.Text);
                                 MC.xishu = 0.00;
                                 MC.shichangjia = 0.00;
-                                MC.houdu = double.Parse(TextBox17.Text.ToString());
-                                MC.kuaidu = double.Parse(TextBox18.Text.ToString());
-                                MC.kuncuns = double.Parse(TextBox20.Text.ToString());
-                                MC.kuncunx = double.Parse(TextBox21.Text.ToString());
-                                MC.gongyi = TextBox22.Text.ToString();
-                                MC.gangpaihao = TextBox23.Text.ToString();
-                                MC.biaozhun = TextBox24.Text.ToString();
-                                MC.chuchangzt = TextBox25.Text.ToString();
+                                MC.houdu = double.Parse(TextBox17.Text);
+                                MC.kuaidu = double.Parse(TextBox18.Text);
+                                MC.kuncuns = double.Parse(TextBox20.Text);
+                                MC.kuncunx = double.Parse(TextBox21.Text);
+                                MC.gongyi = TextBox22.Text;
+                                MC.gangpaihao = TextBox23.Text;
+                                MC.biaozhun = TextBox24.Text;
+                                MC.chuchangzt = TextBox25.Text;
                                 MC.bucshux = DropDownList6.SelectedValue;
 
                                 if (DropDownList6.SelectedValue == "1")
@@ -175,9 +175,9 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
 
 
 
-                                MC.bucshuom = TextBox27.Text.ToString();
-                                MC.jsj = double.Parse("0.00".ToString());
-                                MC.wj = double.Parse("0.00".ToString());
+                                MC.bucshuom = TextBox27.Text;
+                                MC.jsj = double.Parse("0.00");
+                                MC.wj = double.Parse("0.00");
                                 MC.kc = 0;
                                 MC.bdsm = "";
                                 MC.rqbm = "";
@@ -196,25 +196,25 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                             MC.pmmc = TextBox3.Text;
                             MC.pymc = GetAbbreviation(TextBox3.Text)+TextBox5.Text;
                             MC.guige = TextBox5.Text;
-                            MC.changdu = double.Parse(TextBox6.Text.ToString());
+                            MC.changdu = double.Parse(TextBox6.Text);
                             MC.danwei = DropDownList1.SelectedValue;
                             MC.caizhi = TextBox7.Text;
                             MC.pinjism = DropDownList2.SelectedValue;
                             MC.xiaoleib = DropDownList3.SelectedValue;
                             MC.dalei = DropDownList4.SelectedValue;
-                            MC.zhijing = Convert.ToInt32(TextBox12.Text.ToString());
-                            MC.meijianshul = Convert.ToInt32(TextBox13.Text.ToString());
-                            MC.meijianzhongl = double.Parse(TextBox14.Text.ToString());
+                            MC.zhijing = Convert.ToInt32(TextBox12.Text);
+                            MC.meijianshul = Convert.ToInt32(TextBox13.Text);
+                            MC.meijianzhongl = double.Parse(TextBox14.Text);
                             MC.xishu = 0.00;
                             MC.shichangjia = 0.00;
-                            MC.houdu = double.Parse(TextBox17.Text.ToString());
-                            MC.kuaidu = double.Parse(TextBox18.Text.ToString());
-                            MC.kuncuns = double.Parse(TextBox20.Text.ToString());
-                            MC.kuncunx = double.Parse(TextBox21.Text.ToString());
-                            MC.gongyi = TextBox22.Text.ToString();
-                            MC.gangpaihao = TextBox23.Text.ToString();
-                            MC.biaozhun = TextBox24.Text.ToString();
-                            MC.chuchangzt = TextBox25.Text.ToString();
+                            MC.houdu = double.Parse(TextBox17.Text);
+                            MC.kuaidu = double.Parse(TextBox18.Text);
+                            MC.kuncuns = double.Parse(TextBox20.Text);
+                            MC.kuncunx = double.Parse(TextBox21.Text);
+                            MC.gongyi = TextBox22.Text;
+                            MC.gangpaihao = TextBox23.Text;
+                            MC.biaozhun = TextBox24.Text;
+                            MC.chuchangzt = TextBox25.Text;
                             MC.bucshux = DropDownList6.SelectedValue;
                             if (DropDownList6.SelectedValue == "1")
                             {
@@ -222,9 +222,9 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                             }
 
 
-                            MC.bucshuom = TextBox27.Text.ToString();
-                            MC.jsj = double.Parse("0.00".ToString());
-                            MC.wj = double.Parse("0.00".ToString());
+                            MC.bucshuom = TextBox27.Text;
+                            MC.jsj = double.Parse("0.00");
+                            MC.wj = double.Parse("0.00");
                             MC.kc = 0;
                             MC.bdsm = "";
                             MC.rqbm = "";
@@ -256,39 +256,39 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                     else
                     {
 
-                        MC.pmbm = TextBox1.Text.ToString();
+                        MC.pmbm = TextBox1.Text;
                         MC.chandi = TextBox2.Text;
                         MC.pmmc = TextBox3.Text;
                         MC.pymc = GetAbbreviation(TextBox3.Text)+TextBox5.Text;
                         MC.guige = TextBox5.Text;
-                        MC.changdu = double.Parse(TextBox6.Text.ToString());
+                        MC.changdu = double.Parse(TextBox6.Text);
                         MC.danwei = DropDownList1.SelectedValue;
                         MC.caizhi = TextBox7.Text;
                         MC.pinjism = DropDownList2.SelectedValue;
                         MC.xiaoleib = DropDownList3.SelectedValue;
                         MC.dalei = DropDownList4.SelectedValue;
-                        MC.zhijing = Convert.ToInt32(TextBox12.Text.ToString());
-                        MC.meijianshul = Convert.ToInt32(TextBox13.Text.ToString());
-                        MC.meijianzhongl = double.Parse(TextBox14.Text.ToString());
+                        MC.zhijing = Convert.ToInt32(TextBox12.Text);
+                        MC.meijianshul = Convert.ToInt32(TextBox13.Text);
+                        MC.meijianzhongl = double.Parse(TextBox14.Text);
                         MC.xishu = 0.00;
                         MC.shichangjia = 0.00;
-                        MC.houdu = double.Parse(TextBox17.Text.ToString());
-                        MC.kuaidu = double.Parse(TextBox18.Text.ToString());
-                        MC.kuncuns = double.Parse(TextBox20.Text.ToString());
-                        MC.kuncunx = double.Parse(TextBox21.Text.ToString());
-                        MC.gongyi = TextBox22.Text.ToString();
-                        MC.gangpaihao = TextBox23.Text.ToString();
-                        MC.biaozhun = TextBox24.Text.ToString();
-                        MC.chuchangzt = TextBox25.Text.ToString();
+                        MC.houdu = double.Parse(TextBox17.Text);
+                        MC.kuaidu = double.Parse(TextBox18.Text);
+                        MC.kuncuns = double.Parse(TextBox20.Text);
+                        MC.kuncunx = double.Parse(TextBox21.Text);
+                        MC.gongyi = TextBox22.Text;
+                        MC.gangpaihao = TextBox23.Text;
+                        MC.biaozhun = TextBox24.Text;
+                        MC.chuchangzt = TextBox25.Text;
                         MC.bucshux = DropDownList6.SelectedValue;
                         if (DropDownList6.SelectedValue == "1")
                         {
                             MC.meijianzhongl = 0;
                         }
 
-                        MC.bucshuom = TextBox27.Text.ToString();
-                        MC.jsj = double.Parse("0.00".ToString());
-                        MC.wj = double.Parse("0.00".ToString());
+                        MC.bucshuom = TextBox27.Text;
+                        MC.jsj = double.Parse("0.00");
+                        MC.wj = double.Parse("0.00");
                         MC.kc = 0;
                         MC.bdsm = "";
                         MC.rqbm = "";

@@ -185,7 +185,7 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                     // EditBind, so this test asks whether any identifying field changed. If none
                     // changed, only the product row is rewritten and no duplicate check runs,
                     // since the record would match itself.
-                    if (TextBox2.Text.Trim().ToString().Equals(TextBox8.Text.Trim().ToString()) && TextBox3.Text.Trim().ToString().Equals(TextBox9.Text.Trim().ToString()) && TextBox5.Text.Trim().ToString().Equals(TextBox10.Text.Trim().ToString()) && TextBox7.Text.Trim().ToString().Equals(TextBox11.Text.Trim().ToString()))
+                    if (TextBox2.Text.Trim().Equals(TextBox8.Text.Trim()) && TextBox3.Text.Trim().Equals(TextBox9.Text.Trim()) && TextBox5.Text.Trim().Equals(TextBox10.Text.Trim()) && TextBox7.Text.Trim().Equals(TextBox11.Text.Trim()))
                     {
                         MC = BC.GetModel(int.Parse(Request.QueryString["id"].ToString()));
                         MC.chandi = TextBox2.Text;
@@ -194,26 +194,26 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                         // unchanged. For example, 角钢 with spec 50*5 becomes JG50*5.
                         MC.pymc = GetAbbreviation(TextBox3.Text) + TextBox5.Text;
                         MC.guige = TextBox5.Text;
-                        MC.changdu = double.Parse(TextBox6.Text.ToString());
+                        MC.changdu = double.Parse(TextBox6.Text);
                         MC.danwei = DropDownList1.SelectedValue;
                         MC.caizhi = TextBox7.Text;
                         MC.pinjism = DropDownList2.SelectedValue;
                         MC.xiaoleib = DropDownList3.SelectedValue;
                         MC.dalei = DropDownList4.SelectedValue;
-                        MC.zhijing = Convert.ToInt32(TextBox12.Text.ToString());
-                        MC.meijianshul = Convert.ToInt32(TextBox13.Text.ToString());
-                        MC.meijianzhongl = double.Parse(TextBox14.Text.ToString());
+                        MC.zhijing = Convert.ToInt32(TextBox12.Text);
+                        MC.meijianshul = Convert.ToInt32(TextBox13.Text);
+                        MC.meijianzhongl = double.Parse(TextBox14.Text);
                         MC.xishu = 0;
                         MC.shichangjia = 0;
-                        MC.houdu = double.Parse(TextBox17.Text.ToString());
-                        MC.kuaidu = double.Parse(TextBox18.Text.ToString());
+                        MC.houdu = double.Parse(TextBox17.Text);
+                        MC.kuaidu = double.Parse(TextBox18.Text);
 
-                        MC.kuncuns = double.Parse(TextBox20.Text.ToString());
-                        MC.kuncunx = double.Parse(TextBox21.Text.ToString());
-                        MC.gongyi = TextBox22.Text.ToString();
-                        MC.gangpaihao = TextBox23.Text.ToString();
-                        MC.biaozhun = TextBox24.Text.ToString();
-                        MC.chuchangzt = TextBox25.Text.ToString();
+                        MC.kuncuns = double.Parse(TextBox20.Text);
+                        MC.kuncunx = double.Parse(TextBox21.Text);
+                        MC.gongyi = TextBox22.Text;
+                        MC.gangpaihao = TextBox23.Text;
+                        MC.biaozhun = TextBox24.Text;
+                        MC.chuchangzt = TextBox25.Text;
                         MC.bucshux = DropDownList6.SelectedValue;
                         // When the measure is "1", any weight per piece that was entered is
                         // discarded and stored as 0. This overrides the value parsed just above.
@@ -222,9 +222,9 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                             MC.meijianzhongl = 0;
 
                         }
-                        MC.bucshuom = TextBox27.Text.ToString();
-                        MC.jsj = double.Parse("0.00".ToString());
-                        MC.wj = double.Parse("0.00".ToString());
+                        MC.bucshuom = TextBox27.Text;
+                        MC.jsj = double.Parse("0.00");
+                        MC.wj = double.Parse("0.00");
                         MC.kc = 0;
                         MC.bdsm = "";
                         MC.rqbm = "";
@@ -252,35 +252,35 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                             MC.pmmc = TextBox3.Text;
                             MC.pymc = GetAbbreviation(TextBox3.Text) + TextBox5.Text;
                             MC.guige = TextBox5.Text;
-                            MC.changdu = double.Parse(TextBox6.Text.ToString());
+                            MC.changdu = double.Parse(TextBox6.Text);
                             MC.danwei = DropDownList1.SelectedValue;
                             MC.caizhi = TextBox7.Text;
                             MC.pinjism = DropDownList2.SelectedValue;
                             MC.xiaoleib = DropDownList3.SelectedValue;
                             MC.dalei = DropDownList4.SelectedValue;
-                            MC.zhijing = Convert.ToInt32(TextBox12.Text.ToString());
-                            MC.meijianshul = Convert.ToInt32(TextBox13.Text.ToString());
-                            MC.meijianzhongl = double.Parse(TextBox14.Text.ToString());
+                            MC.zhijing = Convert.ToInt32(TextBox12.Text);
+                            MC.meijianshul = Convert.ToInt32(TextBox13.Text);
+                            MC.meijianzhongl = double.Parse(TextBox14.Text);
                             MC.xishu = 0;
                             MC.shichangjia = 0;
-                            MC.houdu = double.Parse(TextBox17.Text.ToString());
-                            MC.kuaidu = double.Parse(TextBox18.Text.ToString());
+                            MC.houdu = double.Parse(TextBox17.Text);
+                            MC.kuaidu = double.Parse(TextBox18.Text);
 
-                            MC.kuncuns = double.Parse(TextBox20.Text.ToString());
-                            MC.kuncunx = double.Parse(TextBox21.Text.ToString());
-                            MC.gongyi = TextBox22.Text.ToString();
-                            MC.gangpaihao = TextBox23.Text.ToString();
-                            MC.biaozhun = TextBox24.Text.ToString();
-                            MC.chuchangzt = TextBox25.Text.ToString();
+                            MC.kuncuns = double.Parse(TextBox20.Text);
+                            MC.kuncunx = double.Parse(TextBox21.Text);
+                            MC.gongyi = TextBox22.Text;
+                            MC.gangpaihao = TextBox23.Text;
+                            MC.biaozhun = TextBox24.Text;
+                            MC.chuchangzt = TextBox25.Text;
                             MC.bucshux = DropDownList6.SelectedValue;
                             if (DropDownList6.SelectedValue == "1")
                             {
                                 MC.meijianzhongl = 0;
 
                             }
-                            MC.bucshuom = TextBox27.Text.ToString();
-                            MC.jsj = double.Parse("0.00".ToString());
-                            MC.wj = double.Parse("0.00".ToString());
+                            MC.bucshuom = TextBox27.Text;
+                            MC.jsj = double.Parse("0.00");
+                            MC.wj = double.Parse("0.00");
                             MC.kc = 0;
                             MC.bdsm = "";
                             MC.rqbm = "";
@@ -398,40 +398,40 @@ namespace Maticsoft.NewProDev.Admin.ProductWarehouse
                         // The product code comes from TextBox1, which Page_Load fills on the first
                         // request with "KG-" plus the time down to ten-thousandths of a second.
                         // For example, 2024-03-05 14:07:09.1234 gives KG-202403051407091234.
-                        MC.pmbm = TextBox1.Text.ToString();
+                        MC.pmbm = TextBox1.Text;
                         MC.chandi = TextBox2.Text;
                         MC.pmmc = TextBox3.Text;
                         MC.pymc = GetAbbreviation(TextBox3.Text) + TextBox5.Text;
                         MC.guige = TextBox5.Text;
-                        MC.changdu = double.Parse(TextBox6.Text.ToString());
+                        MC.changdu = double.Parse(TextBox6.Text);
                         MC.danwei = DropDownList1.SelectedValue;
                         MC.caizhi = TextBox7.Text;
                         MC.pinjism = DropDownList2.SelectedValue;
                         MC.xiaoleib = DropDownList3.SelectedValue;
                         MC.dalei = DropDownList4.SelectedValue;
-                        MC.zhijing = Convert.ToInt32(TextBox12.Text.ToString());
-                        MC.meijianshul = Convert.ToInt32(TextBox13.Text.ToString());
-                        MC.meijianzhongl = double.Parse(TextBox14.Text.ToString());
+                        MC.zhijing = Convert.ToInt32(TextBox12.Text);
+                        MC.meijianshul = Convert.ToInt32(TextBox13.Text);
+                        MC.meijianzhongl = double.Parse(TextBox14.Text);
                         MC.xishu = 0;
                         MC.shichangjia = 0;
-                        MC.houdu = double.Parse(TextBox17.Text.ToString());
-                        MC.kuaidu = double.Parse(TextBox18.Text.ToString());
+                        MC.houdu = double.Parse(TextBox17.Text);
+                        MC.kuaidu = double.Parse(TextBox18.Text);
 
-                        MC.kuncuns = double.Parse(TextBox20.Text.ToString());
-                        MC.kuncunx = double.Parse(TextBox21.Text.ToString());
-                        MC.gongyi = TextBox22.Text.ToString();
-                        MC.gangpaihao = TextBox23.Text.ToString();
-                        MC.biaozhun = TextBox24.Text.ToString();
-                        MC.chuchangzt = TextBox25.Text.ToString();
+                        MC.kuncuns = double.Parse(TextBox20.Text);
+                        MC.kuncunx = double.Parse(TextBox21.Text);
+                        MC.gongyi = TextBox22.Text;
+                        MC.gangpaihao = TextBox23.Text;
+                        MC.biaozhun = TextBox24.Text;
+                        MC.chuchangzt = TextBox25.Text;
                         MC.bucshux = DropDownList6.SelectedValue;
                         if (DropDownList6.SelectedValue == "1")
                         {
                             MC.meijianzhongl = 0;
 
                         }
-                        MC.bucshuom = TextBox27.Text.ToString();
-                        MC.jsj = double.Parse("0.00".ToString());
-                        MC.wj = double.Parse("0.00".ToString());
+                        MC.bucshuom = TextBox27.Text;
+                        MC.jsj = double.Parse("0.00");
+                        MC.wj = double.Parse("0.00");
                         MC.kc = 0;
                         MC.bdsm = "";
                         MC.rqbm = "";
