@@ -49,7 +49,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                 TiaoJian = "kfmc = '" + SafeSql(Request["kfmc"]) + "'";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
                 MyDataBind(1);
             }

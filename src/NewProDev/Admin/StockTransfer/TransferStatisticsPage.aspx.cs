@@ -56,7 +56,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                 if (Request.QueryString["TiaoJian"] != null)
                 {
 
-                    TiaoJian = Maticsoft.DBUtility.DbHelperMySQL.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian, typeof(Maticsoft.Model.zkb), typeof(Maticsoft.Model.TransferItem));
+                    TiaoJian = Maticsoft.DBUtility.DbHelperMySQL.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian, typeof(Maticsoft.Model.zkb), typeof(Maticsoft.Model.TransferItem));
                 }                
                 TextBox2.Text = DateTime.Now.ToString("yyyy-MM-dd");
                 TextBox1.Text = DateTime.Now.ToString("yyyy-MM-dd");

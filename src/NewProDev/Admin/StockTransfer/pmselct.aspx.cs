@@ -49,7 +49,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                 TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = WHBC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    TiaoJian = WHBC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
                 
                 MyDataBind(1);

@@ -133,7 +133,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
                 TiaoJian = "";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = LSBC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    TiaoJian = LSBC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
                 TextBox7.Text = "HZ-" + DateTime.Now.ToString("yyyyMMddHHmmssffff");
                 TextBox2.Text = "转库";

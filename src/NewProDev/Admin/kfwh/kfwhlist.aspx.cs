@@ -55,7 +55,7 @@ namespace Maticsoft.NewProDev.Admin.kfwh
                 TiaoJian = "isdel=0 ";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
                 MyDataBind(1);
             }

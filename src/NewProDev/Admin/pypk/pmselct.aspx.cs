@@ -58,7 +58,7 @@ namespace Maticsoft.NewProDev.Admin.pypk
                 if (Request.QueryString["TiaoJian"] != null)
                 {
                     //查询条件
-                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
                 MyDataBind(1);
             }

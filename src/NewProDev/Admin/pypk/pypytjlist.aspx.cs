@@ -49,7 +49,7 @@ namespace Maticsoft.NewProDev.Admin.pypk
                 if (Request.QueryString["TiaoJian"] != null)
                 {
                     //查询条件
-                    TiaoJian = Maticsoft.DBUtility.DbHelperMySQL.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian, typeof(Maticsoft.Model.StockTake), typeof(Maticsoft.Model.StockTakeLine));
+                    TiaoJian = Maticsoft.DBUtility.DbHelperMySQL.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian, typeof(Maticsoft.Model.StockTake), typeof(Maticsoft.Model.StockTakeLine));
                 }
                 TextBox2.Text = DateTime.Now.ToString("yyyy-MM-dd");
                 TextBox1.Text = DateTime.Now.ToString("yyyy-MM-dd");
