@@ -48,7 +48,7 @@ namespace Maticsoft.NewProDev.Admin.pypk
                 TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
                 MyDataBind(1);
             }
@@ -57,8 +57,8 @@ namespace Maticsoft.NewProDev.Admin.pypk
         public void MyDataBind(int pidx)
         {
             AspNetPager1.RecordCount = BC.GetCount(TiaoJian);
-            List<StockTake> c = BC.GetPageList(20, pidx, "id", false, TiaoJian);
-            GridView1.DataSource = c;
+            List<StockTake> list = BC.GetPageList(20, pidx, "id", false, TiaoJian);
+            GridView1.DataSource = list;
             GridView1.DataBind();
         }
 
