@@ -55,7 +55,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
                 if (Request.QueryString["TiaoJian"] != null)
                 {
                     //URL编码和解码UrlEncode和UrlDecode
-                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
                 #endregion
                 DropLoadSet2();
@@ -196,9 +196,9 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
         {
             AspNetPager1.RecordCount = BC.GetCount(TiaoJian);
             //调用自定义存储过程，实现分页
-            List<Maticsoft.Model.Order> listsup = BC.GetPageList(20, pidx, "id", false, TiaoJian);
+            List<Maticsoft.Model.Order> orders = BC.GetPageList(20, pidx, "id", false, TiaoJian);
             //绑定数据源
-            GridView1.DataSource = listsup;
+            GridView1.DataSource = orders;
             GridView1.DataBind();
         }
         /// <summary>
@@ -231,18 +231,18 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
         public string BuildRowActions()
         {
 
-            string topname = this.Eval("id").ToString();
-            string uped = "";
+            string id = this.Eval("id").ToString();
+            string links = "";
             if (BC.GetCount(TiaoJian) > 0)
             {
-                uped += "<a href='ddbedit.aspx?id=" + topname + "&edit=edit'>修改</a>&nbsp;&nbsp;";
-                uped += "<input type='checkbox' name='ppdelid' value=" + topname + " onClick=\"checkItem(this, 'blogall')\">";
+                links += "<a href='ddbedit.aspx?id=" + id + "&edit=edit'>修改</a>&nbsp;&nbsp;";
+                links += "<input type='checkbox' name='ppdelid' value=" + id + " onClick=\"checkItem(this, 'blogall')\">";
             }
             else
             {
-                uped = "还没有信息！";
+                links = "还没有信息！";
             }
-            return uped;
+            return links;
         }
         public string Cptype()
         {
@@ -265,13 +265,13 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
         public static List<Maticsoft.Model.Warehouse> GetWarehouseList()
         {
             Maticsoft.BLL.WarehouseService bll = new Maticsoft.BLL.WarehouseService();
-            List<Maticsoft.Model.Warehouse> uneflist = new List<Maticsoft.Model.Warehouse>();
-            List<Maticsoft.Model.Warehouse> extlist = bll.GetPageList(100, 1, "id", true, "");
-            foreach (Maticsoft.Model.Warehouse p in extlist)
+            List<Maticsoft.Model.Warehouse> warehouses = new List<Maticsoft.Model.Warehouse>();
+            List<Maticsoft.Model.Warehouse> firstPage = bll.GetPageList(100, 1, "id", true, "");
+            foreach (Maticsoft.Model.Warehouse p in firstPage)
             {
-                uneflist.Add(p);
+                warehouses.Add(p);
             }
-            return uneflist;
+            return warehouses;
         }
         //修改链接
         protected void Button1_Click(object sender, EventArgs e)
@@ -294,9 +294,9 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
             }
             AspNetPager1.RecordCount = BC.GetCount(TiaoJian);
             //调用自定义存储过程，实现分页
-            List<Maticsoft.Model.Order> listsup = BC.GetPageList(20, 1, "id", false, TiaoJian);
+            List<Maticsoft.Model.Order> orders = BC.GetPageList(20, 1, "id", false, TiaoJian);
             //绑定数据源
-            GridView1.DataSource = listsup;
+            GridView1.DataSource = orders;
             GridView1.DataBind();
         }
     }
