@@ -91,7 +91,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
                 TiaoJian = "";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = LSBC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    TiaoJian = LSBC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
 
                 }
                 TextBox14.Text = "HC-" + DateTime.Now.ToString("yyyyMMddHHmmssffff");
@@ -424,37 +424,35 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
         public static ProductDetails GetProductDetails(int productId,string htcode,string jgbcode,string jgsm)
         {
        
-            Maticsoft.Model.Product pmwht = new Maticsoft.Model.Product();
+            Maticsoft.Model.Product product = new Maticsoft.Model.Product();
             Maticsoft.BLL.ProductService PMBC = new Maticsoft.BLL.ProductService();
-            Maticsoft.Model.ContractAttachment htfjt = new Maticsoft.Model.ContractAttachment();
             Maticsoft.BLL.ContractAttachment htfjBC = new Maticsoft.BLL.ContractAttachment();
 
             Maticsoft.BLL.PriceBookService jgbbc = new Maticsoft.BLL.PriceBookService();
-            Maticsoft.Model.PriceBook jgbmodul = new Maticsoft.Model.PriceBook();
 
 
-            pmwht = PMBC.GetModel(productId);
+            product = PMBC.GetModel(productId);
             double danj = 0;
-            List<Maticsoft.Model.PriceBook> jgbbHT = jgbbc.GetPageList(1, 1, "ID", false, "rqbm='" + EscapeSql(jgbcode) + "' and  mc='" + EscapeSql(pmwht.pmmc) + "' and guige='" + EscapeSql(pmwht.guige) + "' and caizhi ='" + EscapeSql(pmwht.caizhi) + "'");
-            if (jgbbHT.Count>0)
+            List<Maticsoft.Model.PriceBook> priceRows = jgbbc.GetPageList(1, 1, "ID", false, "rqbm='" + EscapeSql(jgbcode) + "' and  mc='" + EscapeSql(product.pmmc) + "' and guige='" + EscapeSql(product.guige) + "' and caizhi ='" + EscapeSql(product.caizhi) + "'");
+            if (priceRows.Count>0)
             {
                 if (jgsm== "网价")
                 {
-                    danj = jgbbHT[0].wj;
+                    danj = priceRows[0].wj;
                 }
                 else
                 {
-                    danj = jgbbHT[0].jsj;
+                    danj = priceRows[0].jsj;
                 }
                 
             }
 
-            List<Maticsoft.Model.ContractAttachment> jgb = htfjBC.GetPageList(1, 1, "ID", false, "htbh='" + EscapeSql(htcode) + "' and  ggmc='" + EscapeSql(pmwht.pmmc) + "' and ggxh='" + EscapeSql(pmwht.guige) + "' and cz ='" + EscapeSql(pmwht.caizhi) + "'");
-            if (jgb.Count > 0)
+            List<Maticsoft.Model.ContractAttachment> contractRows = htfjBC.GetPageList(1, 1, "ID", false, "htbh='" + EscapeSql(htcode) + "' and  ggmc='" + EscapeSql(product.pmmc) + "' and ggxh='" + EscapeSql(product.guige) + "' and cz ='" + EscapeSql(product.caizhi) + "'");
+            if (contractRows.Count > 0)
             {
-                if (!string.IsNullOrEmpty(jgb[0].dj) && double.Parse(jgb[0].dj) != 0)
+                if (!string.IsNullOrEmpty(contractRows[0].dj) && double.Parse(contractRows[0].dj) != 0)
                 {
-                    danj = double.Parse(jgb[0].dj);
+                    danj = double.Parse(contractRows[0].dj);
                 }
 
             }
@@ -462,18 +460,18 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
 
             return new ProductDetails
             {
-                ProductID = pmwht.id,
-                ProductName = pmwht.pmmc,
-                ProductCode = pmwht.pmbm,
-                chandi = pmwht.chandi,
-                guige = pmwht.guige,
-                caizhi = pmwht.caizhi,
-                pinjism = pmwht.pinjism,
-                Unit = pmwht.danwei,
-                meijshul = pmwht.meijianshul,
-                yzhongl = pmwht.meijianzhongl,
+                ProductID = product.id,
+                ProductName = product.pmmc,
+                ProductCode = product.pmbm,
+                chandi = product.chandi,
+                guige = product.guige,
+                caizhi = product.caizhi,
+                pinjism = product.pinjism,
+                Unit = product.danwei,
+                meijshul = product.meijianshul,
+                yzhongl = product.meijianzhongl,
                 UnitPrice = danj,
-                ActualWeight =decimal.Parse(pmwht.meijianzhongl.ToString())
+                ActualWeight =decimal.Parse(product.meijianzhongl.ToString())
             };
         }
         public class ProductDetails
@@ -533,18 +531,16 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
             string jgbcode = "";
              Maticsoft.Model.Order tHead = new Maticsoft.Model.Order();
             Maticsoft.Model.OrderItem tChild= new Maticsoft.Model.OrderItem();
-            Maticsoft.Model.Inventory t = new Maticsoft.Model.Inventory();
 
             Maticsoft.BLL.Order ddbbc = new Maticsoft.BLL.Order();
             Maticsoft.BLL.OrderItemService ddbmxbc = new Maticsoft.BLL.OrderItemService();
-            Maticsoft.BLL.InventoryBll kcbbc = new Maticsoft.BLL.InventoryBll();
             try
             {
 
-                int i11 = 0;
+                int rowIndex = 0;
                 foreach (var product in products)
                 {
-                    if (i11 > 0)
+                    if (rowIndex > 0)
                     {
                         string[] bb = product.RawRow.Split('@');
                         ddcode = bb[24];
@@ -554,7 +550,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
                             tHead = ddbbc.GetModel(int.Parse(bb[27]));
                             ddcode = tHead.ddcode;
                         }
-                        if (i11 == 1)
+                        if (rowIndex == 1)
                         {
                             if (bb[26] == "edit")
                             {
@@ -720,8 +716,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
                                 tChild.cktype = "订单";
                                 tChild.yzsyshul = 0;
                                 tChild.yzsyzhongl =0;
-                                string ck = product.isdel;
-                                if (ck == "0")
+                                if (product.isdel == "0")
                                 {
                                     tChild.isdel = 0;
                                     ddbmxbc.Add(tChild);
@@ -734,10 +729,10 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
                             double xsdw = 0;
                             double je = 0;
 
-                            List<Maticsoft.Model.OrderItem> htxfj = new Maticsoft.BLL.OrderItemService().GetPageList(1000, 1, "ID", false, "ddcode = '" + EscapeSql(ddcode) + "' and isdel=0");
-                            if (htxfj.Count > 0)
+                            List<Maticsoft.Model.OrderItem> orderItems = new Maticsoft.BLL.OrderItemService().GetPageList(1000, 1, "ID", false, "ddcode = '" + EscapeSql(ddcode) + "' and isdel=0");
+                            if (orderItems.Count > 0)
                             {
-                                foreach (var a in htxfj)
+                                foreach (var a in orderItems)
 
                                 {
                                     shul = shul + a.shul;
@@ -807,8 +802,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
                             tChild.cktype = "订单";
                             tChild.yzsyshul = 0;
                             tChild.yzsyzhongl = 0;
-                            string cc = product.isdel;
-                            if (cc == "0")
+                            if (product.isdel == "0")
                             {
                                 tChild.isdel = 0;
                                 ddbmxbc.Add(tChild);
@@ -821,7 +815,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
                         }
 
                     }
-                    i11 = i11 + 1;
+                    rowIndex = rowIndex + 1;
                 }
 
 
