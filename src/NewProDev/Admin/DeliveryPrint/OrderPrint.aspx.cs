@@ -65,8 +65,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
         public void EditAction()
         {
             MC = BC.GetModel(int.Parse(Request["id"]));
-            string dwid = MC.thdw;
-            LSMC = LSBC.GetModel(int.Parse(dwid));
+            LSMC = LSBC.GetModel(int.Parse(MC.thdw));
             CustomerType = LSMC.sxlx;
             CustomerName = MC.thdwmc;
             ycode = MC.ycode;
@@ -89,8 +88,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
             string shul = "";
             if (!string.IsNullOrEmpty(Request["id"]))
             {
-                string outval = Request.QueryString["id"];
-                MC = BC.GetModel(int.Parse(outval.ToString()));
+                MC = BC.GetModel(int.Parse(Request.QueryString["id"]));
                 ckcode = MC.ddcode;
                 double jshul = 0;
                 List<Maticsoft.Model.OrderItem> jlist = MXBC.GetPageList(10000, 1, "id", true, "ddcode = '" + MC.ddcode + "' and isdel=0");
@@ -114,24 +112,23 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
         /// <returns>返回重量</returns>
         public string Getzhongl()
         {
-            string shul = "";
+            string zhongl = "";
             if (!string.IsNullOrEmpty(Request["id"]))
             {
-                string outval = Request.QueryString["id"];
-                MC = BC.GetModel(int.Parse(outval.ToString()));
+                MC = BC.GetModel(int.Parse(Request.QueryString["id"]));
                 ckcode = MC.ddcode;
-                double jshul = 0;
+                double jzhongl = 0;
                 List<Maticsoft.Model.OrderItem> jlist = MXBC.GetPageList(10000, 1, "id", true, "ddcode = '" + MC.ddcode + "' and isdel=0");
                 if (jlist.Count > 0)
                 {
                     foreach (Maticsoft.Model.OrderItem jmx in jlist)
                     {
-                        jshul += jmx.xsdw;
+                        jzhongl += jmx.xsdw;
                     }
                 }
-                shul = jshul.ToString("0.0000");
+                zhongl = jzhongl.ToString("0.0000");
             }
-            return shul;
+            return zhongl;
         }
         #endregion
 
@@ -142,24 +139,23 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
         /// <returns>返回合计</returns>
         public string Getheji()
         {
-            string shul = "";
+            string heji = "";
             if (!string.IsNullOrEmpty(Request["id"]))
             {
-                string outval = Request.QueryString["id"];
-                MC = BC.GetModel(int.Parse(outval.ToString()));
+                MC = BC.GetModel(int.Parse(Request.QueryString["id"]));
                 ckcode = MC.ddcode;
-                double jshul = 0;
+                double jheji = 0;
                 List<Maticsoft.Model.OrderItem> jlist = MXBC.GetPageList(10000, 1, "id", true, "ddcode = '" + MC.ddcode + "' and isdel=0");
                 if (jlist.Count > 0)
                 {
                     foreach (Maticsoft.Model.OrderItem jmx in jlist)
                     {
-                        jshul += jmx.hjje;
+                        jheji += jmx.hjje;
                     }
                 }
-                shul = jshul.ToString("0.00");
+                heji = jheji.ToString("0.00");
             }
-            return shul;
+            return heji;
         }
         #endregion
     }
