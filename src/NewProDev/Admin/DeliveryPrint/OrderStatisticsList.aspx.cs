@@ -80,7 +80,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
                 TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    this.TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    this.TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
                 this.TextBox2.Text = DateTime.Now.ToString("yyyy-MM-dd");
                 this.TextBox1.Text = DateTime.Now.ToString("yyyy-MM-dd");
@@ -151,15 +151,15 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
         /// <returns>返回单位简称</returns>
         public string GetDeliveryCustomerName()
         {
-            string fzr = "0";
-            string hyname = "";
-            fzr = this.Eval("thdw").ToString();
-            if (KHBC.GetCount("id=" + fzr) > 0)
+            string customerId = "0";
+            string customerName = "";
+            customerId = this.Eval("thdw").ToString();
+            if (KHBC.GetCount("id=" + customerId) > 0)
             {
-                KHMC = KHBC.GetModel(int.Parse(fzr));
-                hyname = KHMC.khjc;
+                KHMC = KHBC.GetModel(int.Parse(customerId));
+                customerName = KHMC.khjc;
             }
-            return hyname;
+            return customerName;
         }
         #endregion
 
