@@ -76,7 +76,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
                 TiaoJian = "";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());//取得带进来的条件
+                    TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"]);//取得带进来的条件
                 }
                 TextBox1.Text = DateTime.Now.ToString();
                 OperatorName = Session["username"].ToString();
@@ -259,14 +259,14 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
 
         public static List<fhbedit.ProductInventory> GetProductInventoryList(string ddcode)
         {
-            string cgdh = (ddcode ?? "").Replace("'", "''");
+            string escapedDdcode = (ddcode ?? "").Replace("'", "''");
             List<fhbedit.ProductInventory> products = new List<fhbedit.ProductInventory>();
 
-            List<Maticsoft.Model.OrderItem> ITtype = new Maticsoft.BLL.OrderItemService().GetPageList(500000, 1, "ID", false, "ddcode = '" + cgdh + "' and isdel=0");
-            foreach (var item in ITtype)
+            List<Maticsoft.Model.OrderItem> orderItems = new Maticsoft.BLL.OrderItemService().GetPageList(500000, 1, "ID", false, "ddcode = '" + escapedDdcode + "' and isdel=0");
+            foreach (var item in orderItems)
             {
                 // 转换为ProductInventory对象并添加到列表
-                var ccc = new fhbedit.ProductInventory
+                var inventory = new fhbedit.ProductInventory
                 {
                     ProductID = item.id,
                     ckdate = item.ckdate.ToString(),
@@ -290,9 +290,9 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
                     SalesUnitPrice = item.dxsdj,
                     TotalAmount = item.hjje
                 };
-                ccc.Available = ccc.Quantity - ccc.AllocatedQuantity;
-                ccc.Availabledw = ccc.SalesUnit - ccc.AllocatedWeight;
-                products.Add(ccc);
+                inventory.Available = inventory.Quantity - inventory.AllocatedQuantity;
+                inventory.Availabledw = inventory.SalesUnit - inventory.AllocatedWeight;
+                products.Add(inventory);
             }
 
             return products;
@@ -304,18 +304,16 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         {
             Maticsoft.Model.OrderItem PMMC = new Maticsoft.Model.OrderItem();
             Maticsoft.BLL.OrderItemService PMBC = new Maticsoft.BLL.OrderItemService();
-            Maticsoft.Model.Product pmmc = new Maticsoft.Model.Product();
-            Maticsoft.BLL.ProductService pmbc = new Maticsoft.BLL.ProductService();
             List<fhbedit.ProductInventory> products = new List<fhbedit.ProductInventory>();
 
             foreach (int id in productIds)
             {
                 PMMC = PMBC.GetModel(id);
-                double syshul = 0;
-                List<Maticsoft.Model.Product> PMCOUNT = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + (PMMC?.pmbm ?? "").Replace("'", "''") + "'");
-                if (PMCOUNT.Count > 0)
+                double pieceWeight = 0;
+                List<Maticsoft.Model.Product> productRows = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + (PMMC?.pmbm ?? "").Replace("'", "''") + "'");
+                if (productRows.Count > 0)
                 {
-                    syshul = PMCOUNT[0].meijianzhongl;
+                    pieceWeight = productRows[0].meijianzhongl;
                 }
                 if (PMMC != null)
                 {
@@ -331,7 +329,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
                         AllocatedQuantity = PMMC.yfpshul,
                         Available = PMMC.shul - PMMC.yfpshul,
                         Availabledw = PMMC.xsdw - PMMC.yfpdw,
-                        syshul = syshul
+                        syshul = pieceWeight
                     });
                 }
             }
@@ -362,10 +360,9 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
 
 
             string code = "HF-" + DateTime.Now.ToString("yyyyMMddHHmmssffff");
-            string heth = "";
+            string orderCode = "";
             AllocationResult result = new AllocationResult();
             result.Success = false;
-            System.Web.UI.WebControls.SessionParameter IT = new System.Web.UI.WebControls.SessionParameter();
             try
             {
                 // Validate input
@@ -399,7 +396,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
                     zhongl += PMC.xsdw;
                     double available = PMC.shul - PMC.yfpshul;
                     double availablezl = PMC.xsdw - PMC.yfpdw;
-                    heth = PMC.ddcode;
+                    orderCode = PMC.ddcode;
                     FMC.ddcode = PMC.ddcode;
                     FMC.fhcode = code;
                     FMC.htcode = PMC.htcode;
@@ -449,15 +446,15 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
                 FMC.issign = 0;
                 FMC.isdel = 0;
                 FB.Add(FMC);
-                string hethFilter = (heth ?? "").Replace("'", "''");
-                List<Maticsoft.Model.Order> ITFH = new Maticsoft.BLL.Order().GetPageList(1, 1, "ID", false, "ddcode = '" + hethFilter + "'");
-                if (ITFH.Count > 0)
+                string orderCodeFilter = (orderCode ?? "").Replace("'", "''");
+                List<Maticsoft.Model.Order> orders = new Maticsoft.BLL.Order().GetPageList(1, 1, "ID", false, "ddcode = '" + orderCodeFilter + "'");
+                if (orders.Count > 0)
                 {
-                    MC = BC.GetModel(ITFH[0].id);
+                    MC = BC.GetModel(orders[0].id);
                     double yfshul = 0;
                     double yfzhongl = 0;
-                    List<Maticsoft.Model.DeliveryDetail> XX = new Maticsoft.BLL.DeliveryDetail().GetPageList(1000, 1, "ID", false, "ddcode = '" + hethFilter + "' and isdel=0");
-                    foreach (var itemo in XX)
+                    List<Maticsoft.Model.DeliveryDetail> details = new Maticsoft.BLL.DeliveryDetail().GetPageList(1000, 1, "ID", false, "ddcode = '" + orderCodeFilter + "' and isdel=0");
+                    foreach (var itemo in details)
                     {
                         yfshul += itemo.shul;
                         yfzhongl += itemo.zhongl;
@@ -468,16 +465,16 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
                     MC.syzhongl = MC.sjdw - MC.yfzhongl;
                     BC.Update(MC);
                 }
-                List<Maticsoft.Model.OrderItem> ITMX = new Maticsoft.BLL.OrderItemService().GetPageList(100, 1, "ID", false, "ddcode = '" + hethFilter + "' and isdel=0");
-                if (ITMX.Count > 0)
+                List<Maticsoft.Model.OrderItem> orderItems = new Maticsoft.BLL.OrderItemService().GetPageList(100, 1, "ID", false, "ddcode = '" + orderCodeFilter + "' and isdel=0");
+                if (orderItems.Count > 0)
                 {
-                    foreach (var itemo in ITMX)
+                    foreach (var itemo in orderItems)
                     {
                         PMC = PBC.GetModel(itemo.id);
                         double yfpshul = 0;
                         double yfpdw = 0;
-                        List<Maticsoft.Model.DeliveryDetail> YY = new Maticsoft.BLL.DeliveryDetail().GetPageList(1000, 1, "ID", false, "ddcode = '" + hethFilter + "' and  pmbm='" + (PMC.pmbm ?? "").Replace("'", "''") + "' and isdel=0");
-                        foreach (var itemo2 in YY)
+                        List<Maticsoft.Model.DeliveryDetail> details = new Maticsoft.BLL.DeliveryDetail().GetPageList(1000, 1, "ID", false, "ddcode = '" + orderCodeFilter + "' and  pmbm='" + (PMC.pmbm ?? "").Replace("'", "''") + "' and isdel=0");
+                        foreach (var itemo2 in details)
                         {
                             yfpshul += itemo2.shul;
                             yfpdw += itemo2.zhongl;
@@ -489,16 +486,16 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
                         PBC.Update(PMC);
                     }
                 }
-                List<Maticsoft.Model.Delivery> IFH = new Maticsoft.BLL.DeliveryManager().GetPageList(100, 1, "ID", false, "ddcode = '" + hethFilter + "' and fhcode='" + code + "'");
-                if (IFH.Count > 0)
+                List<Maticsoft.Model.Delivery> deliveries = new Maticsoft.BLL.DeliveryManager().GetPageList(100, 1, "ID", false, "ddcode = '" + orderCodeFilter + "' and fhcode='" + code + "'");
+                if (deliveries.Count > 0)
                 {
-                    foreach (var itemo in IFH)
+                    foreach (var itemo in deliveries)
                     {
                         FMC = FB.GetModel(itemo.id);
                         double yfpshul = 0;
                         double yfpdw = 0;
-                        List<Maticsoft.Model.DeliveryDetail> YY = new Maticsoft.BLL.DeliveryDetail().GetPageList(1000, 1, "ID", false, "ddcode = '" + hethFilter + "' and fhcode='" + code + "' and isdel=0");
-                        foreach (var itemo2 in YY)
+                        List<Maticsoft.Model.DeliveryDetail> details = new Maticsoft.BLL.DeliveryDetail().GetPageList(1000, 1, "ID", false, "ddcode = '" + orderCodeFilter + "' and fhcode='" + code + "' and isdel=0");
+                        foreach (var itemo2 in details)
                         {
                             yfpshul += itemo2.shul;
                             yfpdw += itemo2.zhongl;
@@ -542,13 +539,13 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         public static List<AllocationRecordViewModel> GetAllocationHistory(string ddcode)
         {
             List<AllocationRecordViewModel> fhbList = new List<AllocationRecordViewModel>();
-            List<Maticsoft.Model.Delivery> ITMX = new Maticsoft.BLL.DeliveryManager().GetPageList(500000, 1, "ID", false, "ddcode = '" + (ddcode ?? "").Replace("'", "''") + "' and isdel=0");
-            foreach (var item in ITMX)
+            List<Maticsoft.Model.Delivery> deliveries = new Maticsoft.BLL.DeliveryManager().GetPageList(500000, 1, "ID", false, "ddcode = '" + (ddcode ?? "").Replace("'", "''") + "' and isdel=0");
+            foreach (var item in deliveries)
             {
                 fhbList.Add(new fhbedit.AllocationRecordViewModel
                 {
                     fhcode = item.fhcode,
-                    fhdate = Convert.ToDateTime(item.fhdate).ToString(),
+                    fhdate = item.fhdate.ToString(),
                     ProductName = item.pmmc,
                     AllocatedQuantity = item.yfshul,
                     AllocatedWeight = item.yfdw,
