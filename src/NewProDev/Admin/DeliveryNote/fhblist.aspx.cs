@@ -75,7 +75,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
                 this.TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    this.TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    this.TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
 
                 DropLoadSet2();
@@ -185,8 +185,8 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         public void MyDataBind(int pidx)
         {
             this.AspNetPager1.RecordCount = BC.GetCount(TiaoJian);
-            List<Maticsoft.Model.Order> sdtlist = BC.GetPageList(20, pidx, "id", false, TiaoJian);
-            GridView1.DataSource = sdtlist;
+            List<Maticsoft.Model.Order> orders = BC.GetPageList(20, pidx, "id", false, TiaoJian);
+            GridView1.DataSource = orders;
             GridView1.DataBind();
         }
         protected void AspNetPager1_PageChanging(object src, PageChangingEventArgs e)
@@ -211,18 +211,18 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         public string BuildActionLinks()
         {
             string id = this.Eval("id").ToString();
-            string ishw = "";
+            string links = "";
 
             if (BC.GetCount(TiaoJian) > 0)
             {
-                ishw = ishw + "<a href='fhbedit.aspx?id=" + id + "&edit=edit'>分货</a>&nbsp;&nbsp;";
-                ishw = ishw + "<input type='checkbox' name='ppdelid' value=" + id + " onClick=\"checkItem(this, 'blogall')\">";
+                links = links + "<a href='fhbedit.aspx?id=" + id + "&edit=edit'>分货</a>&nbsp;&nbsp;";
+                links = links + "<input type='checkbox' name='ppdelid' value=" + id + " onClick=\"checkItem(this, 'blogall')\">";
             }
             else
             {
-                ishw = "还没有信息！";
+                links = "还没有信息！";
             }
-            return ishw;
+            return links;
         }
 
         #region DropLoadSet
@@ -269,8 +269,8 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
                 TiaoJian = TiaoJian + " and thd = '" + DropDownList2.SelectedValue.Replace("'", "''") + "'";
             }
             this.AspNetPager1.RecordCount = BC.GetCount(TiaoJian);
-            List<Maticsoft.Model.Order> sdtlist = BC.GetPageList(20, 1, "id", false, TiaoJian);
-            GridView1.DataSource = sdtlist;
+            List<Maticsoft.Model.Order> orders = BC.GetPageList(20, 1, "id", false, TiaoJian);
+            GridView1.DataSource = orders;
             GridView1.DataBind();
         }
         #endregion
