@@ -49,7 +49,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
             {
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
+                    TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"]);
                 }
 
                 MyDataBind(1);
@@ -92,10 +92,10 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         public string GetWeightByProductCode(string pmbm)
         {
             double the_zhongl = 0;
-            List<Maticsoft.Model.Product> mod = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm", new MySqlParameter("@pmbm", pmbm));
-            if (mod.Count > 0)
+            List<Maticsoft.Model.Product> products = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm", new MySqlParameter("@pmbm", pmbm));
+            if (products.Count > 0)
             {
-                the_zhongl = mod[0].meijianzhongl;
+                the_zhongl = products[0].meijianzhongl;
             }
             return the_zhongl.ToString("0.0000");
         }
@@ -103,10 +103,10 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         public string GetGradeByProductCode(string pmbm)
         {
             string the_datas = "";
-            List<Maticsoft.Model.Product> mod = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm", new MySqlParameter("@pmbm", pmbm));
-            if (mod.Count > 0)
+            List<Maticsoft.Model.Product> products = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm", new MySqlParameter("@pmbm", pmbm));
+            if (products.Count > 0)
             {
-                the_datas = mod[0].pinjism;
+                the_datas = products[0].pinjism;
             }
             return the_datas;
         }
