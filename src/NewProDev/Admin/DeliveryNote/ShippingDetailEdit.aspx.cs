@@ -69,12 +69,12 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
                 string fhcode = MC.fhcode;
                 string ddcode = MC.ddcode;
                 List<Maticsoft.Model.OrderItem> dlist = DDBC.GetPageList(500000, 1, "ID", false, "ddcode='" + ddcode + "' and isdel=0");
-                string mm = "";
+                string remainingText = "";
                 foreach (Maticsoft.Model.OrderItem dx in dlist)
                 {
-                    mm += dx.pmmc + "-" + dx.guige + ":剩余数量：" + dx.syshul + "   剩余重量" + dx.syzhongl + " <br>";
+                    remainingText += dx.pmmc + "-" + dx.guige + ":剩余数量：" + dx.syshul + "   剩余重量" + dx.syzhongl + " <br>";
                 }
-                Label1.Text = mm;
+                Label1.Text = remainingText;
                 TiaoJian = "fhcode ='" + fhcode + "'";
                 GridView1.DataSource = ((CNVP.Framework.Helper.IDataBaseQuery)CNVP.Framework.Helper.DataFactory.Instance).ExecuteTable("SELECT  a.id, a.ddcode, a.fhcode, a.htcode, a.jgbcode, a.fhdate, a.pmbm, a.pmmc, a.guige, a.caizhi, a.shul, a.zhongl, a.yzshul, a.yzzhongl, a.zhjl,b.shul as zshul,b.xsdw, b.syshul,b.syzhongl from  ddfhbmx AS a INNER JOIN ddbmx AS b ON a.ddcode = b.ddcode AND a.pmbm = b.pmbm AND b.isdel = 0 where (a.ddcode = '" + ddcode + "') AND(a.fhcode = '" + fhcode + "') and (a.isdel=0) order by a.id asc");
                 GridView1.DataBind();
@@ -228,15 +228,15 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
                         LSMC = LSBC.GetModel(flt.id);
                         double shul = 0;
                         double zhongl = 0;
-                        string mm = "";
+                        string productNames = "";
                         List<Maticsoft.Model.DeliveryDetail> flmlist = new Maticsoft.BLL.DeliveryDetail().GetPageList(1000, 1, "ID", false, "ddcode = '" + ddcode + "' and fhcode='" + fhcode + "' and isdel=0");
                         foreach (Maticsoft.Model.DeliveryDetail fllmx in flmlist)
                         {
                             shul = shul + fllmx.shul;
                             zhongl = zhongl + fllmx.zhongl;
-                            mm = mm + fllmx.pmmc + "-" + fllmx.guige + ",";
+                            productNames = productNames + fllmx.pmmc + "-" + fllmx.guige + ",";
                         }
-                        LSMC.pmmc = mm;
+                        LSMC.pmmc = productNames;
                         LSMC.yfshul = shul;
                         LSMC.yfdw = zhongl;
                         LSBC.Update(LSMC);
