@@ -60,8 +60,8 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
             if (!IsPostBack)
             {
 
-                string fhcode = Request["id"];
-                MC = BC.GetModel(int.Parse(fhcode));
+                string id = Request["id"];
+                MC = BC.GetModel(int.Parse(id));
                 List<Model.Order> IT = new BLL.Order().GetPageList(1, 1, "ID", false, "ddcode = '" + (MC.ddcode ?? "").Replace("'", "''") + "'");
                 if (IT.Count > 0)
                 {
@@ -96,20 +96,20 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
                 CustomerImage = KHMC.upimg;
 
 
-                List<Model.DeliveryDetail> COUNT = MXBC.GetPageList(20, 1, "id", false, "fhcode ='" + (MC.fhcode ?? "").Replace("'", "''") + "' and isdel=0");
-                repeater.DataSource = COUNT;
+                List<Model.DeliveryDetail> details = MXBC.GetPageList(20, 1, "id", false, "fhcode ='" + (MC.fhcode ?? "").Replace("'", "''") + "' and isdel=0");
+                repeater.DataSource = details;
                 repeater.DataBind();
             }
         }
 
         public string SumQuantityAndWeight(string str1)
         {
-            string fhcode = Request["id"];
-            MC = BC.GetModel(int.Parse(fhcode));
+            string id = Request["id"];
+            MC = BC.GetModel(int.Parse(id));
             double shul = 0;
             double zhongl = 0;
-            List<Model.DeliveryDetail> IT = new BLL.DeliveryDetail().GetPageList(1000, 1, "ID", false, "fhcode = '" + (MC.fhcode ?? "").Replace("'", "''") + "' and isdel=0");
-            foreach (var item in IT)
+            List<Model.DeliveryDetail> details = new BLL.DeliveryDetail().GetPageList(1000, 1, "ID", false, "fhcode = '" + (MC.fhcode ?? "").Replace("'", "''") + "' and isdel=0");
+            foreach (var item in details)
             {
                 shul += item.shul;
                 zhongl += item.zhongl;
@@ -130,10 +130,10 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         {
             string chandi = "";
             string pmbm = this.Eval("pmbm").ToString().Replace("'", "''");
-            List<Model.Product> ITPM = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm", new MySqlParameter("@pmbm", pmbm));
-            if (ITPM.Count > 0)
+            List<Model.Product> products = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm", new MySqlParameter("@pmbm", pmbm));
+            if (products.Count > 0)
             {
-                chandi = ITPM[0].chandi;
+                chandi = products[0].chandi;
             }
             return chandi;
         }
@@ -142,10 +142,10 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         {
             string bz = "";
             string pmbm = this.Eval("pmbm").ToString().Replace("'", "''");
-            List<Model.Product> ITPM = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm", new MySqlParameter("@pmbm", pmbm));
-            if (ITPM.Count > 0)
+            List<Model.Product> products = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm", new MySqlParameter("@pmbm", pmbm));
+            if (products.Count > 0)
             {
-                bz = ITPM[0].bucshux;
+                bz = products[0].bucshux;
             }
             if (bz == "0")
             {
