@@ -59,7 +59,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
             {
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = Maticsoft.DBUtility.DbHelperMySQL.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian, typeof(Maticsoft.Model.Order), typeof(Maticsoft.Model.DeliveryDetail));
+                    TiaoJian = Maticsoft.DBUtility.DbHelperMySQL.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian, typeof(Maticsoft.Model.Order), typeof(Maticsoft.Model.DeliveryDetail));
                 }
 
                 TextBox2.Text = System.DateTime.Now.ToString("yyyy-MM-dd");
@@ -148,9 +148,9 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
             kfbianm = this.Eval("thd").ToString();
             if (!String.IsNullOrEmpty(kfbianm))
             {
-                if (KFBC.GetCount("id=" + kfbianm.ToString()) > 0)
+                if (KFBC.GetCount("id=" + kfbianm) > 0)
                 {
-                    KFMC = KFBC.GetModel(int.Parse(kfbianm.ToString()));
+                    KFMC = KFBC.GetModel(int.Parse(kfbianm));
                     result = KFMC.kfmc;
                 }
             }
@@ -163,9 +163,9 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         {
             string fsbm = this.Eval("fkfs").ToString();
             string result = "";
-            if (fsbm != "" && FSBC.GetCount("id=" + fsbm.ToString()) > 0)
+            if (fsbm != "" && FSBC.GetCount("id=" + fsbm) > 0)
             {
-                FSMC = FSBC.GetModel(int.Parse(fsbm.ToString()));
+                FSMC = FSBC.GetModel(int.Parse(fsbm));
                 result = FSMC.fkfsm;
             }
             return result;
@@ -177,9 +177,9 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
             string xsdbm = "0";
             string result = "";
             xsdbm = this.Eval("xsd").ToString();
-            if (xsdbm != "" && XSBC.GetCount("id=" + xsdbm.ToString()) > 0)
+            if (xsdbm != "" && XSBC.GetCount("id=" + xsdbm) > 0)
             {
-                XSMC = XSBC.GetModel(int.Parse(xsdbm.ToString()));
+                XSMC = XSBC.GetModel(int.Parse(xsdbm));
                 result = XSMC.xsbm;
             }
             return result;
@@ -188,13 +188,13 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
 
         public string Getchandi()
         {
-            string pizhm = this.Eval("pmbm").ToString();
+            string pmbm = this.Eval("pmbm").ToString();
             Maticsoft.BLL.ProductService bc = new Maticsoft.BLL.ProductService();
-            List<Maticsoft.Model.Product> mod = bc.GetPageList(1000, 1, "ID", false, "pmbm = @pmbm and isdel=0", new MySqlParameter("@pmbm", pizhm));
+            List<Maticsoft.Model.Product> products = bc.GetPageList(1000, 1, "ID", false, "pmbm = @pmbm and isdel=0", new MySqlParameter("@pmbm", pmbm));
             string result = "";
-            if (mod.Count > 0)
+            if (products.Count > 0)
             {
-                result = mod[0].chandi;
+                result = products[0].chandi;
             }
             
             return result;
@@ -205,14 +205,14 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         {
             string pmbm = this.Eval("pmbm").ToString();
             string ddcode = this.Eval("ddcode").ToString();
-            double the_str = 0;
+            double shul = 0;
             Maticsoft.BLL.OrderItemService bc = new Maticsoft.BLL.OrderItemService();
-            List<Maticsoft.Model.OrderItem> mod = bc.GetPageList(1, 1, "ID", false, "pmbm = @pmbm and ddcode = @ddcode and isdel=0", new MySqlParameter("@pmbm", pmbm), new MySqlParameter("@ddcode", ddcode));
-            if (mod.Count > 0)
+            List<Maticsoft.Model.OrderItem> orderItems = bc.GetPageList(1, 1, "ID", false, "pmbm = @pmbm and ddcode = @ddcode and isdel=0", new MySqlParameter("@pmbm", pmbm), new MySqlParameter("@ddcode", ddcode));
+            if (orderItems.Count > 0)
             {
-                the_str = Convert.ToDouble(mod[0].shul);
+                shul = orderItems[0].shul;
             }
-            return the_str;
+            return shul;
 
         }
 
@@ -220,14 +220,14 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         {
             string pmbm = this.Eval("pmbm").ToString();
             string ddcode = this.Eval("ddcode").ToString();
-            double the_str = 0;
+            double zhongl = 0;
             Maticsoft.BLL.OrderItemService bc = new Maticsoft.BLL.OrderItemService();
-            List<Maticsoft.Model.OrderItem> mod = bc.GetPageList(1, 1, "ID", false, "pmbm = @pmbm and ddcode = @ddcode and isdel=0", new MySqlParameter("@pmbm", pmbm), new MySqlParameter("@ddcode", ddcode));
-            if (mod.Count > 0)
+            List<Maticsoft.Model.OrderItem> orderItems = bc.GetPageList(1, 1, "ID", false, "pmbm = @pmbm and ddcode = @ddcode and isdel=0", new MySqlParameter("@pmbm", pmbm), new MySqlParameter("@ddcode", ddcode));
+            if (orderItems.Count > 0)
             {
-                the_str = Convert.ToDouble(mod[0].xsdw);
+                zhongl = orderItems[0].xsdw;
             }
-            return the_str;
+            return zhongl;
 
         }
 
@@ -294,7 +294,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
                 TiaoJian += " and b.zhongl <= '" + SqlText(TextBox14.Text) + "'";
             }
 
-            repeater.DataSource = repeater.DataSource = CNVP.Framework.Helper.DbHelper.ExecuteDataSet("select DISTINCT(b.id),a.ddcode,a.kpdate,a.thdwmc,a.thd,a.htcode,a.xsd,a.kpzl,a.fkfs,a.caozr,a.jgbcode,a.jiagsm,b.pmmc,b.guige,b.pmbm,b.caizhi,b.shul,b.zhongl,b.fhdate,b.fhcode from ddb as a,ddfhbmx as b where a.ddcode = b.ddcode and b.isdel=0" + TiaoJian);
+            repeater.DataSource = CNVP.Framework.Helper.DbHelper.ExecuteDataSet("select DISTINCT(b.id),a.ddcode,a.kpdate,a.thdwmc,a.thd,a.htcode,a.xsd,a.kpzl,a.fkfs,a.caozr,a.jgbcode,a.jiagsm,b.pmmc,b.guige,b.pmbm,b.caizhi,b.shul,b.zhongl,b.fhdate,b.fhcode from ddb as a,ddfhbmx as b where a.ddcode = b.ddcode and b.isdel=0" + TiaoJian);
             repeater.DataBind();
 
         }
