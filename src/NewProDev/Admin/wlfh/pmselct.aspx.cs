@@ -49,7 +49,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
                 TiaoJian = "";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    this.TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"].ToString());
+                    this.TiaoJian = Server.UrlDecode(Request.QueryString["TiaoJian"]);
                 }
                 this.MyDataBind(1);
             }
@@ -67,25 +67,25 @@ namespace Maticsoft.NewProDev.Admin.wlfh
 
         public string getyzhongl()
         {
-            string xrs = "";
+            string weight = "";
             string pmbm = this.Eval("pmbm").ToString();
-            List<Maticsoft.Model.Product> orderList = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm", new MySqlParameter("@pmbm", pmbm));
-            if (orderList.Count > 0)
+            List<Maticsoft.Model.Product> products = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm", new MySqlParameter("@pmbm", pmbm));
+            if (products.Count > 0)
             {
-                xrs = orderList[0].meijianzhongl.ToString("0.0000");
+                weight = products[0].meijianzhongl.ToString("0.0000");
             }
-            return xrs;
+            return weight;
         }
         public string getchandi()
         {
-            string xrs = "";
+            string chandi = "";
             string pmbm = this.Eval("pmbm").ToString();
-            List<Maticsoft.Model.Product> orderList = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm", new MySqlParameter("@pmbm", pmbm));
-            if (orderList.Count > 0)
+            List<Maticsoft.Model.Product> products = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm", new MySqlParameter("@pmbm", pmbm));
+            if (products.Count > 0)
             {
-                xrs = orderList[0].chandi;
+                chandi = products[0].chandi;
             }
-            return xrs;
+            return chandi;
         }
     }
 }
