@@ -50,9 +50,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
         }
         private void EditBind()
         {
-            Object id = Request.QueryString["id"];
-            Int32 ID = Int32.Parse(id.ToString());
-            MC = BC.GetModel(ID);
+            MC = BC.GetModel(Int32.Parse(Request.QueryString["id"]));
             TextBox1.Text = MC.ddcode;
             TextBox2.Text = MC.fhcode;
             TextBox3.Text = MC.htcode;
