@@ -88,9 +88,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
         }
         private void EditBind()
         {
-            object mc = Request.QueryString["id"];
-            int tempmc = int.Parse(mc.ToString());
-            MC = BC.GetModel(tempmc);
+            MC = BC.GetModel(int.Parse(Request.QueryString["id"]));
             pid.Text = Request["id"];
             TextBox1.Text = MC.ddcode;
             TextBox2.Text = MC.fhcode;
@@ -204,7 +202,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
                             PMC.isdel = int.Parse(product.isdel);
                             //修改
                             PBC.Update(PMC);
-                            List<Maticsoft.Model.CheckoutModel> CKMClist = new Maticsoft.BLL.CheckoutBll().GetPageList(1, 1, "ID", false, "fhcode = '" + SqlText(mc[1]) + "' and ddid =" + int.Parse(product.id) + "" ?? "");
+                            List<Maticsoft.Model.CheckoutModel> CKMClist = new Maticsoft.BLL.CheckoutBll().GetPageList(1, 1, "ID", false, "fhcode = '" + SqlText(mc[1]) + "' and ddid =" + int.Parse(product.id));
                             if (CKMClist.Count > 0)
                             {
                                 CKMC = PBC5.GetModel(CKMClist[0].id);
@@ -216,8 +214,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
                         }
                         else
                         {
-                            string cc = "";
-                            cc = "HZC-" + System.DateTime.Now.ToString("yyyyMMddHHmmssffff");
+                            string lsh = "HZC-" + System.DateTime.Now.ToString("yyyyMMddHHmmssffff");
 
 
                             PMC.ddcode = mc[0];
@@ -234,35 +231,35 @@ namespace Maticsoft.NewProDev.Admin.wlfh
                             PMC.zcdate = System.DateTime.Now;
                             PMC.luhao = product.FurnaceNumber;
                             PMC.shunxh = product.SequenceNumber;
-                            PMC.lsh = cc;
+                            PMC.lsh = lsh;
                             PMC.caozr = "";
                             PMC.isdel = int.Parse(product.isdel);
                             PBC.Add(PMC);
-                            List<Maticsoft.Model.DeliveryPiece> PPMCZC = new Maticsoft.BLL.DeliveryPiece().GetPageList(1, 1, "ID", false, "lsh = '" + cc + "'");
-                            int Stremc1 = 0;
-                            if (PPMCZC.Count > 0)
+                            List<Maticsoft.Model.DeliveryPiece> savedPieces = new Maticsoft.BLL.DeliveryPiece().GetPageList(1, 1, "ID", false, "lsh = '" + lsh + "'");
+                            int pieceId = 0;
+                            if (savedPieces.Count > 0)
                             {
-                                Stremc1 = PPMCZC[0].id;
+                                pieceId = savedPieces[0].id;
                             }
                             PMC3 = PBC3.GetModel(int.Parse(mc[3]));
                             int ddid = 0;
                             DateTime thzq = System.DateTime.Now;
                             DateTime kpdate = System.DateTime.Now;
                             string bs = "0";
-                            List<Maticsoft.Model.Order> PPMC5 = new Maticsoft.BLL.Order().GetPageList(1, 1, "ID", false, "ddcode = '" + SqlText(mc[0]) + "'");
-                            if (PPMC5.Count > 0)
+                            List<Maticsoft.Model.Order> orders = new Maticsoft.BLL.Order().GetPageList(1, 1, "ID", false, "ddcode = '" + SqlText(mc[0]) + "'");
+                            if (orders.Count > 0)
                             {
-                                ddid = PPMC5[0].id;
-                                thzq = PPMC5[0].thcode;
-                                bs = PPMC5[0].bs;
-                                kpdate = PPMC5[0].kpdate;
+                                ddid = orders[0].id;
+                                thzq = orders[0].thcode;
+                                bs = orders[0].bs;
+                                kpdate = orders[0].kpdate;
                             }
                             //获取计划ID
                             int jhid = 0;
-                            List<Maticsoft.Model.OrderItem> jhllmc = new Maticsoft.BLL.OrderItemService().GetPageList(1, 1, "ID", false, "ddcode = '" + SqlText(mc[0]) + "' and pmbm='" + SqlText(product.ProductCode) + "'" ?? "");
-                            if (jhllmc.Count > 0)
+                            List<Maticsoft.Model.OrderItem> orderItems = new Maticsoft.BLL.OrderItemService().GetPageList(1, 1, "ID", false, "ddcode = '" + SqlText(mc[0]) + "' and pmbm='" + SqlText(product.ProductCode) + "'");
+                            if (orderItems.Count > 0)
                             {
-                                jhid = jhllmc[0].id;
+                                jhid = orderItems[0].id;
                             } 
                             DateTime fhdate = System.DateTime.Now;
                             DateTime fcdate = System.DateTime.Now;
@@ -271,16 +268,16 @@ namespace Maticsoft.NewProDev.Admin.wlfh
                             string chengyr = "";
                             string tel = "";
                             double yfdj = 0;
-                            List<Maticsoft.Model.Delivery> PPMC6 = new Maticsoft.BLL.DeliveryManager().GetPageList(1, 1, "ID", false, "ddcode = '" + SqlText(mc[0]) + "' and fhcode='" + SqlText(mc[1]) + "'");
-                            if (PPMC6.Count > 0)
+                            List<Maticsoft.Model.Delivery> deliveries = new Maticsoft.BLL.DeliveryManager().GetPageList(1, 1, "ID", false, "ddcode = '" + SqlText(mc[0]) + "' and fhcode='" + SqlText(mc[1]) + "'");
+                            if (deliveries.Count > 0)
                             {
-                                fhdate = PPMC6[0].fhdate;
-                                fcdate = PPMC6[0].fcdate;
-                                checode = PPMC6[0].checode;
-                                siji = PPMC6[0].siji;
-                                chengyr = PPMC6[0].chengyr;
-                                tel = PPMC6[0].tel;
-                                yfdj = PPMC6[0].yfdj;
+                                fhdate = deliveries[0].fhdate;
+                                fcdate = deliveries[0].fcdate;
+                                checode = deliveries[0].checode;
+                                siji = deliveries[0].siji;
+                                chengyr = deliveries[0].chengyr;
+                                tel = deliveries[0].tel;
+                                yfdj = deliveries[0].yfdj;
                             }
                             #region 订单
                             PMC5 = PBC6.GetModel(jhid);
@@ -293,7 +290,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
                             CKMC.fhdate = fhdate;
                             CKMC.fcdate = fcdate;
                             CKMC.zcdate = System.DateTime.Now;
-                            CKMC.ddid = Stremc1;
+                            CKMC.ddid = pieceId;
                             CKMC.fkfs = PMC2.fkfs;
                             CKMC.thdw = PMC2.thdw;
                             CKMC.thdwmc = PMC2.thdwmc;
@@ -358,7 +355,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
                         modelList = new Maticsoft.BLL.Order().GetPageList(1, 1, "ID", false, "ddcode = '" + SqlText(mc[0]) + "'");
                         if (modelList.Count > 0)
                         {
-                            double zchj = 0, zchl = 0, myshl=0;
+                            double zchj = 0, zchl = 0;
                             int id = modelList[0].id;
                             List<Maticsoft.Model.DeliveryPiece> jhPMClist = new Maticsoft.BLL.DeliveryPiece().GetPageList(1000, 1, "ID", false, "ddcode = '" + SqlText(mc[0]) + "' and isdel=0");
                             if (jhPMClist.Count > 0)
@@ -529,11 +526,11 @@ namespace Maticsoft.NewProDev.Admin.wlfh
                         }
                         else
                         {
-                            List<Maticsoft.Model.Product> PPMCX = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + SqlText(product.ProductCode) + "'"); 
+                            List<Maticsoft.Model.Product> productRows = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + SqlText(product.ProductCode) + "'"); 
                             string pymc = "";
-                            if (PPMCX.Count > 0)
+                            if (productRows.Count > 0)
                             {
-                                pymc = PPMCX[0].pymc;
+                                pymc = productRows[0].pymc;
                             }
                             PMC4.ssgs = mc[2];
                             PMC4.pmbm = product.ProductCode;
