@@ -44,7 +44,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
                 TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    this.TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    this.TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
                 this.MyDataBind(1);
             }
@@ -78,47 +78,47 @@ namespace Maticsoft.NewProDev.Admin.wlfh
         public string GetOperations()
         {
             string id = this.Eval("id").ToString();
-            string vrs = "";
+            string links = "";
             if (BC.GetCount(TiaoJian) > 0)
             {
-                vrs = vrs + "<a href='wlfhedit.aspx?id=" + id + "&edit=edit'>分配车辆</a>&nbsp;&nbsp;";
-                vrs = vrs + "<input type='checkbox' name='ppdelid' value=" + id + " onClick=\"checkItem(this, 'blogall')\">";
+                links = links + "<a href='wlfhedit.aspx?id=" + id + "&edit=edit'>分配车辆</a>&nbsp;&nbsp;";
+                links = links + "<input type='checkbox' name='ppdelid' value=" + id + " onClick=\"checkItem(this, 'blogall')\">";
             }
             else
             {
-                vrs = "还没有信息！";
+                links = "还没有信息！";
             }
-            return vrs;
+            return links;
         }
         public string GetStatusText()
         {
             string id = this.Eval("id").ToString();
-            string czry = "";
+            string status = "";
             if (BC.GetCount(TiaoJian) > 0)
             {
-                MC = BC.GetModel(int.Parse(id.ToString()));
+                MC = BC.GetModel(int.Parse(id));
                 if (MC.issign == 0)
                 {
-                    czry = "未分配车辆";
+                    status = "未分配车辆";
                 }
                 else if (MC.issign == 1)
                 {
-                    czry = "已分配车辆";
+                    status = "已分配车辆";
                 }
                 else if (MC.issign == 2)
                 {
-                    czry = "已装货";
+                    status = "已装货";
                 }
                 else if (MC.issign == 3)
                 {
-                    czry = "已完成";
+                    status = "已完成";
                 }
             }
             else
             {
-                czry = "还没有信息！";
+                status = "还没有信息！";
             }
-            return czry;
+            return status;
         }
         public string Cptype()
         {
