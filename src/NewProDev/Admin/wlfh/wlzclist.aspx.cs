@@ -44,7 +44,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
                 TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = BC.SafeWhere(Server.UrlDecode((Request.QueryString["TiaoJian"]).ToString()), TiaoJian);
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
                 MyDataBind(1);
 
@@ -53,8 +53,8 @@ namespace Maticsoft.NewProDev.Admin.wlfh
         public void MyDataBind(int pidx)
         {
             AspNetPager1.RecordCount = BC.GetCount(TiaoJian);
-            List<Maticsoft.Model.Delivery> ppmc = BC.GetPageList(20, pidx, "id", false, TiaoJian);
-            GridView1.DataSource = ppmc;
+            List<Maticsoft.Model.Delivery> deliveries = BC.GetPageList(20, pidx, "id", false, TiaoJian);
+            GridView1.DataSource = deliveries;
             GridView1.DataBind();
         }
         protected void AspNetPager1_PageChanging(Object src, PageChangingEventArgs e)
@@ -75,55 +75,55 @@ namespace Maticsoft.NewProDev.Admin.wlfh
         public string BuildActionLinks()
         {
             string id = this.Eval("id").ToString();
-            string the = "";
+            string links = "";
             if (BC.GetCount(TiaoJian) > 0)
             {
                 // 关联
-                the = the + "<a href='wlzcedit.aspx?id=" + id + "&edit=edit'>装车确认</a>&nbsp;&nbsp;";
-                the = the + "<input type='checkbox' name='ppdelid' value=" + id + " onClick=\"checkItem(this, 'blogall')\">";
+                links = links + "<a href='wlzcedit.aspx?id=" + id + "&edit=edit'>装车确认</a>&nbsp;&nbsp;";
+                links = links + "<input type='checkbox' name='ppdelid' value=" + id + " onClick=\"checkItem(this, 'blogall')\">";
             }
             else
             {
-                the = "还没有信息！";
+                links = "还没有信息！";
             }
-            return the;
+            return links;
         }
 
         public string GetStatusText()
         {
             string id = this.Eval("id").ToString();
-            string the = "";
+            string status = "";
             if (BC.GetCount(TiaoJian) > 0)
             {
                 MC = BC.GetModel(int.Parse(id));               
                 if (MC.issign == 0)
                 {
-                    the = "未分配车辆";
+                    status = "未分配车辆";
                 }
                 else if (MC.issign == 1)
                 {
-                    the = "已分配车辆";
+                    status = "已分配车辆";
                 }
                 else if (MC.issign == 2)
                 {
-                    the = "已装货";
+                    status = "已装货";
                 }
                 else if (MC.issign == 3)
                 {
-                    the = "已完成";
+                    status = "已完成";
                 }
             }
             else
             {
-                the = "还没有信息！";
+                status = "还没有信息！";
             }
-            return the;
+            return status;
         }
         public string Cptype()
         {
             string id = this.Eval("id").ToString();
-            string the = "";
-            return the;
+            string cptype = "";
+            return cptype;
         }
     }
 }
