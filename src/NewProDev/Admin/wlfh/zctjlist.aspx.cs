@@ -54,7 +54,7 @@ namespace Maticsoft.NewProDev.Admin.wlfh
             {
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    this.TiaoJian = Maticsoft.DBUtility.DbHelperMySQL.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian, typeof(Maticsoft.Model.Order), typeof(Maticsoft.Model.DeliveryPiece));
+                    this.TiaoJian = Maticsoft.DBUtility.DbHelperMySQL.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian, typeof(Maticsoft.Model.Order), typeof(Maticsoft.Model.DeliveryPiece));
                 }
                 this.TextBox2.Text = DateTime.Now.ToString("yyyy-MM-dd");
                 this.TextBox1.Text = DateTime.Now.ToString("yyyy-MM-dd");
@@ -94,15 +94,15 @@ namespace Maticsoft.NewProDev.Admin.wlfh
         }
         public static List<Maticsoft.Model.Warehouse> GetWarehouses()
         {
-            Maticsoft.BLL.WarehouseService bll3 = new Maticsoft.BLL.WarehouseService();//调用业务逻辑 
+            Maticsoft.BLL.WarehouseService bll = new Maticsoft.BLL.WarehouseService();//调用业务逻辑 
 
-            List<Maticsoft.Model.Warehouse> orderList = new List<Maticsoft.Model.Warehouse>();
-            List<Maticsoft.Model.Warehouse> orderList1 = bll3.GetPageList(100, 1, "id", true, "");
-            foreach (Maticsoft.Model.Warehouse order in orderList1)
+            List<Maticsoft.Model.Warehouse> warehouses = new List<Maticsoft.Model.Warehouse>();
+            List<Maticsoft.Model.Warehouse> firstPage = bll.GetPageList(100, 1, "id", true, "");
+            foreach (Maticsoft.Model.Warehouse warehouse in firstPage)
             {
-                orderList.Add(order);
+                warehouses.Add(warehouse);
             }
-            return orderList;
+            return warehouses;
         }
         public void DropLoadSet4()
         {
@@ -119,66 +119,66 @@ namespace Maticsoft.NewProDev.Admin.wlfh
         }
         public static List<Maticsoft.Model.SalesDept> GetSalesUnits()
         {
-            Maticsoft.BLL.SalesDeptService bll3 = new Maticsoft.BLL.SalesDeptService();//调用业务逻辑 
+            Maticsoft.BLL.SalesDeptService bll = new Maticsoft.BLL.SalesDeptService();//调用业务逻辑 
 
-            List<Maticsoft.Model.SalesDept> orderList = new List<Maticsoft.Model.SalesDept>();
-            List<Maticsoft.Model.SalesDept> orderList1 = bll3.GetPageList(100, 1, "id", true, "");
-            foreach (Maticsoft.Model.SalesDept order in orderList1)
+            List<Maticsoft.Model.SalesDept> salesDepts = new List<Maticsoft.Model.SalesDept>();
+            List<Maticsoft.Model.SalesDept> firstPage = bll.GetPageList(100, 1, "id", true, "");
+            foreach (Maticsoft.Model.SalesDept dept in firstPage)
             {
-                orderList.Add(order);
+                salesDepts.Add(dept);
             }
-            return orderList;
+            return salesDepts;
         }
         //客户仓库
         public string GetWarehouseName()
         {
             string thd = "0";
-            string xrs = "";
+            string name = "";
             thd = this.Eval("thd").ToString();
             if (!string.IsNullOrEmpty(thd))
             {
                 if (KFBC.GetCount("id=" + int.Parse(thd)) > 0)
                 {
                     this.KFMC = KFBC.GetModel(int.Parse(thd));
-                    xrs = KFMC.kfmc;
+                    name = KFMC.kfmc;
                 }
             }
-            return xrs;
+            return name;
         }
 
         public string GetPaymentMethodName()
         {
-            string xrs = this.Eval("fkfs").ToString();
-            string xsd = "";
-            if (xrs != "" && FSBC.GetCount("id=" + xrs) > 0)
+            string fkfs = this.Eval("fkfs").ToString();
+            string fkfsm = "";
+            if (fkfs != "" && FSBC.GetCount("id=" + fkfs) > 0)
             {
-                this.FSMC = FSBC.GetModel(int.Parse(xrs));
-                xsd = FSMC.fkfsm;
+                this.FSMC = FSBC.GetModel(int.Parse(fkfs));
+                fkfsm = FSMC.fkfsm;
             }
-            return xsd;
+            return fkfsm;
         }
 
         public string GetSalesUnitName()
         {
-            string thd = "0";
-            string xrs = "";
-            thd = this.Eval("xsd").ToString();
-            if (thd != "" && XSBC.GetCount("id=" + thd) > 0)
+            string xsd = "0";
+            string name = "";
+            xsd = this.Eval("xsd").ToString();
+            if (xsd != "" && XSBC.GetCount("id=" + xsd) > 0)
             {
-                this.XSMC = XSBC.GetModel(int.Parse(thd));
-                xrs = XSMC.xsbm;
+                this.XSMC = XSBC.GetModel(int.Parse(xsd));
+                name = XSMC.xsbm;
             }
-            return xrs;
+            return name;
         }
 
         public string Getchandi()
         {
             string pmbm = this.Eval("pmbm").ToString();
             string chandi = "";
-            List<Maticsoft.Model.Product> orderList = new Maticsoft.BLL.ProductService().GetPageList(1000, 1, "ID", false, "pmbm = @pmbm and isdel=0", new MySqlParameter("@pmbm", pmbm));
-            if (orderList.Count > 0)
+            List<Maticsoft.Model.Product> products = new Maticsoft.BLL.ProductService().GetPageList(1000, 1, "ID", false, "pmbm = @pmbm and isdel=0", new MySqlParameter("@pmbm", pmbm));
+            if (products.Count > 0)
             {
-                chandi = orderList[0].chandi;
+                chandi = products[0].chandi;
             }
             return chandi;
         }
