@@ -159,10 +159,10 @@ using System.Text.RegularExpressions;
             // Eval only works during data binding, so this must be called from inside the repeater
             // item template. It returns an empty string when no product matches pmbm.
             string bm = this.Eval("pmbm").ToString();
-            List<Maticsoft.Model.Product> plctl = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false,"pmbm = '"+SqlValue(bm)+"'");
-            if (plctl.Count > 0)
+            List<Maticsoft.Model.Product> products = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false,"pmbm = '"+SqlValue(bm)+"'");
+            if (products.Count > 0)
             {
-                rval = plctl[0].chandi;
+                rval = products[0].chandi;
             }
             return rval;
         }
@@ -171,10 +171,10 @@ using System.Text.RegularExpressions;
         {
             string rval = "";
             string bm = this.Eval("pmbm").ToString();
-            List<Maticsoft.Model.Product> plctl = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + SqlValue(bm) + "'");
-            if (plctl.Count > 0)
+            List<Maticsoft.Model.Product> products = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + SqlValue(bm) + "'");
+            if (products.Count > 0)
             {
-                rval = plctl[0].bucshux;
+                rval = products[0].bucshux;
             }
             // Only "0" means theoretical weight. Any other value, including an empty one when no
             // product is found, prints 过磅.
