@@ -53,7 +53,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
                 TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
 
                 MyDataBind(1);
@@ -69,9 +69,9 @@ namespace Maticsoft.NewProDev.Admin.jhb
         {
             string kfbianm = this.Eval("kfmc").ToString();
             string result = "";
-            if (kfbianm != "" && KFBC.GetCount("id=" + kfbianm.ToString()) > 0)
+            if (kfbianm != "" && KFBC.GetCount("id=" + kfbianm) > 0)
             {
-                KFMC = KFBC.GetModel(int.Parse(kfbianm.ToString()));
+                KFMC = KFBC.GetModel(int.Parse(kfbianm));
                 result = KFMC.kfmc;
             }
             return result;
@@ -81,9 +81,9 @@ namespace Maticsoft.NewProDev.Admin.jhb
         {
             string jhdwbm = this.Eval("jhdw").ToString();
             string result = "";
-            if (KHBC.GetCount("id=" + jhdwbm.ToString()) > 0)
+            if (KHBC.GetCount("id=" + jhdwbm) > 0)
             {
-                KHMC = KHBC.GetModel(int.Parse(jhdwbm.ToString()));
+                KHMC = KHBC.GetModel(int.Parse(jhdwbm));
                 result = KHMC.khjc;
             }
             return result;
@@ -109,9 +109,9 @@ namespace Maticsoft.NewProDev.Admin.jhb
         {
             string xsdbm = this.Eval("xsd").ToString();
             string result = "";
-            if (xsdbm != "" && XSBC.GetCount("id=" + xsdbm.ToString()) > 0)
+            if (xsdbm != "" && XSBC.GetCount("id=" + xsdbm) > 0)
             {
-                XSMC = XSBC.GetModel(int.Parse(xsdbm.ToString()));
+                XSMC = XSBC.GetModel(int.Parse(xsdbm));
                 result = XSMC.xsbm;
             }
             return result;
@@ -121,9 +121,9 @@ namespace Maticsoft.NewProDev.Admin.jhb
         {
             string fsbm = this.Eval("zffs").ToString();
             string result = "";
-            if (FSBC.GetCount("id=" + fsbm.ToString()) > 0)
+            if (FSBC.GetCount("id=" + fsbm) > 0)
             {
-                FSMC = FSBC.GetModel(int.Parse(fsbm.ToString()));
+                FSMC = FSBC.GetModel(int.Parse(fsbm));
                 result = FSMC.fkfsm;
             }
             return result;
@@ -133,28 +133,28 @@ namespace Maticsoft.NewProDev.Admin.jhb
         public string Getjhtype()
         {
             string datas = "";
-            string ZT = this.Eval("jhtype").ToString();
-            if (ZT == "1")
+            string jhtype = this.Eval("jhtype").ToString();
+            if (jhtype == "1")
             {
                 datas = "布库入库";
             }
-            else if (ZT == "2")
+            else if (jhtype == "2")
             {
                 datas = "厂家直供";
             }
-            else if (ZT == "3")
+            else if (jhtype == "3")
             {
                 datas = "外地散购";
             }
-            else if (ZT == "4")
+            else if (jhtype == "4")
             {
                 datas = "本地散购";
             }
-            else if (ZT == "5")
+            else if (jhtype == "5")
             {
                 datas = "临时调拨";
             }
-            else if (ZT == "6")
+            else if (jhtype == "6")
             {
                 datas = "借还换货";
             }
@@ -170,7 +170,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
         /// <param name="pidx">页数</param>
         public void MyDataBind(int pidx)
         {
-            AspNetPager1.RecordCount = (int)(BC.GetCount(TiaoJian));
+            AspNetPager1.RecordCount = BC.GetCount(TiaoJian);
 
             List<Maticsoft.Model.Purchase> model = BC.GetPageList(20, pidx, "id", false, TiaoJian);
             GridView1.DataSource = model;
@@ -222,7 +222,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
                 string keyword = SqlText(TextBox2.Text);
                 TiaoJian += " and (jhdwmc like '%" + keyword + "%' or jhcode like '%" + keyword + "%' or ydcode like '%" + keyword + "%')";
             }
-            AspNetPager1.RecordCount = (int)(BC.GetCount(TiaoJian));
+            AspNetPager1.RecordCount = BC.GetCount(TiaoJian);
             AspNetPager1.CurrentPageIndex = 1;
             List<Maticsoft.Model.Purchase> model = BC.GetPageList(20, 1, "id", false, TiaoJian);
             GridView1.DataSource = model;
