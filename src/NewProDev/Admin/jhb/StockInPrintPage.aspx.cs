@@ -41,11 +41,9 @@ namespace Maticsoft.NewProDev.Admin.jhb
 
         private void EditBind()
         {
-            object ID = Request.QueryString["id"];
             if (!(string.IsNullOrEmpty(Request["id"])))
             {
-                int The_ID = int.Parse(ID.ToString());
-                MC = BC.GetModel(The_ID);
+                MC = BC.GetModel(int.Parse(Request.QueryString["id"]));
                 jhcode = MC.jhcode;
 
                 KFMC = KFBC.GetModel(int.Parse(MC.kfmc));
@@ -65,16 +63,16 @@ namespace Maticsoft.NewProDev.Admin.jhb
             string the_str = "";
             if (!(string.IsNullOrEmpty(Request["id"])))
             {
-                string be = Request.QueryString["id"];
-                MC = BC.GetModel(int.Parse(be.ToString()));
+                string id = Request.QueryString["id"];
+                MC = BC.GetModel(int.Parse(id));
                 jhcode = MC.jhcode;
                 double the_shul = 0;
-                List<Maticsoft.Model.PurchaseDetail> fhlist = MXBC.GetPageList(10000, 1, "id", true, "jhcode = '" + MC.jhcode + "' and isdel=0");
-                if (fhlist.Count > 0)
+                List<Maticsoft.Model.PurchaseDetail> mx = MXBC.GetPageList(10000, 1, "id", true, "jhcode = '" + MC.jhcode + "' and isdel=0");
+                if (mx.Count > 0)
                 {
-                    foreach (Maticsoft.Model.PurchaseDetail a in fhlist)
+                    foreach (Maticsoft.Model.PurchaseDetail a in mx)
                     {
-                        the_shul = the_shul + Convert.ToDouble(a.meijshul);
+                        the_shul = the_shul + a.meijshul;
                     }
 
                 }
@@ -88,16 +86,16 @@ namespace Maticsoft.NewProDev.Admin.jhb
             string the_str = "";
             if (!(string.IsNullOrEmpty(Request["id"])))
             {
-                string be = Request.QueryString["id"];
-                MC = BC.GetModel(int.Parse(be.ToString()));
+                string id = Request.QueryString["id"];
+                MC = BC.GetModel(int.Parse(id));
                 jhcode = MC.jhcode;
                 double the_zhongl = 0;
-                List<Maticsoft.Model.PurchaseDetail> fhlist = MXBC.GetPageList(10000, 1, "id", true, "jhcode = '" + MC.jhcode + "' and isdel=0");
-                if (fhlist.Count > 0)
+                List<Maticsoft.Model.PurchaseDetail> mx = MXBC.GetPageList(10000, 1, "id", true, "jhcode = '" + MC.jhcode + "' and isdel=0");
+                if (mx.Count > 0)
                 {
-                    foreach (Maticsoft.Model.PurchaseDetail a in fhlist)
+                    foreach (Maticsoft.Model.PurchaseDetail a in mx)
                     {
-                        the_zhongl = the_zhongl + Convert.ToDouble(a.zhongl);
+                        the_zhongl = the_zhongl + a.zhongl;
                     }
 
                 }
@@ -111,20 +109,20 @@ namespace Maticsoft.NewProDev.Admin.jhb
             string the_str = "";
             if (!(string.IsNullOrEmpty(Request["id"])))
             {
-                string be = Request.QueryString["id"];
-                MC = BC.GetModel(int.Parse(be.ToString()));
+                string id = Request.QueryString["id"];
+                MC = BC.GetModel(int.Parse(id));
                 jhcode = MC.jhcode;
-                double the_shul = 0;
-                List<Maticsoft.Model.PurchaseDetail> fhlist = MXBC.GetPageList(10000, 1, "id", true, "jhcode = '" + MC.jhcode + "' and isdel=0");
-                if (fhlist.Count > 0)
+                double the_heji = 0;
+                List<Maticsoft.Model.PurchaseDetail> mx = MXBC.GetPageList(10000, 1, "id", true, "jhcode = '" + MC.jhcode + "' and isdel=0");
+                if (mx.Count > 0)
                 {
-                    foreach (Maticsoft.Model.PurchaseDetail a in fhlist)
+                    foreach (Maticsoft.Model.PurchaseDetail a in mx)
                     {
-                        the_shul = the_shul + Convert.ToDouble(a.danjia * a.yuanfa);
+                        the_heji = the_heji + a.danjia * a.yuanfa;
                     }
 
                 }
-                the_str = the_shul.ToString("0.0000");
+                the_str = the_heji.ToString("0.0000");
             }
             return the_str;
         }
@@ -132,11 +130,11 @@ namespace Maticsoft.NewProDev.Admin.jhb
         public string Getpinji()
         {
             string the_datas = "";
-            string the_pizhm = this.Eval("pmbm").ToString();
-            List<Maticsoft.Model.Product> pmmc = PMBC.GetPageList(1, 1, "id", true, "pmbm = '" + the_pizhm + "'");
-            if (pmmc.Count > 0)
+            string pmbm = this.Eval("pmbm").ToString();
+            List<Maticsoft.Model.Product> pmlist = PMBC.GetPageList(1, 1, "id", true, "pmbm = '" + pmbm + "'");
+            if (pmlist.Count > 0)
             {
-                the_datas = pmmc[0].pinjism;
+                the_datas = pmlist[0].pinjism;
             }
             return the_datas;
         }
