@@ -61,7 +61,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
             {
                 TiaoJian = "isdel=0";
                 if( Request.QueryString["TiaoJian"] != null)
-                { TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian); }
+                { TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian); }
 
 
                 TextBox2.Text = DateTime.Now.ToString("yyyy-MM-dd");
@@ -137,14 +137,14 @@ namespace Maticsoft.NewProDev.Admin.jhb
         public static List<Maticsoft.Model.Warehouse> GetWarehouses()
         {
             Maticsoft.BLL.WarehouseService bll = new Maticsoft.BLL.WarehouseService();
-            List<Maticsoft.Model.Warehouse> xsd = new List<Maticsoft.Model.Warehouse>();
+            List<Maticsoft.Model.Warehouse> list = new List<Maticsoft.Model.Warehouse>();
             List<Maticsoft.Model.Warehouse> nodes = bll.GetPageList(100, 1, "id", true, "");
             foreach (Maticsoft.Model.Warehouse info in nodes)
             {
-                xsd.Add(info);
+                list.Add(info);
 
             }
-            return xsd;
+            return list;
         }
 
         //绑定客户名称
