@@ -46,7 +46,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
             {
                 TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
-                { TiaoJian = WHBC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian); }
+                { TiaoJian = WHBC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian); }
 
                  MyDataBind(1);
             }
@@ -87,16 +87,12 @@ namespace Maticsoft.NewProDev.Admin.jhb
 
         public string GetshulByLx()
         {
-            string isdel = "";
-            isdel = "0";
-            return isdel;
+            return "0";
         }
 
         public string GetshulByZl()
         {
-            string isdel = "";
-            isdel = "0";
-            return isdel;
+            return "0";
         }
 
         public string GetWeightByCode(string pmbm)
