@@ -96,7 +96,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
                 TiaoJian = "";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = LSBC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    TiaoJian = LSBC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
 
                 TextBox1.Text = "示例公司";
@@ -153,7 +153,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
         #region 数据绑定 1
         public void MyDataBind2(int pidx)
         {
-            MC = BC.GetModel(int.Parse(Request.QueryString["id"].ToString()));
+            MC = BC.GetModel(int.Parse(Request.QueryString["id"]));
             TextBox9.Text = MC.jhdw + "," + MC.jhdwmc;
 
             TextBox7.Text = MC.rkdate.ToString();
@@ -323,7 +323,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
             {
                 customers.Add(new AutoCompleteItem
                 {
-                    id = Convert.ToInt32(item.id),
+                    id = item.id,
                     label = item.khjc.ToString(),
                     value = item.id.ToString() + "," + item.khjc.ToString()
                 });
@@ -336,19 +336,19 @@ namespace Maticsoft.NewProDev.Admin.jhb
         [ScriptMethod(ResponseFormat = ResponseFormat.Json)]
         public static List<AutoCompleteItem> GetContractNumbers(int productId)
         {
-            List<AutoCompleteItem> customers = new List<AutoCompleteItem>();
+            List<AutoCompleteItem> contracts = new List<AutoCompleteItem>();
             Maticsoft.BLL.INJ_NewsInfo bll = new Maticsoft.BLL.INJ_NewsInfo();
             List<Maticsoft.Model.INJ_NewsInfo> ls = bll.GetPageList(500000, 1, "NewsID", false, "khid = " + productId + "");
             foreach (Maticsoft.Model.INJ_NewsInfo item in ls)
             {
-                customers.Add(new AutoCompleteItem
+                contracts.Add(new AutoCompleteItem
                 {
-                    id = Convert.ToInt32(item.NewsID),
+                    id = item.NewsID,
                     label = item.htbh.ToString(),
                     value = item.htbh.ToString()
                 });
             }
-            return customers;
+            return contracts;
         }
         #endregion
 
@@ -358,20 +358,19 @@ namespace Maticsoft.NewProDev.Admin.jhb
         [ScriptMethod(ResponseFormat = ResponseFormat.Json)]
         public static List<AutoCompleteItem> GetProducts(string prefix)
         {
-            List<AutoCompleteItem> customers = new List<AutoCompleteItem>();
+            List<AutoCompleteItem> products = new List<AutoCompleteItem>();
             Maticsoft.BLL.ProductService bll = new Maticsoft.BLL.ProductService();
             List<Product> ls = bll.GetPageList(500000, 1, "ID",false, "pmmc like '%" + SqlStr(prefix) + "%' or pymc like '%" + SqlStr(prefix) + "%' or guige like '%" + SqlStr(prefix) + "%' or caizhi like '%" + SqlStr(prefix) + "%'");
-            StringBuilder sb = new StringBuilder();
             foreach (Product item in ls)
             {
-                customers.Add(new AutoCompleteItem
+                products.Add(new AutoCompleteItem
                 {
-                    id = Convert.ToInt32(item.id),
+                    id = item.id,
                     label = "名称：" + item.pmmc.ToString() + "丨材质：" + item.caizhi.ToString() + "丨规格：" + item.guige.ToString() + "丨",
                     value = item.pmmc.ToString()
                 });
             }
-            return customers;
+            return products;
         }
         #endregion
 
@@ -448,10 +447,10 @@ namespace Maticsoft.NewProDev.Admin.jhb
                         {
                             if (st[16] == "edit")
                             {
-                                string[] sb = st[0].Split(new char[] { ',' });
+                                string[] jhdw = st[0].Split(new char[] { ',' });
                                 jhm = jhbll.GetModel(int.Parse(st[17]));
-                                jhm.jhdw = sb[0];
-                                jhm.jhdwmc = sb[1];
+                                jhm.jhdw = jhdw[0];
+                                jhm.jhdwmc = jhdw[1];
                                 jhm.rkdate = Convert.ToDateTime(st[1]);
                                 jhm.jhtype = st[2];
                                 jhm.ssgs = st[3];
@@ -483,10 +482,10 @@ namespace Maticsoft.NewProDev.Admin.jhb
                             }
                             else
                             {
-                                string[] sb = st[0].Split(new char[] { ',' }); 
+                                string[] jhdw = st[0].Split(new char[] { ',' }); 
                                 jhm.jhcode = dcode;
-                                jhm.jhdw = sb[0];
-                                jhm.jhdwmc = sb[1];
+                                jhm.jhdw = jhdw[0];
+                                jhm.jhdwmc = jhdw[1];
                                 jhm.rkdate = Convert.ToDateTime(st[1]);
                                 jhm.jhtype = st[2];
                                 jhm.ssgs = st[3];
@@ -629,11 +628,11 @@ namespace Maticsoft.NewProDev.Admin.jhb
                             }
                             else
                             {
-                                string[] sba = st[0].Split(new char[] { ',' });
+                                string[] jhdw = st[0].Split(new char[] { ',' });
                                 jhmx.jhcode = dcode;
                                 jhmx.kfmc = st[4];
-                                jhmx.jhdw = sba[0];
-                                jhmx.jhdwmc = sba[1];
+                                jhmx.jhdw = jhdw[0];
+                                jhmx.jhdwmc = jhdw[1];
                                 jhmx.rkdate = Convert.ToDateTime(st[1]);
                                 jhmx.jhtype = st[2];
                                 jhmx.ssgs = st[3];
@@ -804,11 +803,11 @@ namespace Maticsoft.NewProDev.Admin.jhb
                         }
                         else
                         {
-                            string[] asb = st[0].Split(new char[] { ',' });
+                            string[] jhdw = st[0].Split(new char[] { ',' });
                             jhmx.jhcode =dcode;
                             jhmx.kfmc = st[4];
-                            jhmx.jhdw = asb[0];
-                            jhmx.jhdwmc = asb[1];
+                            jhmx.jhdw = jhdw[0];
+                            jhmx.jhdwmc = jhdw[1];
                             jhmx.rkdate = Convert.ToDateTime(st[1]);
                             jhmx.jhtype = st[2];
                             jhmx.ssgs = st[3];
