@@ -110,7 +110,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 TiaoJian = "";
                 if (Request.QueryString["TiaoJian"] != null)
                 {
-                    TiaoJian = LSBC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian); //条件
+                    TiaoJian = LSBC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian); //条件
                 }
                 TextBox14.Text = "HC-" + System.DateTime.Now.ToString("yyyyMMddHHmmssffff"); //出库编码
                 TextBox12.Text = "示例公司";
@@ -153,7 +153,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
         }
         public void MyDataBind2(int pidx)   //绑定出库明细数据
         {
-            MC = BC.GetModel(int.Parse(Request.QueryString["id"].ToString()));
+            MC = BC.GetModel(int.Parse(Request.QueryString["id"]));
             TextBox1.Text = MC.kpdate.ToString();
             TextBox2.Text = MC.thdw + "," + MC.thdwmc;
             DropDownList2.SelectedValue = MC.thd;  //库房
@@ -379,7 +379,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
             {
                 customers.Add(new AutoCompleteItem
                 {
-                    id = Convert.ToInt32(item.id),
+                    id = item.id,
                     label = item.khjc.ToString(),
                     value = item.id.ToString()+","+item.khjc.ToString()
                 });
@@ -390,33 +390,33 @@ namespace Maticsoft.NewProDev.Admin.ckb
         [ScriptMethod(ResponseFormat = ResponseFormat.Json)]
         public static List<AutoCompleteItem> GetContractAutoComplete(int productId)
         {
-            List<AutoCompleteItem> customers = new List<AutoCompleteItem>();
+            List<AutoCompleteItem> contracts = new List<AutoCompleteItem>();
             List<Maticsoft.Model.INJ_NewsInfo> alllist = new Maticsoft.BLL.INJ_NewsInfo().GetPageList(500000, 1, "NewsID", false, "issh = 3 and khid = " + productId + "");
             foreach (Maticsoft.Model.INJ_NewsInfo item in alllist)
             {
-                customers.Add(new AutoCompleteItem
+                contracts.Add(new AutoCompleteItem
                 {
-                    id = Convert.ToInt32(item.NewsID),
+                    id = item.NewsID,
                     label = item.htbh.ToString(),
                     value = item.htbh.ToString()
                 });
             }
-            return customers;
+            return contracts;
         }
         [WebMethod]
         [ScriptMethod(ResponseFormat = ResponseFormat.Json)]
         public static List<AutoCompleteItem> GetProducts(string prefix, string cklx) //产品实现智能搜索
         {
             prefix = SqlText(prefix);
-            List<AutoCompleteItem> customers = new List<AutoCompleteItem>();
+            List<AutoCompleteItem> products = new List<AutoCompleteItem>();
             if (cklx == "0" || cklx == "2")
             {
                 List<Maticsoft.Model.Inventory> kcblist = new Maticsoft.BLL.InventoryBll().GetPageList(500000, 1, "ID", false, "pmmc like '%" + prefix + "%' or pinji like '%" + prefix + "%' or guige like '%" + prefix + "%' or caizhi like '%" + prefix + "%'");
                 foreach (Maticsoft.Model.Inventory item in kcblist)
                 {
-                    customers.Add(new AutoCompleteItem
+                    products.Add(new AutoCompleteItem
                     {
-                        id = Convert.ToInt32(item.id),
+                        id = item.id,
                         label = "名称：" + item.pmmc.ToString() + "丨材质：" + item.caizhi.ToString() + "丨规格：" + item.guige.ToString() + "丨剩余数量" + item.shul.ToString() + "丨剩余吨位" + item.sjzl.ToString()
                     ,
                         value = item.pmmc.ToString()
@@ -428,9 +428,9 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 List<Maticsoft.Model.Product> pmlist = new Maticsoft.BLL.ProductService().GetPageList(500000, 1, "ID", false, "pmmc like '%" + prefix + "%' or pymc like '%" + prefix + "%' or guige like '%" + prefix + "%' or caizhi like '%" + prefix + "%'");
                 foreach (Maticsoft.Model.Product item in pmlist)
                 {
-                    customers.Add(new AutoCompleteItem
+                    products.Add(new AutoCompleteItem
                     {
-                        id = Convert.ToInt32(item.id),
+                        id = item.id,
                         label = "名称：" + item.pmmc.ToString() + "丨材质：" + item.caizhi.ToString() + "丨规格：" + item.guige.ToString()
                     ,
                         value = item.pmmc.ToString()
@@ -438,7 +438,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 }
             }
 
-            return customers;
+            return products;
         }
         #endregion
 
@@ -617,11 +617,11 @@ namespace Maticsoft.NewProDev.Admin.ckb
                         {
                             if (str[26] == "edit")
                             {
-                                string[] xsdid = str[1].Split(',');
+                                string[] thdw = str[1].Split(',');
                                 MC = BC.GetModel(int.Parse(str[27]));
                                 MC.kpdate = Convert.ToDateTime(str[0]);  //开票日期
-                                MC.thdw = xsdid[0];  //提货单位
-                                MC.thdwmc = xsdid[1];  //提货单位
+                                MC.thdw = thdw[0];  //提货单位
+                                MC.thdwmc = thdw[1];  //提货单位
                                 MC.thd = str[2];  //库房
                                 MC.htcode = str[3];  //合同编码
                                 MC.xsd = str[4];  //销售对  
@@ -656,10 +656,10 @@ namespace Maticsoft.NewProDev.Admin.ckb
                             }
                             else
                             {
-                                string[] xsdid = str[1].Split(',');
+                                string[] thdw = str[1].Split(',');
                                 MC.kpdate = Convert.ToDateTime(str[0]);  //开票日期
-                                MC.thdw = xsdid[0];  //提货单位
-                                MC.thdwmc = xsdid[1];  //提货单位
+                                MC.thdw = thdw[0];  //提货单位
+                                MC.thdwmc = thdw[1];  //提货单位
                                 MC.thd = str[2];  //库房
                                 MC.htcode = str[3];  //合同编码
                                 MC.xsd = str[4];  //销售对  
@@ -703,11 +703,11 @@ namespace Maticsoft.NewProDev.Admin.ckb
                             double jine = 0;
                             if (!string.IsNullOrEmpty(item.RecordId))
                             {
-                                string[] xsdid = str[1].Split(',');
+                                string[] thdw = str[1].Split(',');
                                 MXMC = MXBC.GetModel(int.Parse(item.RecordId));
                                 MXMC.fkfs = str[9];  //付款方式
-                                MXMC.thdw = xsdid[0];  //提货单位
-                                MXMC.thdwmc = xsdid[1];  //提货单位
+                                MXMC.thdw = thdw[0];  //提货单位
+                                MXMC.thdwmc = thdw[1];  //提货单位
                                 MXMC.thd = str[2];  //库房
                                 MXMC.htcode = str[3];  //合同编码
                                 MXMC.ssgs = str[22];  //子公司
@@ -821,12 +821,12 @@ namespace Maticsoft.NewProDev.Admin.ckb
                             }
                             else
                             {
-                                string[] xsdid = str[1].Split(',');
+                                string[] thdw = str[1].Split(',');
                                 MXMC.ckcode = ckcode;  //出库编码
                                 MXMC.ddid = 0;
                                 MXMC.fkfs = str[9];  //付款方式
-                                MXMC.thdw = xsdid[0];  //提货单位
-                                MXMC.thdwmc = xsdid[1];  //提货单位
+                                MXMC.thdw = thdw[0];  //提货单位
+                                MXMC.thdwmc = thdw[1];  //提货单位
                                 MXMC.thd = str[2];
                                 MXMC.htcode = str[3];  //合同编码
                                 MXMC.ssgs = str[22];  //子公司
@@ -995,12 +995,12 @@ namespace Maticsoft.NewProDev.Admin.ckb
                         }
                         else   //增加明细项
                         {
-                            string[] xsdid = str[1].Split(',');
+                            string[] thdw = str[1].Split(',');
                             MXMC.ckcode = ckcode;  //出库编码
                             MXMC.ddid = 0;
                             MXMC.fkfs = str[9];  //付款方式
-                            MXMC.thdw = xsdid[0];  //提货单位
-                            MXMC.thdwmc = xsdid[1];  //提货单位
+                            MXMC.thdw = thdw[0];  //提货单位
+                            MXMC.thdwmc = thdw[1];  //提货单位
                             MXMC.thd = str[2];
                             MXMC.ssgs = str[22];  //子公司
                             MXMC.htcode = str[3];  //合同编码
