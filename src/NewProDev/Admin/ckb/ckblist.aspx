@@ -32,7 +32,7 @@
                 <asp:TemplateField HeaderText="库房"><ItemTemplate><%# Getthd() %></ItemTemplate></asp:TemplateField>
                 <asp:BoundField DataField="htcode" HeaderText="合同编码" />
                 <asp:TemplateField HeaderText="销售对"><ItemTemplate><%# GetSalesName() %></ItemTemplate></asp:TemplateField>
-                <asp:TemplateField HeaderText="欠款部门"><ItemTemplate><%# GetSalesCode() %></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="欠款部门"><ItemTemplate><%# GetDebtDeptName() %></ItemTemplate></asp:TemplateField>
                 <asp:TemplateField HeaderText="付款方式"><ItemTemplate><%# GetPaymentMethod() %></ItemTemplate></asp:TemplateField>
                 <asp:TemplateField HeaderText="出库类型"><ItemTemplate><%# Getckfs() %></ItemTemplate></asp:TemplateField>
                 <asp:TemplateField HeaderText="提货方式"><ItemTemplate><%# Getthfs() %></ItemTemplate></asp:TemplateField>

@@ -51,7 +51,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 #region 初始化
                 TiaoJian = "isdel=0 ";
                 if (Request.QueryString["TiaoJian"]!=null)
-                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 DropLoadSet2();
                 MyDataBind(1);
                 #endregion
@@ -91,27 +91,27 @@ namespace Maticsoft.NewProDev.Admin.ckb
             }
             return xsdmc;
         }
-        public string GetSalesCode()
+        public string GetDebtDeptName()
         {
-            string xsd = Eval("qqbm").ToString();
-            string xsdmc = "";
-            if (!string.IsNullOrEmpty(xsd) && XSBC.GetCount("id=" + xsd) > 0)  //销售对、欠款部门可不选
+            string qqbm = Eval("qqbm").ToString();
+            string qqbmmc = "";
+            if (!string.IsNullOrEmpty(qqbm) && XSBC.GetCount("id=" + qqbm) > 0)  //销售对、欠款部门可不选
             {
-                XSMC = XSBC.GetModel(int.Parse(xsd));
-                xsdmc = XSMC.xsbm;
+                XSMC = XSBC.GetModel(int.Parse(qqbm));
+                qqbmmc = XSMC.xsbm;
             }
-            return xsdmc;
+            return qqbmmc;
         }
         public string GetPaymentMethod()
         {
-            string xsd = Eval("fkfs").ToString();
-            string xsdmc = "";
-            if (FSBC.GetCount("id=" + xsd) > 0)
+            string fkfs = Eval("fkfs").ToString();
+            string fkfsm = "";
+            if (FSBC.GetCount("id=" + fkfs) > 0)
             {
-                FSMC = FSBC.GetModel(int.Parse(xsd));
-                xsdmc = FSMC.fkfsm;
+                FSMC = FSBC.GetModel(int.Parse(fkfs));
+                fkfsm = FSMC.fkfsm;
             }
-            return xsdmc;
+            return fkfsm;
         }
         public string Getckfs()
         {
