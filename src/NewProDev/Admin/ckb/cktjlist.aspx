@@ -44,7 +44,7 @@
                 <ItemTemplate>
                     <tr>
                         <td><%# Eval("ckcode") %></td><td><%# Eval("ckdate", "{0:yyyy-MM-dd}") %></td><td><%# GetCustomerName() %></td><td><%# GetWarehouseName() %></td>
-                        <td><%# GetSalesName() %></td><td><%# GetBatchDate() %></td><td><%# Getthfs() %></td><td><%# Getjhtype() %></td>
+                        <td><%# GetSalesName() %></td><td><%# GetPriceDate() %></td><td><%# Getthfs() %></td><td><%# Getthzt() %></td>
                         <td><%# Eval("pmmc") %></td><td><%# Eval("guige") %></td><td><%# Eval("caizhi") %></td><td><%# Eval("danw") %></td>
                         <td><asp:Label ID="lblShul" runat="server" Text='<%# Eval("shul") %>' /></td>
                         <td><asp:Label ID="lblXsdw" runat="server" Text='<%# Eval("xsdw") %>' /></td>

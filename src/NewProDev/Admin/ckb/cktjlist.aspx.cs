@@ -43,7 +43,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 #region 初始化
                 TiaoJian = "isdel=0";
                 if (Request.QueryString["TiaoJian"] != null)
-                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
 
                 TextBox2.Text = DateTime.Now.ToString("yyyy-MM-dd");
                 TextBox1.Text = DateTime.Now.ToString("yyyy-MM-dd");
@@ -114,7 +114,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
             }
             return khmc;
         }
-        public string GetBatchDate()
+        public string GetPriceDate()
         {
             string jgbrq = "0";
             string jgbrqmc = "";
@@ -187,7 +187,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
             }
             return kfmc;
         }
-        public string Getjhtype()
+        public string Getthzt()
         {
             string html = "";
             string jlzt = Eval("thzt").ToString();
@@ -207,17 +207,17 @@ namespace Maticsoft.NewProDev.Admin.ckb
         }
         public string GetSalesName()
         {
-            string thd = Eval("xsd").ToString();
-            string kfmc = "";
-            if (!string.IsNullOrEmpty(thd))
+            string xsd = Eval("xsd").ToString();
+            string xsdmc = "";
+            if (!string.IsNullOrEmpty(xsd))
             {
-                if (XSBC.GetCount("id=" + thd) > 0)
+                if (XSBC.GetCount("id=" + xsd) > 0)
                 {
-                    XSMC = XSBC.GetModel(int.Parse(thd));
-                    kfmc = XSMC.xsbm;
+                    XSMC = XSBC.GetModel(int.Parse(xsd));
+                    xsdmc = XSMC.xsbm;
                 }
             }
-            return kfmc;
+            return xsdmc;
         }
         public void DropLoadSet4()
         {
@@ -285,14 +285,14 @@ namespace Maticsoft.NewProDev.Admin.ckb
         }
         protected string GetTotal(string objName)
         {
-            Label ll;
-            double sUse = 0;
+            Label tb;
+            double Total = 0;
             for (int i = 0; i < repeater.Items.Count; i++)
             {
-                ll = (Label)repeater.Items[i].FindControl(objName);
-                sUse += Convert.ToDouble(ll.Text);
+                tb = (Label)repeater.Items[i].FindControl(objName);
+                Total += Convert.ToDouble(tb.Text);
             }
-            return sUse.ToString();
+            return Total.ToString();
         }
         protected void btnSaveClass0_Click(object sender, EventArgs e)
         {
