@@ -96,8 +96,8 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 KHMC=KHBC.GetModel(int.Parse(CustomerId));
                 CustomerImage = KHMC.upimg;
 
-                List<Maticsoft.Model.CheckoutModel> timeList = CKBC.GetPageList(20, 1, "id", false, "ckcode ='" + DDMC.ckcode + "' and isdel=0");
-                this.repeater.DataSource = timeList;
+                List<Maticsoft.Model.CheckoutModel> mxlist = CKBC.GetPageList(20, 1, "id", false, "ckcode ='" + DDMC.ckcode + "' and isdel=0");
+                this.repeater.DataSource = mxlist;
                 this.repeater.DataBind();
 
             }
@@ -105,36 +105,36 @@ namespace Maticsoft.NewProDev.Admin.ckb
         /// <summary>
         /// 绑定合计属性
         /// </summary>
-        /// <param name="str1"></param>
+        /// <param name="column"></param>
         /// <returns></returns>
-        public string GetTotalsText(string str1)
+        public string GetTotalsText(string column)
         {
             string id = Request["id"];
             DDMC = DDBC.GetModel(int.Parse(id));
             double shulhj = 0;
             double zhonglhj = 0;
-            double pingcchj=0;
+            double jinehj=0;
          
-                List<Maticsoft.Model.CheckoutModel> zclist = new Maticsoft.BLL.CheckoutBll().GetPageList(1000, 1, "ID", false, "ckcode = '" + DDMC.ckcode + "' and isdel=0 ");
-                foreach (var v in zclist.ToList())
+                List<Maticsoft.Model.CheckoutModel> mxlist = new Maticsoft.BLL.CheckoutBll().GetPageList(1000, 1, "ID", false, "ckcode = '" + DDMC.ckcode + "' and isdel=0 ");
+                foreach (var v in mxlist)
                 {
                     shulhj += v.shul;
                     zhonglhj += v.xsdw;
-                    pingcchj += v.hjje;
+                    jinehj += v.hjje;
                 }
             
             string hj = "";
-            if(str1=="1")
+            if(column=="1")
             {
                 hj = shulhj.ToString("0.00");
             }
-            else if(str1=="2")
+            else if(column=="2")
             {
                 hj =zhonglhj.ToString("0.0000");
             }
             else
             {
-                hj =pingcchj.ToString("0.00");
+                hj =jinehj.ToString("0.00");
             }
 
             return hj;
@@ -147,11 +147,11 @@ namespace Maticsoft.NewProDev.Admin.ckb
         public string getchandi()
         {
             string hj = "";
-            string guige = this.Eval("pmbm").ToString();
-            List<Maticsoft.Model.Product> zclist = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + guige + "'");
-            if (zclist.Count > 0)
+            string pmbm = this.Eval("pmbm").ToString();
+            List<Maticsoft.Model.Product> pmlist = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm + "'");
+            if (pmlist.Count > 0)
             {
-                hj = zclist[0].chandi;
+                hj = pmlist[0].chandi;
             }
             return hj;
 
@@ -163,11 +163,11 @@ namespace Maticsoft.NewProDev.Admin.ckb
         public string GetWeighingModeText()
         {
             string hj = "";
-            string guige = this.Eval("pmbm").ToString();
-            List<Maticsoft.Model.Product> zclist = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + guige + "'");
-            if (zclist.Count > 0)
+            string pmbm = this.Eval("pmbm").ToString();
+            List<Maticsoft.Model.Product> pmlist = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm + "'");
+            if (pmlist.Count > 0)
             {
-                hj = zclist[0].bucshux;
+                hj = pmlist[0].bucshux;
             }
             if(hj=="0")
             {
@@ -189,44 +189,43 @@ namespace Maticsoft.NewProDev.Admin.ckb
         public string Getthfs(string thfs)
         {
             string thfsmc = "";
-            string gethfs =thfs;
-            if (gethfs == "1")
+            if (thfs == "1")
             {
                 thfsmc = "GC自提";
             }
-            else if (gethfs == "2")
+            else if (thfs == "2")
             {
                 thfsmc = "KH自提";
             }
-            else if (gethfs == "3")
+            else if (thfs == "3")
             {
                 thfsmc = "直发";
             }
-            else if (gethfs == "4")
+            else if (thfs == "4")
             {
                 thfsmc = "直发工地";
             }
-            else if (gethfs == "5")
+            else if (thfs == "5")
             {
                 thfsmc = "自提工地";
             }
-            else if (gethfs == "6")
+            else if (thfs == "6")
             {
                 thfsmc = "划库销售";
             }
-            else if (gethfs == "7")
+            else if (thfs == "7")
             {
                 thfsmc = "布库";
             }
-            else if (gethfs == "8")
+            else if (thfs == "8")
             {
                 thfsmc = "回炉";
             }
-            else if (gethfs == "9")
+            else if (thfs == "9")
             {
                 thfsmc = "划库";
             }
-            else if (gethfs == "10")
+            else if (thfs == "10")
             {
                 thfsmc = "其他";
             }
@@ -266,27 +265,27 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 result += "元";
             }
 
-            int integerDecimal = decimalPart / 10;
-            int decimalDigits = decimalPart % 10;
+            int jiaoDigit = decimalPart / 10;
+            int fenDigit = decimalPart % 10;
 
-            if (integerDecimal == 0 && decimalDigits == 0)
+            if (jiaoDigit == 0 && fenDigit == 0)
             {
                 result += "整";
             }
             else
             {
-                if (integerDecimal != 0)
+                if (jiaoDigit != 0)
                 {
-                    result += GetChineseNumber(integerDecimal) + "角";
+                    result += GetChineseNumber(jiaoDigit) + "角";
                 }
                 else if (integerPart != 0)
                 {
                     result += "零";
                 }
 
-                if (decimalDigits != 0)
+                if (fenDigit != 0)
                 {
-                    result += GetChineseNumber(decimalDigits) + "分";
+                    result += GetChineseNumber(fenDigit) + "分";
                 }
             }
 
