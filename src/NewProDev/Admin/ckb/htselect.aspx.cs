@@ -14,16 +14,16 @@ namespace Maticsoft.NewProDev.Admin.ckb {
         protected void Page_Load(object sender , EventArgs e) {
             // 调取后台数据库
             if (!IsPostBack) {
-                string[] sArray = Request["thdwmc"].Split(','); ;
+                string[] thdw = Request["thdwmc"].Split(',');
                 int khid;
-                int.TryParse(sArray[0], out khid);
+                int.TryParse(thdw[0], out khid);
                 TiaoJian = "khid = " + khid;
 
                 //当客户从一个页面跳转到当前页面时，转入一个搜索条件
                 if (Request.QueryString["TiaoJian"] != null)
                 {
                     //URL编码和解码UrlEncode和UrlDecode
-                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
                 //绑定列表
                 MyDataBind(1);
