@@ -43,8 +43,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
         public void EditAction()
         {
             MC = BC.GetModel(int.Parse(Request["id"]));
-            string name = MC.thdw;
-            LSMC = LSBC.GetModel(int.Parse(name));
+            LSMC = LSBC.GetModel(int.Parse(MC.thdw));
             CustomerType = LSMC.sxlx;
             UnitName = MC.thdwmc;
             ycode=MC.ycode;
@@ -66,13 +65,13 @@ namespace Maticsoft.NewProDev.Admin.ckb
             if (!string.IsNullOrEmpty(Request["id"]))
             {
                 string id = Request.QueryString["id"];
-                MC = BC.GetModel(int.Parse(id.ToString()));
+                MC = BC.GetModel(int.Parse(id));
                 ckcode = MC.ckcode;
                 double slheji = 0;
                 List<Maticsoft.Model.CheckoutModel> slist = MXBC.GetPageList(10000, 1, "id", true, "ckcode = '" + MC.ckcode + "' and isdel=0");
                 if (slist.Count > 0)
                 {
-                    foreach (var v in slist.ToList())
+                    foreach (var v in slist)
                     {
                         slheji = slheji + v.shul;
                     }
@@ -91,13 +90,13 @@ namespace Maticsoft.NewProDev.Admin.ckb
             if (!string.IsNullOrEmpty(Request["id"]))
             {
                 string id = Request.QueryString["id"];
-                MC = BC.GetModel(int.Parse(id.ToString()));
+                MC = BC.GetModel(int.Parse(id));
                 ckcode = MC.ckcode;
                 double zhonglheji = 0;
                 List<Maticsoft.Model.CheckoutModel> slist = MXBC.GetPageList(10000, 1, "id", true, "ckcode = '" + MC.ckcode + "' and isdel=0");
                 if (slist.Count > 0)
                 {
-                    foreach (var v in slist.ToList())
+                    foreach (var v in slist)
                     {
                         zhonglheji = zhonglheji + v.xsdw;
                     }
@@ -116,19 +115,19 @@ namespace Maticsoft.NewProDev.Admin.ckb
             if (!string.IsNullOrEmpty(Request["id"]))
             {
                 string id = Request.QueryString["id"];
-                MC = BC.GetModel(int.Parse(id.ToString()));
+                MC = BC.GetModel(int.Parse(id));
                 ckcode = MC.ckcode;
-                double pingcchj = 0;
+                double jineheji = 0;
                 List<Maticsoft.Model.CheckoutModel> slist = MXBC.GetPageList(10000, 1, "id", true, "ckcode = '" + MC.ckcode + "' and isdel=0");
                 if (slist.Count > 0)
                 {
-                    foreach (var v in slist.ToList())
+                    foreach (var v in slist)
                     {
-                        pingcchj = pingcchj + v.hjje;
+                        jineheji = jineheji + v.hjje;
 
                     }
                 }
-                pjheji = pingcchj.ToString("0.00");
+                pjheji = jineheji.ToString("0.00");
             }
             return pjheji;
         }
