@@ -37,7 +37,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 if (Request.QueryString["TiaoJian"] != null)
                 {
                     //URL编码和解码UrlEncode和UrlDecode
-                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
                 //绑定列表
                 if (cklx == "0" || cklx=="2")
@@ -156,18 +156,18 @@ namespace Maticsoft.NewProDev.Admin.ckb
         public string GetshulByLx()
         {
             string cklx = Request["cklx"];
-            string cpcode = "";
+            string shul = "";
             if (cklx == "0" ||cklx=="2")
             {
                 string id = this.Eval("id").ToString();
                 MC = BC.GetModel(int.Parse(id));
-                cpcode = MC.shul.ToString("0.00");
+                shul = MC.shul.ToString("0.00");
             }
             else
             {
-                cpcode = "0";
+                shul = "0";
             }
-            return cpcode;
+            return shul;
         }
         /// <summary>
         /// 计算不同的列表总重
@@ -176,18 +176,18 @@ namespace Maticsoft.NewProDev.Admin.ckb
         public string GetshulByZl()
         {
             string cklx = Request["cklx"];
-            string cpcode = "";
+            string sjzl = "";
             if (cklx == "0" || cklx == "2")
             {
                 string id = this.Eval("id").ToString();
                 MC = BC.GetModel(int.Parse(id));
-                cpcode = MC.sjzl.ToString("0.0000");
+                sjzl = MC.sjzl.ToString("0.0000");
             }
             else
             {
-                cpcode = "0";
+                sjzl = "0";
             }
-            return cpcode;
+            return sjzl;
         }
         /// <summary>
         /// 计算添加的图纸厂品的重量
@@ -195,14 +195,14 @@ namespace Maticsoft.NewProDev.Admin.ckb
         /// <returns></returns>
         public string GetWeightByCode(string pmbm)
         {
-            double cpcode = 0;
+            double zl = 0;
             List<Maticsoft.Model.Product> listsup = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm + "'");
             if (listsup.Count > 0)
             {
-                cpcode = listsup[0].meijianzhongl;
+                zl = listsup[0].meijianzhongl;
             }
 
-            return cpcode.ToString("0.0000");
+            return zl.ToString("0.0000");
         }
         /// <summary>
         /// 计算添加的图纸厂品的平均长
@@ -210,14 +210,14 @@ namespace Maticsoft.NewProDev.Admin.ckb
         /// <returns></returns>
         public string GetGradeByCode(string pmbm)
         {
-            string cpcode = "";
+            string pj = "";
             List<Maticsoft.Model.Product> listsup = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm + "'");
             if (listsup.Count > 0)
             {
-                cpcode = listsup[0].pinjism;
+                pj = listsup[0].pinjism;
             }
 
-            return cpcode;
+            return pj;
         }
         /// <summary>
         /// 计算物资信息的价格
@@ -225,7 +225,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
         /// <returns></returns>
         public double GetSalesPrice()
         {
-            double cpcode = 0;
+            double danj = 0;
             string jgsm = Request["jgsm"];
             string jgbcode = (Request["jgbcode"] ?? "").Replace("'", "''");
             string htcode = (Request["htcode"] ?? "").Replace("'", "''");
@@ -234,11 +234,11 @@ namespace Maticsoft.NewProDev.Admin.ckb
             {
                 if (jgsm == "网价")
                 {
-                    cpcode = jglist[0].wj;
+                    danj = jglist[0].wj;
                 }
                 else
                 {
-                    cpcode = jglist[0].jsj;
+                    danj = jglist[0].jsj;
                 }
             }
             List<Maticsoft.Model.ContractAttachment> htlist = new Maticsoft.BLL.ContractAttachment().GetPageList(1, 1, "ID", false, "htbh='" + htcode + "' and  ggmc='" + this.Eval("pmmc").ToString() + "' and ggxh='" + this.Eval("guige").ToString() + "' and cz ='" + this.Eval("caizhi").ToString() + "'");
@@ -247,10 +247,10 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 double htdj;
                 if (double.TryParse(htlist[0].dj, out htdj) && htdj != 0)
                 {
-                    cpcode = htdj;
+                    danj = htdj;
                 }
             }   
-            return cpcode;
+            return danj;
         }
     }
 }
