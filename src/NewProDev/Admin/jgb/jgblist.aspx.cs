@@ -34,16 +34,16 @@ namespace Maticsoft.NewProDev.Admin.jgb
         {
             get
             {
-                object _hobby = (object)ViewState["UseThingsTiaoJian"];
-                if (_hobby == null)
+                object saved = ViewState["UseThingsTiaoJian"];
+                if (saved == null)
                 {
                     return "";
                 }
-                return _hobby.ToString();
+                return saved.ToString();
             }
             set
             {
-                ViewState["UseThingsTiaoJian"] = (object)value;
+                ViewState["UseThingsTiaoJian"] = value;
             }
         }
         #endregion
@@ -171,11 +171,11 @@ namespace Maticsoft.NewProDev.Admin.jgb
         #region 操作
         public string CaoZuo()
         {
-            string cz = Eval("id").ToString();
+            string id = Eval("id").ToString();
             string str = "";
             if (BCLS.GetCount("") > 0)
             {
-                str = str + "<input type='checkbox' name='ppdelid' value=" + cz + " onClick=\"checkItem(this, 'blogall')\">";}
+                str = str + "<input type='checkbox' name='ppdelid' value=" + id + " onClick=\"checkItem(this, 'blogall')\">";}
             else{str = "还没有信息！";}return str;
         }
         #endregion
@@ -278,12 +278,12 @@ namespace Maticsoft.NewProDev.Admin.jgb
                 {
                     MessageBox.Show("请选择记录!");return;
                 }
-                string[] strArray = ppdelid.Split(',');string strbm = DateTime.Parse(TextBox11.Text).ToString("yyyyMMddHHmmssfff");
+                string[] strArray = ppdelid.Split(',');string rqbm = DateTime.Parse(TextBox11.Text).ToString("yyyyMMddHHmmssfff");
                 Session["TextBox11"] = TextBox11.Text;
                 for (int i = 0; i < strArray.Length; i++)
                 {
                     MCLS = BCLS.GetModel(int.Parse(strArray[i]));
-                    MCLS.rqbm = strbm; //执行日期编码
+                    MCLS.rqbm = rqbm; //执行日期编码
                     BCLS.Updatezxrq(MCLS);
                 }
             }catch (Exception ep){MessageBox.Show(ep.Message);}
@@ -332,18 +332,18 @@ namespace Maticsoft.NewProDev.Admin.jgb
             GridView1.DataBind();
         }
         public void DropLoadSet1()
-        {DropDownList1.DataTextField = "qymc";DropDownList1.DataValueField = "qymc";DropDownList1.DataSource = Getnewtypestr();DropDownList1.DataBind();ListItem fileT = new ListItem(); fileT.Text = "请选择"; fileT.Value = "";DropDownList1.Items.Add(fileT);DropDownList1.SelectedIndex = DropDownList1.Items.Count - 1;}
+        {DropDownList1.DataTextField = "qymc";DropDownList1.DataValueField = "qymc";DropDownList1.DataSource = Getnewtypestr();DropDownList1.DataBind();ListItem item = new ListItem(); item.Text = "请选择"; item.Value = "";DropDownList1.Items.Add(item);DropDownList1.SelectedIndex = DropDownList1.Items.Count - 1;}
         //下拉框
         public void DropLoadSet2()
-        {DropDownList3.DataTextField = "rqbmc";DropDownList3.DataValueField = "rqbm";DropDownList3.DataSource = GetJgBm();DropDownList3.DataBind();ListItem fileT = new ListItem();fileT.Text = "请选择";fileT.Value = "";DropDownList3.Items.Add(fileT);DropDownList3.SelectedIndex = DropDownList3.Items.Count - 1;}
+        {DropDownList3.DataTextField = "rqbmc";DropDownList3.DataValueField = "rqbm";DropDownList3.DataSource = GetJgBm();DropDownList3.DataBind();ListItem item = new ListItem();item.Text = "请选择";item.Value = "";DropDownList3.Items.Add(item);DropDownList3.SelectedIndex = DropDownList3.Items.Count - 1;}
         //获取区域
         public static List<Region> Getnewtypestr()
-        {RegionService bbcls = new RegionService();List<Region> all = new List<Region>();List<Region> bbcls1 = bbcls.GetPageList(100, 1, "id", true, "");
-            foreach (Region da in bbcls1){all.Add(da);}return all;}
+        {RegionService bll = new RegionService();List<Region> all = new List<Region>();List<Region> list = bll.GetPageList(100, 1, "id", true, "");
+            foreach (Region item in list){all.Add(item);}return all;}
 
         public static List<PriceBookCode> GetJgBm()
-        {PriceBookCodeService bbcls = new PriceBookCodeService();List<PriceBookCode> all = new List<PriceBookCode>();List<PriceBookCode> bbcls1 = bbcls.GetPageList(100, 1, "id", false, "");
-            foreach (PriceBookCode da in bbcls1){all.Add(da);}return all;}
+        {PriceBookCodeService bll = new PriceBookCodeService();List<PriceBookCode> all = new List<PriceBookCode>();List<PriceBookCode> list = bll.GetPageList(100, 1, "id", false, "");
+            foreach (PriceBookCode item in list){all.Add(item);}return all;}
 
         protected void Button7_Click(object sender, EventArgs e)//修改库存
         {            
@@ -391,7 +391,7 @@ namespace Maticsoft.NewProDev.Admin.jgb
                         TextBox kcp = (TextBox)GridView1.Rows[i].FindControl("kc");
                         TextBox bdsmp = (TextBox)GridView1.Rows[i].FindControl("bdsm");
                         MC = BC.GetModel(int.Parse(pidp.Text));
-                        MC.rqbm = rqbmp.Text.ToString();
+                        MC.rqbm = rqbmp.Text;
                         MC.rq = System.DateTime.Now.Date;
                         MC.chandi = "";
                         MC.pymc = pymcp.Text;
@@ -524,9 +524,9 @@ namespace Maticsoft.NewProDev.Admin.jgb
             else
             {
                 BCLS.DeleteAll(0);
-                string str = DropDownList3.SelectedValue;
-                Session["mobanstr"] = str;
-                TiaoJian = "rqbm = '" + SqlText(str) + "'";
+                string moban = DropDownList3.SelectedValue;
+                Session["mobanstr"] = moban;
+                TiaoJian = "rqbm = '" + SqlText(moban) + "'";
                 List<PriceBook> _resultList = new PriceBookService().GetPageList(100, 1, "id", true, TiaoJian);
                 if (_resultList.Count > 0)
                 {
