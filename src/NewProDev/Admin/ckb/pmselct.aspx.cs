@@ -73,17 +73,17 @@ namespace Maticsoft.NewProDev.Admin.ckb
 //绑定数据
         {
             //调用自定义存储过程，实现分页
-            List<Maticsoft.Model.Inventory> listsup = BC.GetPageList(40, pidx, "id", false, TiaoJian);
+            List<Maticsoft.Model.Inventory> kcblist = BC.GetPageList(40, pidx, "id", false, TiaoJian);
             //绑定数据源
-            GridView1.DataSource = listsup;
+            GridView1.DataSource = kcblist;
             GridView1.DataBind();
         }
         //绑定列表
         public void MyDataBind1(int pidx)
         //绑定数据
         {
-            List<Maticsoft.Model.Product> listsup = WHBC.GetPageList(40, pidx, "id", false, "");
-            GridView1.DataSource = listsup;
+            List<Maticsoft.Model.Product> pmlist = WHBC.GetPageList(40, pidx, "id", false, "");
+            GridView1.DataSource = pmlist;
             GridView1.DataBind();
         }
         /// <summary>
@@ -118,16 +118,16 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 if (cklx == "0" || cklx=="2")
                 {
                     TiaoJian = "kfmc = '" + (Request["thd"] ?? "").Replace("'", "''") + "' " + " and (pmmc like '%" + keyword + "%' or pinji like '%" + keyword + "%' or guige like '%" + keyword + "%' or caizhi like '%" + keyword + "%')";
-                    List<Maticsoft.Model.Inventory> listsup = BC.GetPageList(20, 1, "id", false, TiaoJian);
-                    GridView1.DataSource = listsup;
+                    List<Maticsoft.Model.Inventory> kcblist = BC.GetPageList(20, 1, "id", false, TiaoJian);
+                    GridView1.DataSource = kcblist;
                     GridView1.DataBind();
                 }
                 else
                 {
                     TiaoJian = "isdel=0 ";
                     TiaoJian = TiaoJian + " and (pmmc like '%" + keyword + "%' or pymc like '%" + keyword + "%' or guige like '%" + keyword + "%' or caizhi like '%" + keyword + "%')";
-                    List<Maticsoft.Model.Product> listsup = WHBC.GetPageList(20, 1, "id", false, TiaoJian);
-                    GridView1.DataSource = listsup;
+                    List<Maticsoft.Model.Product> pmlist = WHBC.GetPageList(20, 1, "id", false, TiaoJian);
+                    GridView1.DataSource = pmlist;
                     GridView1.DataBind();
                 }
             }
@@ -135,15 +135,15 @@ namespace Maticsoft.NewProDev.Admin.ckb
             {
                 if (cklx == "0" || cklx=="2")
                 {
-                    List<Maticsoft.Model.Inventory> listsup = BC.GetPageList(20, 1, "id", false, TiaoJian);
-                    GridView1.DataSource = listsup;
+                    List<Maticsoft.Model.Inventory> kcblist = BC.GetPageList(20, 1, "id", false, TiaoJian);
+                    GridView1.DataSource = kcblist;
                     GridView1.DataBind();
                 }
                 else
                 {
                     TiaoJian = "isdel=0 ";
-                    List<Maticsoft.Model.Product> listsup = WHBC.GetPageList(20, 1, "id", false, TiaoJian);
-                    GridView1.DataSource = listsup;
+                    List<Maticsoft.Model.Product> pmlist = WHBC.GetPageList(20, 1, "id", false, TiaoJian);
+                    GridView1.DataSource = pmlist;
                     GridView1.DataBind();
                 }
             }
@@ -196,10 +196,10 @@ namespace Maticsoft.NewProDev.Admin.ckb
         public string GetWeightByCode(string pmbm)
         {
             double zl = 0;
-            List<Maticsoft.Model.Product> listsup = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm + "'");
-            if (listsup.Count > 0)
+            List<Maticsoft.Model.Product> pmlist = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm + "'");
+            if (pmlist.Count > 0)
             {
-                zl = listsup[0].meijianzhongl;
+                zl = pmlist[0].meijianzhongl;
             }
 
             return zl.ToString("0.0000");
@@ -211,10 +211,10 @@ namespace Maticsoft.NewProDev.Admin.ckb
         public string GetGradeByCode(string pmbm)
         {
             string pj = "";
-            List<Maticsoft.Model.Product> listsup = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm + "'");
-            if (listsup.Count > 0)
+            List<Maticsoft.Model.Product> pmlist = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm + "'");
+            if (pmlist.Count > 0)
             {
-                pj = listsup[0].pinjism;
+                pj = pmlist[0].pinjism;
             }
 
             return pj;
