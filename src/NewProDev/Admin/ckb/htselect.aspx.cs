@@ -59,9 +59,9 @@ namespace Maticsoft.NewProDev.Admin.ckb {
         //绑定列表
         public void MyDataBind(int pidx) {
             //调用自定义存储过程，实现分页
-            List<Maticsoft.Model.INJ_NewsInfo> listsup = BC.GetPageList(40, pidx, "NewsID", true, TiaoJian);
+            List<Maticsoft.Model.INJ_NewsInfo> contracts = BC.GetPageList(40, pidx, "NewsID", true, TiaoJian);
             //绑定数据源
-            GridView1.DataSource = listsup;
+            GridView1.DataSource = contracts;
             GridView1.DataBind();
         }
 
