@@ -1029,9 +1029,8 @@ namespace Maticsoft.NewProDev.Admin.jhb
         #region 按钮点击
         protected void Button1_Click1(object sender, EventArgs e)
         {
-            string prid = pid.Text;
            
-            Response.Redirect("StockInPrintPage.aspx" + "?id=" + prid + "");
+            Response.Redirect("StockInPrintPage.aspx?id=" + pid.Text);
         }
         #endregion
     }
