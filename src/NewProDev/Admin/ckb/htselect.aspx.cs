@@ -14,16 +14,16 @@ namespace Maticsoft.NewProDev.Admin.ckb {
         protected void Page_Load(object sender , EventArgs e) {
             // 调取后台数据库
             if (!IsPostBack) {
-                string[] sArray = Request["thdwmc"].Split(','); ;
+                string[] thdw = Request["thdwmc"].Split(',');
                 int khid;
-                int.TryParse(sArray[0], out khid);
+                int.TryParse(thdw[0], out khid);
                 TiaoJian = "khid = " + khid;
 
                 //当客户从一个页面跳转到当前页面时，转入一个搜索条件
                 if (Request.QueryString["TiaoJian"] != null)
                 {
                     //URL编码和解码UrlEncode和UrlDecode
-                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
                 //绑定列表
                 MyDataBind(1);
@@ -59,9 +59,9 @@ namespace Maticsoft.NewProDev.Admin.ckb {
         //绑定列表
         public void MyDataBind(int pidx) {
             //调用自定义存储过程，实现分页
-            List<Maticsoft.Model.INJ_NewsInfo> listsup = BC.GetPageList(40, pidx, "NewsID", true, TiaoJian);
+            List<Maticsoft.Model.INJ_NewsInfo> contracts = BC.GetPageList(40, pidx, "NewsID", true, TiaoJian);
             //绑定数据源
-            GridView1.DataSource = listsup;
+            GridView1.DataSource = contracts;
             GridView1.DataBind();
         }
 

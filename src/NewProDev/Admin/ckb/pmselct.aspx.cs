@@ -37,7 +37,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 if (Request.QueryString["TiaoJian"] != null)
                 {
                     //URL编码和解码UrlEncode和UrlDecode
-                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"].ToString()), TiaoJian);
+                    TiaoJian = BC.SafeWhere(Server.UrlDecode(Request.QueryString["TiaoJian"]), TiaoJian);
                 }
                 //绑定列表
                 if (cklx == "0" || cklx=="2")
@@ -73,17 +73,17 @@ namespace Maticsoft.NewProDev.Admin.ckb
 //绑定数据
         {
             //调用自定义存储过程，实现分页
-            List<Maticsoft.Model.Inventory> listsup = BC.GetPageList(40, pidx, "id", false, TiaoJian);
+            List<Maticsoft.Model.Inventory> kcblist = BC.GetPageList(40, pidx, "id", false, TiaoJian);
             //绑定数据源
-            GridView1.DataSource = listsup;
+            GridView1.DataSource = kcblist;
             GridView1.DataBind();
         }
         //绑定列表
         public void MyDataBind1(int pidx)
         //绑定数据
         {
-            List<Maticsoft.Model.Product> listsup = WHBC.GetPageList(40, pidx, "id", false, "");
-            GridView1.DataSource = listsup;
+            List<Maticsoft.Model.Product> pmlist = WHBC.GetPageList(40, pidx, "id", false, "");
+            GridView1.DataSource = pmlist;
             GridView1.DataBind();
         }
         /// <summary>
@@ -118,16 +118,16 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 if (cklx == "0" || cklx=="2")
                 {
                     TiaoJian = "kfmc = '" + (Request["thd"] ?? "").Replace("'", "''") + "' " + " and (pmmc like '%" + keyword + "%' or pinji like '%" + keyword + "%' or guige like '%" + keyword + "%' or caizhi like '%" + keyword + "%')";
-                    List<Maticsoft.Model.Inventory> listsup = BC.GetPageList(20, 1, "id", false, TiaoJian);
-                    GridView1.DataSource = listsup;
+                    List<Maticsoft.Model.Inventory> kcblist = BC.GetPageList(20, 1, "id", false, TiaoJian);
+                    GridView1.DataSource = kcblist;
                     GridView1.DataBind();
                 }
                 else
                 {
                     TiaoJian = "isdel=0 ";
                     TiaoJian = TiaoJian + " and (pmmc like '%" + keyword + "%' or pymc like '%" + keyword + "%' or guige like '%" + keyword + "%' or caizhi like '%" + keyword + "%')";
-                    List<Maticsoft.Model.Product> listsup = WHBC.GetPageList(20, 1, "id", false, TiaoJian);
-                    GridView1.DataSource = listsup;
+                    List<Maticsoft.Model.Product> pmlist = WHBC.GetPageList(20, 1, "id", false, TiaoJian);
+                    GridView1.DataSource = pmlist;
                     GridView1.DataBind();
                 }
             }
@@ -135,15 +135,15 @@ namespace Maticsoft.NewProDev.Admin.ckb
             {
                 if (cklx == "0" || cklx=="2")
                 {
-                    List<Maticsoft.Model.Inventory> listsup = BC.GetPageList(20, 1, "id", false, TiaoJian);
-                    GridView1.DataSource = listsup;
+                    List<Maticsoft.Model.Inventory> kcblist = BC.GetPageList(20, 1, "id", false, TiaoJian);
+                    GridView1.DataSource = kcblist;
                     GridView1.DataBind();
                 }
                 else
                 {
                     TiaoJian = "isdel=0 ";
-                    List<Maticsoft.Model.Product> listsup = WHBC.GetPageList(20, 1, "id", false, TiaoJian);
-                    GridView1.DataSource = listsup;
+                    List<Maticsoft.Model.Product> pmlist = WHBC.GetPageList(20, 1, "id", false, TiaoJian);
+                    GridView1.DataSource = pmlist;
                     GridView1.DataBind();
                 }
             }
@@ -156,18 +156,18 @@ namespace Maticsoft.NewProDev.Admin.ckb
         public string GetshulByLx()
         {
             string cklx = Request["cklx"];
-            string cpcode = "";
+            string shul = "";
             if (cklx == "0" ||cklx=="2")
             {
                 string id = this.Eval("id").ToString();
                 MC = BC.GetModel(int.Parse(id));
-                cpcode = MC.shul.ToString("0.00");
+                shul = MC.shul.ToString("0.00");
             }
             else
             {
-                cpcode = "0";
+                shul = "0";
             }
-            return cpcode;
+            return shul;
         }
         /// <summary>
         /// 计算不同的列表总重
@@ -176,18 +176,18 @@ namespace Maticsoft.NewProDev.Admin.ckb
         public string GetshulByZl()
         {
             string cklx = Request["cklx"];
-            string cpcode = "";
+            string sjzl = "";
             if (cklx == "0" || cklx == "2")
             {
                 string id = this.Eval("id").ToString();
                 MC = BC.GetModel(int.Parse(id));
-                cpcode = MC.sjzl.ToString("0.0000");
+                sjzl = MC.sjzl.ToString("0.0000");
             }
             else
             {
-                cpcode = "0";
+                sjzl = "0";
             }
-            return cpcode;
+            return sjzl;
         }
         /// <summary>
         /// 计算添加的图纸厂品的重量
@@ -195,14 +195,14 @@ namespace Maticsoft.NewProDev.Admin.ckb
         /// <returns></returns>
         public string GetWeightByCode(string pmbm)
         {
-            double cpcode = 0;
-            List<Maticsoft.Model.Product> listsup = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm + "'");
-            if (listsup.Count > 0)
+            double zl = 0;
+            List<Maticsoft.Model.Product> pmlist = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm + "'");
+            if (pmlist.Count > 0)
             {
-                cpcode = listsup[0].meijianzhongl;
+                zl = pmlist[0].meijianzhongl;
             }
 
-            return cpcode.ToString("0.0000");
+            return zl.ToString("0.0000");
         }
         /// <summary>
         /// 计算添加的图纸厂品的平均长
@@ -210,14 +210,14 @@ namespace Maticsoft.NewProDev.Admin.ckb
         /// <returns></returns>
         public string GetGradeByCode(string pmbm)
         {
-            string cpcode = "";
-            List<Maticsoft.Model.Product> listsup = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm + "'");
-            if (listsup.Count > 0)
+            string pj = "";
+            List<Maticsoft.Model.Product> pmlist = new Maticsoft.BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = '" + pmbm + "'");
+            if (pmlist.Count > 0)
             {
-                cpcode = listsup[0].pinjism;
+                pj = pmlist[0].pinjism;
             }
 
-            return cpcode;
+            return pj;
         }
         /// <summary>
         /// 计算物资信息的价格
@@ -225,7 +225,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
         /// <returns></returns>
         public double GetSalesPrice()
         {
-            double cpcode = 0;
+            double danj = 0;
             string jgsm = Request["jgsm"];
             string jgbcode = (Request["jgbcode"] ?? "").Replace("'", "''");
             string htcode = (Request["htcode"] ?? "").Replace("'", "''");
@@ -234,11 +234,11 @@ namespace Maticsoft.NewProDev.Admin.ckb
             {
                 if (jgsm == "网价")
                 {
-                    cpcode = jglist[0].wj;
+                    danj = jglist[0].wj;
                 }
                 else
                 {
-                    cpcode = jglist[0].jsj;
+                    danj = jglist[0].jsj;
                 }
             }
             List<Maticsoft.Model.ContractAttachment> htlist = new Maticsoft.BLL.ContractAttachment().GetPageList(1, 1, "ID", false, "htbh='" + htcode + "' and  ggmc='" + this.Eval("pmmc").ToString() + "' and ggxh='" + this.Eval("guige").ToString() + "' and cz ='" + this.Eval("caizhi").ToString() + "'");
@@ -247,10 +247,10 @@ namespace Maticsoft.NewProDev.Admin.ckb
                 double htdj;
                 if (double.TryParse(htlist[0].dj, out htdj) && htdj != 0)
                 {
-                    cpcode = htdj;
+                    danj = htdj;
                 }
             }   
-            return cpcode;
+            return danj;
         }
     }
 }
