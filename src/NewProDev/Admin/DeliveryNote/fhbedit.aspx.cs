@@ -126,7 +126,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         {
             DropDownList1.DataTextField = "khjc";
             DropDownList1.DataValueField = "id";
-            DropDownList1.DataSource = Getnewtypestr();
+            DropDownList1.DataSource = GetCustomers();
             DropDownList1.DataBind();
             ListItem IT = new ListItem();
             IT.Text = "请选择";
@@ -183,7 +183,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
             }
             return ModelList;
         }
-        public static List<Model.Customer> Getnewtypestr()
+        public static List<Model.Customer> GetCustomers()
         {
             Maticsoft.BLL.CustomerService bll = new Maticsoft.BLL.CustomerService();
             List<Model.Customer> ModelList = new List<Maticsoft.Model.Customer>();

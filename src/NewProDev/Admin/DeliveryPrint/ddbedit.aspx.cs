@@ -294,7 +294,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryPrint
             }
             return persons;
         }
-        public static List<Maticsoft.Model.Customer> Getnewtypestr()
+        public static List<Maticsoft.Model.Customer> GetCustomers()
         {
             Maticsoft.BLL.CustomerService B = new Maticsoft.BLL.CustomerService();
             List<Customer> persons = new List<Customer>();

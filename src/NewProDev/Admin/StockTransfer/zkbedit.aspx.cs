@@ -253,7 +253,7 @@ namespace Maticsoft.NewProDev.Admin.StockTransfer
             }
             return ds1;
         }
-        public static List<Model.Customer> Getnewtypestr()
+        public static List<Model.Customer> GetCustomers()
         {
             BLL.CustomerService bll = new BLL.CustomerService();
             List<Model.Customer> ds1 = new List<Model.Customer>();

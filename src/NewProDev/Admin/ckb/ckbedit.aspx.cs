@@ -293,7 +293,7 @@ namespace Maticsoft.NewProDev.Admin.ckb
             return newalllist;
         }
 
-        public static List<Maticsoft.Model.Customer> Getnewtypestr()     //绑定客户数据集
+        public static List<Maticsoft.Model.Customer> GetCustomers()     //绑定客户数据集
         {
             Maticsoft.BLL.CustomerService bll = new Maticsoft.BLL.CustomerService();
             List<Maticsoft.Model.Customer> newalllist = new List<Maticsoft.Model.Customer>();

@@ -332,12 +332,12 @@ namespace Maticsoft.NewProDev.Admin.jgb
             GridView1.DataBind();
         }
         public void DropLoadSet1()
-        {DropDownList1.DataTextField = "qymc";DropDownList1.DataValueField = "qymc";DropDownList1.DataSource = Getnewtypestr();DropDownList1.DataBind();ListItem item = new ListItem(); item.Text = "请选择"; item.Value = "";DropDownList1.Items.Add(item);DropDownList1.SelectedIndex = DropDownList1.Items.Count - 1;}
+        {DropDownList1.DataTextField = "qymc";DropDownList1.DataValueField = "qymc";DropDownList1.DataSource = GetRegions();DropDownList1.DataBind();ListItem item = new ListItem(); item.Text = "请选择"; item.Value = "";DropDownList1.Items.Add(item);DropDownList1.SelectedIndex = DropDownList1.Items.Count - 1;}
         //下拉框
         public void DropLoadSet2()
         {DropDownList3.DataTextField = "rqbmc";DropDownList3.DataValueField = "rqbm";DropDownList3.DataSource = GetJgBm();DropDownList3.DataBind();ListItem item = new ListItem();item.Text = "请选择";item.Value = "";DropDownList3.Items.Add(item);DropDownList3.SelectedIndex = DropDownList3.Items.Count - 1;}
         //获取区域
-        public static List<Region> Getnewtypestr()
+        public static List<Region> GetRegions()
         {RegionService bll = new RegionService();List<Region> all = new List<Region>();List<Region> list = bll.GetPageList(100, 1, "id", true, "");
             foreach (Region item in list){all.Add(item);}return all;}
 

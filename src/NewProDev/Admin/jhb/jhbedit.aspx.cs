@@ -244,7 +244,7 @@ namespace Maticsoft.NewProDev.Admin.jhb
         }
         #endregion
 
-        public static List<Customer> Getnewtypestr()
+        public static List<Customer> GetCustomers()
         {
             Maticsoft.BLL.CustomerService bll = new Maticsoft.BLL.CustomerService();
             List<Customer> ls = new List<Customer>();

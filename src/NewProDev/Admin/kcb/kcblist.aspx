@@ -27,7 +27,7 @@
         </p>
         <asp:GridView ID="GridView1" runat="server" AutoGenerateColumns="false" CssClass="grid" OnRowDataBound="GridView1_RowDataBound" EmptyDataText="还没有信息！">
             <Columns>
-                <asp:TemplateField HeaderText="库房"><ItemTemplate><%# GetDevelopmentName() %></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="库房"><ItemTemplate><%# GetWarehouseName() %></ItemTemplate></asp:TemplateField>
                 <asp:BoundField DataField="pmbm" HeaderText="品名编码" />
                 <asp:BoundField DataField="pmmc" HeaderText="品名" />
                 <asp:BoundField DataField="guige" HeaderText="规格" />

@@ -96,13 +96,13 @@ namespace Maticsoft.NewProDev.Admin.kcb
         {
             this.DropDownList1.DataTextField = "kfmc";
             this.DropDownList1.DataValueField = "id";
-            this.DropDownList1.DataSource = GetDevelopmentList();
+            this.DropDownList1.DataSource = GetWarehouses();
             this.DropDownList1.DataBind();
             DropDownList1.Items.Add(new ListItem("请选择", ""));
             DropDownList1.SelectedIndex = DropDownList1.Items.Count - 1;
         }
 
-        public static List<Maticsoft.Model.Warehouse> GetDevelopmentList()
+        public static List<Maticsoft.Model.Warehouse> GetWarehouses()
         {
             Maticsoft.BLL.WarehouseService MC = new Maticsoft.BLL.WarehouseService();
             List<Maticsoft.Model.Warehouse> newMC = new List<Maticsoft.Model.Warehouse>();
@@ -117,7 +117,7 @@ namespace Maticsoft.NewProDev.Admin.kcb
             }
             return newMC;
         }
-        public string GetDevelopmentName()
+        public string GetWarehouseName()
         {
             string id = this.Eval("kfmc").ToString();
             string name = "";

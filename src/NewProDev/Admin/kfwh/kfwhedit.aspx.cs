@@ -54,7 +54,7 @@ namespace Maticsoft.NewProDev.Admin.kfwh
         {
             this.DropDownList3.DataTextField = "userName";
             this.DropDownList3.DataValueField = "userName";
-            this.DropDownList3.DataSource = Getnewtypestr();
+            this.DropDownList3.DataSource = Getuser();
             this.DropDownList3.DataBind();
             //添加“请选择”项
             ListItem li = new ListItem();
@@ -70,7 +70,7 @@ namespace Maticsoft.NewProDev.Admin.kfwh
         {
             this.DropDownList4.DataTextField = "userName";
             this.DropDownList4.DataValueField = "userName";
-            this.DropDownList4.DataSource = Getnewtypestr();
+            this.DropDownList4.DataSource = Getuser();
             this.DropDownList4.DataBind();
             //添加“请选择”项
             ListItem li = new ListItem();
@@ -86,7 +86,7 @@ namespace Maticsoft.NewProDev.Admin.kfwh
         {
             this.DropDownList5.DataTextField = "userName";
             this.DropDownList5.DataValueField = "userName";
-            this.DropDownList5.DataSource = Getnewtypestr();
+            this.DropDownList5.DataSource = Getuser();
             this.DropDownList5.DataBind();
             //添加“请选择”项
             ListItem li = new ListItem();
@@ -102,7 +102,7 @@ namespace Maticsoft.NewProDev.Admin.kfwh
         {
             this.DropDownList6.DataTextField = "userName";
             this.DropDownList6.DataValueField = "userName";
-            this.DropDownList6.DataSource = Getnewtypestr();
+            this.DropDownList6.DataSource = Getuser();
             this.DropDownList6.DataBind();
             //添加“请选择”项
             ListItem li = new ListItem();
@@ -118,7 +118,7 @@ namespace Maticsoft.NewProDev.Admin.kfwh
         {
             this.DropDownList7.DataTextField = "userName";
             this.DropDownList7.DataValueField = "userName";
-            this.DropDownList7.DataSource = Getnewtypestr();
+            this.DropDownList7.DataSource = Getuser();
             this.DropDownList7.DataBind();
             //添加“请选择”项
             ListItem li = new ListItem();
@@ -134,7 +134,7 @@ namespace Maticsoft.NewProDev.Admin.kfwh
         {
             this.DropDownList8.DataTextField = "userName";
             this.DropDownList8.DataValueField = "userName";
-            this.DropDownList8.DataSource = Getnewtypestr();
+            this.DropDownList8.DataSource = Getuser();
             this.DropDownList8.DataBind();
             //添加“请选择”项
             ListItem li = new ListItem();
@@ -146,7 +146,7 @@ namespace Maticsoft.NewProDev.Admin.kfwh
         /// <summary>
         /// 绑定用户集合
         /// </summary>
-        public static List<Maticsoft.Model.Users> Getnewtypestr()
+        public static List<Maticsoft.Model.Users> Getuser()
         {
             Maticsoft.BLL.Users MC = new Maticsoft.BLL.Users();
             List<Maticsoft.Model.Users> newMC = new List<Maticsoft.Model.Users>();
