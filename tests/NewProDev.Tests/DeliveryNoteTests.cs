@@ -139,9 +139,10 @@ namespace NewProDev.Tests
         [Fact]
         public void DeliveryNotePrintShowsOrderLinesAndTotals()
         {
-            var o = MakeOrder(("A", 10, 25, 0), ("B", 20, 35, 0));
+            var o = MakeOrder(("A", 10, 25, 0), ("B'", 20, 35, 0));
+            Site.Execute("insert into pmwh (pmbm, chandi, bucshux) values (@p, '沙钢', '0')", ("@p", o.U + "B'"));
             var site = Site.LoggedIn();
-            Allocate(site, (o.Line("A"), 4, 10), (o.Line("B"), 5, 8.5));
+            Allocate(site, (o.Line("A"), 4, 10), (o.Line("B'"), 5, 8.5));
             Site.Execute("update ddfhb set checode='辽B54321' where id=@i", ("@i", DeliveryId(o)));
             string print = site.Get(Dir + "DeliveryNoteDetailPage.aspx?id=" + DeliveryId(o));
             Assert.Contains(o.U + "公司 发货单", print);
@@ -149,7 +150,7 @@ namespace NewProDev.Tests
             Assert.Contains("库房：" + o.U + "库", print);
             Assert.Contains("提货方式：直发", print);
             Assert.Contains("车号：辽B54321", print);
-            Assert.Contains(o.U + "B</td>", print);
+            Assert.Matches(o.U + "B'</td>(\\s*<td>[^<]*</td>){3}\\s*<td>沙钢</td>\\s*<td>理论</td>", print); // the line's code has an apostrophe
             Assert.Contains("<td>9.00</td><td>18.5000</td>", print);
         }
 

@@ -129,7 +129,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         public string getchandi()
         {
             string chandi = "";
-            string pmbm = this.Eval("pmbm").ToString().Replace("'", "''");
+            string pmbm = this.Eval("pmbm").ToString();
             List<Model.Product> products = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm", new MySqlParameter("@pmbm", pmbm));
             if (products.Count > 0)
             {
@@ -141,7 +141,7 @@ namespace Maticsoft.NewProDev.Admin.DeliveryNote
         public string GetWeighingMode()
         {
             string bz = "";
-            string pmbm = this.Eval("pmbm").ToString().Replace("'", "''");
+            string pmbm = this.Eval("pmbm").ToString();
             List<Model.Product> products = new BLL.ProductService().GetPageList(1, 1, "ID", false, "pmbm = @pmbm", new MySqlParameter("@pmbm", pmbm));
             if (products.Count > 0)
             {
